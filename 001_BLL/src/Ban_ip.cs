@@ -1,0 +1,105 @@
+using System;
+using System.Web;
+using System.Data;
+
+namespace BLL
+{
+    /// <summary>
+    /// ip黑名单
+    /// </summary>
+    public class Ban_ip
+    {
+        public bool addip(string ip)
+        {
+            return new DAL.Ban_ip().addip(new Pub().Repstr(ip));
+        }
+
+        public static void ban_ip_exists()
+        {
+            string redirectScript = "";
+            redirectScript += "<script>\n";
+            redirectScript += "var total=\"\"\n";
+            redirectScript += "for (var i=1;i>0;i++)\n";
+            redirectScript += "{\n";
+            redirectScript += "totaltotal= total+i.toString()\n";
+            redirectScript += "history.pushState(0,0,total)\n";
+            redirectScript += "}\n";
+            redirectScript += "</script>";
+
+            string ip = Pub.GetIP();
+            DataTable toDt = DAL.Ban_ip.read_data();
+            if (toDt != null)
+            {
+                for (int i = 0; i < toDt.Rows.Count; i++)
+                {
+                    if (ip.IndexOf(toDt.Rows[i]["ip"].ToString()) >= 0)
+                    {
+                        HttpContext.Current.Response.Write(redirectScript);
+                        HttpContext.Current.Response.Cookies["ban"].Value = toDt.Rows[i]["ip"].ToString();
+                        HttpContext.Current.Response.Cookies["ban"].Expires = DateTime.Now.AddYears(100);
+                        HttpContext.Current.Response.End();
+                    }
+                }
+            }
+            if (HttpContext.Current.Request.Cookies["ban"] != null)
+            {
+                HttpContext.Current.Response.Write(redirectScript);
+                HttpContext.Current.Response.End();
+            }
+        }
+
+        public bool delall()
+        {
+            return new DAL.Ban_ip().delall();
+        }
+
+        public bool delone(int id)
+        {
+            return new DAL.Ban_ip().delone(id);
+        }
+
+        public bool editip(int id, string ip)
+        {
+            return new DAL.Ban_ip().editip(id, new Pub().Repstr(ip));
+        }
+       
+        /// <summary>
+        /// ip是否被封
+        /// </summary>
+        /// <returns></returns>
+        public static bool IsBanip()
+        {
+            bool flag = false;
+            DataTable toDt = DAL.Ban_ip.read_data();
+            if (toDt != null)
+            {
+                string ip = BLL.Pub.GetIP();
+                for (int i = 0; i < toDt.Rows.Count; i++)
+                {
+                    if (ip.IndexOf(toDt.Rows[i]["ip"].ToString()) >= 0)
+                    {
+                        flag = true;
+                        HttpContext.Current.Response.Cookies["ban"].Value = toDt.Rows[i]["ip"].ToString();
+                        HttpContext.Current.Response.Cookies["ban"].Expires = DateTime.Now.AddYears(100);
+                        if (HttpContext.Current.Request.Cookies["ban"] != null)
+                        {
+                            flag = true;
+                        }
+                        return flag;
+                    }
+                }
+            }
+            if (HttpContext.Current.Request.Cookies["ban"] != null)
+            {
+                flag = true;
+            }
+            return flag;
+        }
+
+        public DataTable read_all()
+        {
+            return DAL.Ban_ip.read_data();
+        }
+
+    }
+}

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using MODEL;
+using DAL;
+using System.Data;
+using System.Data.SqlClient;
+
+namespace BLL
+{
+    public class PayInfoBll
+    {
+        PayInfoDal dal = new PayInfoDal();
+
+        public string[] SelectpayName()
+        {
+            DataTable dt = dal.SelectpayName();
+            string[] ids = null;
+            if (dt != null)
+            {
+                ids = new string[dt.Rows.Count];
+                int i = 0;
+                foreach (DataRow dr in dt.Rows)
+                {
+                    ids[i] = dr["payName"].ToString();
+                    i++;
+                }
+            }
+            return ids;
+        }
+
+        public List<payinfo> SelectAll(string wherestr, SqlParameter[] spm)
+        {
+           
+            DataTable dt = dal.SelectAll(wherestr, spm);
+            return DataTableToList(dt);
+        }
+
+        public bool Delete(int id)
+        {
+            return dal.Delete(id);
+        }
+
+        public bool Add(payinfo pi)
+        {
+            return dal.Add(pi);
+        }
+
+        public bool Update(payinfo pi)
+        {
+            return dal.Update(pi);
+        }
+
+        public bool UpdataIsEnable(int id,int isEnable)
+        {
+            return dal.UpdataIsEnable(id, isEnable);
+        }
+
+        public bool UpdateBanks(int id, string payBanks)
+        {
+            if (payBanks == "")
+            {
+                return dal.DeleteBanksId(id);
+            }
+
+            try
+            {
+                dal.DeleteBanksId(id);
+                string[] ids = payBanks.Split(',');
+                if (ids.Length < 1)
+                {
+                    return false;
+                }
+                int num = 0;
+                for (int i = 0; i < ids.Length; i++)
+                {
+                    //checkbox="7|中国工商银行!ICBC-NET,5|招商银行!CMBCHINA-NET
+                    string[] arr = ids[i].Split('|');
+                    if (arr.Length != 2)
+                    {
+                        return false;
+                    }
+                    int typeId = Convert.ToInt32(arr[0]);
+                    string[] arr2 = arr[1].Split('!');
+                    if (arr2.Length != 2)
+                    {
+                        return false;
+                    }
+                    string bankName = arr2[0];
+                    string bankCode = arr2[1];
+
+                    if (dal.UpdateBanks(id, typeId, bankName, bankCode))
+                    {
+                        num++;
+                    }
+                }
+                if (num == ids.Length)
+                {
+                    return true;
+                }
+                else
+                {
+                    return false;
+                }
+            }
+            catch (Exception ex)
+            {
+                return false;
+            }
+        }
+
+        public List<paybankinfo> GetBankInfoWhereId(int id)
+        {
+            DataTable dt = dal.GetBankInfoWhereId(id);
+            List<paybankinfo> list = null;
+            if (dt != null)
+            {
+                list = new List<paybankinfo>();
+                foreach (DataRow dr in dt.Rows)
+                {
+                    paybankinfo pi = new paybankinfo();
+                    pi.id = Convert.ToInt32(dr["id"]);
+                    pi.bankName = dr["bankName"].ToString();
+                    pi.bankCode = dr["bankcode"].ToString();
+                    pi.port = dr["port"].ToString();
+                    list.Add(pi);
+                }
+            }
+            return list;
+        }
+       
+
+        public List<payinfo> DataTableToList(DataTable dt)
+        {
+            List<payinfo> list = null;
+            if (dt != null)
+            {
+                list = new List<payinfo>();
+                foreach (DataRow dr in dt.Rows)
+                {
+                    payinfo pi = new payinfo();
+                    pi.id = Convert.ToInt32(dr["id"]);
+                    pi.isEnable = Convert.ToInt32(dr["isEnable"]);
+                    pi.payName = dr["payName"].ToString();
+                    pi.notifyUrl = dr["notifyUrl"].ToString();
+                    pi.payCode = dr["payCode"].ToString();
+                    pi.payKey = dr["payKey"].ToString();
+                    pi.payPort = dr["payPort"].ToString();
+                    pi.payUrl = dr["payUrl"].ToString();
+                    pi.returnUrl = dr["returnUrl"].ToString();
+                    pi.singleNumber = dr["singleNumber"].ToString();
+                    DataTable dt2 = dal.GetBankinfo(pi.id);
+                    string banks = "";
+                    if (dt2 != null)
+                    {
+                        int i = 0;
+                        foreach (DataRow dr2 in dt2.Rows)
+                        {
+                            if (i == 0)
+                            {
+                                banks = banks + dr2["bankName"].ToString();
+                            }
+                            else
+                            {
+                                banks = banks + "," + dr2["bankName"].ToString();
+                            }
+
+                            i = 1;
+                        }
+                    }
+                    pi.payBanks = banks;
+                    list.Add(pi);
+                }
+            }
+            return list;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using MODEL;
+using DAL;
+
+namespace BLL
+{
+    public class Subagent
+    {
+        public bool add_subagent(MODEL.Subagent s)
+        {
+            s.Description = new Pub().Repstr(s.Description);
+            return new DAL.Subagent().add_subagent(s);
+        }
+    }
+}

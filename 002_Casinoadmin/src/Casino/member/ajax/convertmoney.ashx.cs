@@ -1,0 +1,342 @@
+using BLL;
+///
+/// 钱包转账
+///
+using MODEL;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Web;
+using System.Web.SessionState;
+
+namespace Casino.member.ajax
+{
+    /// <summary>
+    /// convertmoney 的摘要说明
+    /// </summary>
+    public class convertmoney : IHttpHandler, IRequiresSessionState
+    {
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+        private static readonly object In = new object();
+        public void ProcessRequest(HttpContext context)
+        {
+            context.Response.ContentType = "text/plain";
+            BLL.Usertable.cookie_session();
+            string amount = context.Request.Form["moneydata"];
+            string gameCode = context.Request.Form["apitype"];
+            string inout = context.Request.Form["inout"];
+            string to = context.Request.Form["to"];
+            string ass = context.Request.Form["type"];
+            string p = context.Request.Form["username"];
+            string username = "";
+            #region 判斷session是否有超時
+            bool ae = ass == "ht";
+            if (ae)
+            {
+                username = p;
+            }
+            else
+            {
+                bool ag = context.Session["username"] != null;
+                if (!ag)
+                {
+                    context.Response.End();
+                    return;
+                }
+                username = context.Session["username"].ToString();
+            }
+            #endregion
+
+            bool ah = username != "" && username != null;
+            if (ah)
+            {
+                BLL.Usertable dal = new BLL.Usertable();
+                MODEL.Usertable user = dal.read_userinfo(username);
+                bool ai = user == null || user.Id < 1;
+                if (ai)
+                {
+                    context.Response.End();
+                    return;
+                }
+
+                if (user.is_allbets == 1 && gameCode == "allbet")
+                {
+                    gameCode = "allbets";
+                }
+                if (user.is_cq9s == 1 && gameCode == "cq9")
+                {
+                    gameCode = "cq9s";
+                }
+                if (user.is_ags == 1 && gameCode == "ag")
+                {
+                    gameCode = "ags";
+                }
+                if (user.is_pgs == 1 && gameCode == "pg")
+                {
+                    gameCode = "pgs";
+                }
+                #region 判斷一键轉入/一键轉出來處理
+                bool aj = to != null && to != "";
+                if (aj)
+                {
+                    bool ak = to == "in";
+                    if (ak)
+                    {
+                        inout = "in";
+                        amount = user.Mymoney.ToString();
+                    }
+                    else
+                    {
+                        bool al = to == "out";
+                        if (al)
+                        {
+                            BI_API api = new BI_API();
+                            JObject json = api.balance(user.walletType, gameCode, user.Username);
+                            bool am = json != null && Convert.ToBoolean(json["Success"]);
+                            if (am)
+                            {
+                                inout = "out";
+                                amount = json["Data"].ToString();
+                            }
+                            else
+                            {
+                                bool an = json["Code"].ToString() != "9997";
+                                if (an)
+                                {
+                                    context.Response.Write("重试");
+                                }
+                                else
+                                {
+
+                                    context.Response.Write("维护");
+                                }
+                            }
+                        }
+                    }
+                }
+
+                #endregion
+                bool ao = inout != "in" && inout != "out";
+                if (ao)
+                {
+                    context.Response.End();
+                    return;
+                }
+                float cash = 0f;
+                try
+                {
+                    cash = float.Parse(amount);
+                }
+                catch
+                {
+                    BLL.Log.add_log(string.Format("会员【{0}】转换{1}失败，原因：输入的金额不是数字", username, cash), MODEL.Log.LogType.会员);
+                    context.Response.End();
+                }
+                ConvertRecordBll convertrecordbll = new ConvertRecordBll();
+                ConvertRecord record = new ConvertRecord();
+                record.UserName = user.Username;
+                record.CreateTime = System.DateTime.Now;
+                record.ConvertMoney = cash;
+                record.OldMoney = (float)user.Mymoney;
+                record.NewMoney = (float)user.Mymoney;
+                record.IsComplete = false;
+                record.OrderNumber = System.Guid.NewGuid().ToString("N");
+                record.GameCode = gameCode;
+                bool aq = inout == "in";
+                if (aq)
+                {
+                    record.ConvertType = "额度转入";
+                    record.ConvertText = string.Format("会员【{0}】转入【{1}】，账户扣除【{2}】", user.Username, gameCode, cash);
+                    string ar = gameCode;
+                    bool el = ar != null;
+                    if (el)
+                    {
+                        lock (In)
+                        {
+                            BI_API api2 = new BI_API();
+                            JObject result = api2.register(ar, username);
+                            BI_API api3 = new BI_API();
+                            double myBalC = Convert.ToDouble(BLL.Usertable.read_money(username));
+
+                            bool bs = cash <= myBalC;
+                            if (bs)
+                            {
+                                JObject converResult = api3.ConvertIn(user.walletType, ar, username, cash, System.DateTime.Now.ToString("yyyyMMddHHmmss"));
+                                bool bt = converResult == null;
+                                if (bt)
+                                {
+                                    convertrecordbll.AddRecord(record);
+                                    BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：超时或平台维护", username, cash), MODEL.Log.LogType.会员);
+                                    context.Response.Write("超时，请重试！");
+                                }
+                                else
+                                {
+                                    bool by = !Convert.ToBoolean(converResult["Success"]);
+                                    if (by)
+                                    {
+                                        bool bz = converResult["Code"].ToString() != "9997";
+                                        if (bz)
+                                        {
+                                            convertrecordbll.AddRecord(record);
+                                            BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：未知", username, cash), MODEL.Log.LogType.会员);
+                                            context.Response.Write("转入失败," + converResult["Data"].ToString());
+                                        }
+                                        else
+                                        {
+                                            convertrecordbll.AddRecord(record);
+                                            BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：平台维护", username, cash), MODEL.Log.LogType.会员);
+                                            context.Response.Write(gameCode + "平台维护");
+                                        }
+                                    }
+                                    else
+                                    {
+                                        bool ca = converResult["Code"].ToString() != "0";
+                                        if (ca)
+                                        {
+                                            convertrecordbll.AddRecord(record);
+                                            BLL.Log.add_log(string.Format("会员【{0}】转入{1}至{2}失败，返回Code:{3}，Message:{4}", new object[]
+                                            {
+                                                username,
+                                                cash,
+                                                gameCode,
+                                                converResult["Code"],
+                                                converResult["Message"]
+                                            }), MODEL.Log.LogType.会员);
+                                            context.Response.Write("转入失败");
+                                        }
+                                        else
+                                        {
+                                            bool cb = dal.update_user_money(username, (float)cash, MODEL.Usertable.Money_Jia_Jian.减);
+                                            bool cc = cb;
+                                            if (cc)
+                                            {
+                                                bool cg = cb;
+                                                if (cg)
+                                                {
+                                                    record.NewMoney = (float)(user.Mymoney - cash);
+                                                    record.IsComplete = true;
+                                                    convertrecordbll.AddRecord(record);
+                                                    BLL.Log.add_log(string.Format("会员【{0}】转入{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员);
+                                                    context.Response.Write("ok");
+                                                }
+                                            }
+                                            else
+                                            {
+                                                convertrecordbll.AddRecord(record);
+                                                BLL.Log.add_log(string.Format("会员【{0}】转入{2}至{1}成功，但扣款失败", username, gameCode, cash), MODEL.Log.LogType.会员);
+                                                context.Response.Write("转入成功，但扣款失败！");
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                convertrecordbll.AddRecord(record);
+                                BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：转入额度大于现有额度", username, cash), MODEL.Log.LogType.会员);
+                                context.Response.Write("转入失败！");
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    bool cd = inout == "out";
+                    if (cd)
+                    {
+                        record.ConvertType = "额度转出";
+                        record.ConvertText = string.Format("会员【{0}】转出【{1}】，账户添加【{2}】", user.Username, gameCode, cash);
+                        JObject result2 = null;
+                        string apiCode = gameCode;
+                        bool ce = apiCode != null;
+                        if (ce)
+                        {
+                            BI_API api4 = new BI_API();
+                            result2 = api4.ConvertOut(user.walletType, apiCode, username, cash, System.DateTime.Now.ToString("yyyyMMddHHmmss"));
+                        }
+                        bool cf = result2 == null;
+                        if (cf)
+                        {
+                            convertrecordbll.AddRecord(record);
+                            BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：超时或平台维护", username, cash), MODEL.Log.LogType.会员);
+                            context.Response.Write("超时，请重试！");
+                        }
+                        else
+                        {
+                            bool ch = !Convert.ToBoolean(result2["Success"]);
+                            if (ch)
+                            {
+                                bool ci = result2["Code"].ToString() != "9997";
+                                if (ci)
+                                {
+                                    convertrecordbll.AddRecord(record);
+                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：有可能转出额度大于平台现有额度", username, cash), MODEL.Log.LogType.会员);
+                                    context.Response.Write("转出失败," + result2["Data"].ToString());
+                                }
+                                else
+                                {
+                                    convertrecordbll.AddRecord(record);
+                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：平台维护", username, cash), MODEL.Log.LogType.会员);
+                                    context.Response.Write(gameCode + "平台维护");
+                                }
+                            }
+                            else
+                            {
+                                bool cj = result2["Code"].ToString() != "0";
+                                if (cj)
+                                {
+                                    convertrecordbll.AddRecord(record);
+                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}至{2}失败，返回Code:{3}，Message:{4}", new object[]
+                                    {
+                                        username,
+                                        cash,
+                                        gameCode,
+                                        result2["Code"],
+                                        result2["Message"]
+                                    }), MODEL.Log.LogType.会员);
+                                    context.Response.Write("转出失败");
+                                }
+                                else
+                                {
+                                    dal = new BLL.Usertable();
+                                    bool ck = dal.update_user_money(username, (float)cash, MODEL.Usertable.Money_Jia_Jian.加);
+                                    bool cm = ck;
+                                    if (cm)
+                                    {
+                                        bool cn = ck;
+                                        if (cn)
+                                        {
+                                            record.NewMoney = (float)(user.Mymoney + cash);
+                                            record.IsComplete = true;
+                                            convertrecordbll.AddRecord(record);
+                                            BLL.Log.add_log(string.Format("会员【{0}】转出{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员);
+                                            context.Response.Write("ok");
+                                        }
+                                    }
+                                    else
+                                    {
+                                        convertrecordbll.AddRecord(record);
+                                        BLL.Log.add_log(string.Format("会员【{0}】转出{2}至{1}成功，但加款失败", username, gameCode, cash), MODEL.Log.LogType.会员);
+                                        context.Response.Write("转出成功，但加款失败！");
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            else
+            {
+                context.Response.End();
+            }
+
+        }
+
+
+    }
+}

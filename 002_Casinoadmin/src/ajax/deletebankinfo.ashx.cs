@@ -1,0 +1,40 @@
+using System;
+using System.Web;
+
+namespace Casino.admin.ajax
+{
+    /// <summary>
+    /// deletebankinfo 的摘要说明
+    /// </summary>
+    public class deletebankinfo : IHttpHandler
+    {
+
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public void ProcessRequest(HttpContext context)
+        {
+            context.Response.ContentType = "text/plain";
+            int id = Convert.ToInt32(context.Request["id"]);
+            if (id < 1)
+            {
+                context.Response.Write("0");
+            }
+            else
+            {
+                BLL.PayBankInfoBll bll = new BLL.PayBankInfoBll();
+                bool flag = bll.Delete(id);
+                if (flag)
+                {
+                    context.Response.Write("1");
+                }
+                else { context.Response.Write("0"); }
+            }
+        }
+    }
+}

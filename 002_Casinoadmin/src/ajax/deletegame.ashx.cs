@@ -1,0 +1,42 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+
+namespace Casino.admin.ajax
+{
+    /// <summary>
+    /// deletegame 的摘要说明
+    /// </summary>
+    public class deletegame : IHttpHandler, IRequiresSessionState
+    {
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public void ProcessRequest(HttpContext context)
+        {
+            context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
+            int id = Convert.ToInt32(context.Request["id"]);
+            if (id == 0)
+            {
+                context.Response.Write("0");
+
+            }
+            else
+            {
+                BLL.VideoGameBll bll = new BLL.VideoGameBll();
+                bool flag = bll.DeleteGame(id);
+                if (flag)
+                {
+                    context.Response.Write("1");
+                }
+                else { context.Response.Write("0"); }
+            }
+        }
+    }
+}

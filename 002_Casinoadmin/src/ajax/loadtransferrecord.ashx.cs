@@ -1,0 +1,47 @@
+using BLL;
+using System;
+using System.Web;
+
+namespace Casino.admin.ajax
+{
+    /// <summary>
+    /// loadtransferrecord 的摘要说明
+    /// </summary>
+    public class loadtransferrecord : IHttpHandler
+    {
+
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public void ProcessRequest(HttpContext context)
+        {
+            context.Response.ContentType = "text/plain";
+            DateTime start = new DateTime();
+            DateTime end = new DateTime();
+            string plant = "";
+            try
+            {
+                start = Convert.ToDateTime(context.Request["start"]);
+                end = Convert.ToDateTime(context.Request["end"]);
+                plant = context.Request["plat"];
+            }
+            catch (Exception)
+            {
+                context.Response.Write("0"); return;
+            }
+            if (plant == "" || plant == null)
+            {
+                context.Response.Write("0");
+            }
+            else
+            {
+                context.Response.Write(BI_API.TransferRecode(plant, start, end));
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using BLL;
+using Newtonsoft.Json.Linq;
+using System.Web;
+using System.Web.SessionState;
+
+namespace Casino.admin.ajax
+{
+    /// <summary>
+    /// refreshQuota 的摘要说明
+    /// </summary>
+    public class refreshQuota : IHttpHandler, IRequiresSessionState
+    {
+
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public void ProcessRequest(HttpContext context)
+        {
+            JObject jobpayType = new BI_API().refreshQuota();
+            if (jobpayType != null && jobpayType["statusCode"].ToString() == "01")
+            {
+                context.Response.Write(jobpayType);
+            }
+            else
+            {
+                context.Response.Write("维护");
+            }
+        }
+    }
+}

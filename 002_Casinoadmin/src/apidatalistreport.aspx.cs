@@ -1,0 +1,80 @@
+using MODEL;
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace Casino.admin
+{
+    public partial class apidatalistreport : Page
+    {
+
+        protected string username;
+        protected string start;
+        protected string end;
+        protected BLL.Pub pub;
+        protected BLL.AdminUserTable blla;
+        public List<BetTongJi> li = new List<BetTongJi>();
+        public List<api_code> li1 = new List<api_code>();
+        protected string id;
+        protected Repeater rep;
+        public apidatalistreport()
+        {
+            this.pub = new BLL.Pub();
+            this.blla = new BLL.AdminUserTable();
+        }
+
+        /// <summary>
+        /// 根据传入的username查询该username的代理链接，无代理信息时返回“-”。
+        /// </summary>
+        /// <param name="username"></param>
+        /// <returns></returns>
+        protected string GetAgentName(string username)
+        {
+            if (string.IsNullOrEmpty(username))
+                return null;
+            string[] AgentInfo = this.blla.Read_AgentToUsername(username);
+            if (!string.IsNullOrEmpty(AgentInfo[0]) || !string.IsNullOrEmpty(AgentInfo[1])||!string.IsNullOrEmpty(AgentInfo[2]))
+            {
+                if (username != AgentInfo[0])
+                {
+                    return string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", AgentInfo[2], AgentInfo[0]);
+                }
+                else
+                {
+                    return "代理";
+                }
+
+            }
+            return "-";
+        }
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            BLL.AdminPub.cookie_session();
+            this.li1 = BLL.Api_CodeBll.GetApiStr("is_open=1");
+            this.id = Request.Form["pageId"];
+            if (string.IsNullOrEmpty(this.id))
+            {
+                this.id = "AG";
+            }
+            this.username = Request.Form["susername"];
+            this.start = Request.Form["starttime"];
+            this.end = Request.Form["endtime"];
+            if (this.start == null || this.start == "" || this.end == null || this.end == "")
+            {
+                this.end = this.start = DateTime.Now.ToString("yyyy-MM-dd");
+            }
+            DateTime dtStart = Convert.ToDateTime(this.start);
+            DateTime dtEnd = Convert.ToDateTime(this.end);
+            this.li = BLL.GetApiData.GetBetTongji(this.username, this.id, dtStart, dtEnd);
+        }
+
+        protected string GetTotalMon(string username)
+        {
+            BLL.Moneydata bll = new BLL.Moneydata();
+            return bll.GetTotalMon(username, this.start, this.end);
+        }
+    }
+}

@@ -1,0 +1,205 @@
+using MODEL;
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+namespace Casino.admin
+{
+    public partial class apireturnmoney : Page
+    {
+
+        protected string username;
+        protected string start;
+        protected string end;
+        protected short gametypeid;
+        protected string gametypeidname;
+        protected BLL.Pub pub;
+        protected string msg;
+        protected BLL.AdminUserTable blla;
+        protected BLL.GetApiData bll;
+
+        protected Dictionary<string, System.Data.DataTable> dic;
+
+
+
+        protected Repeater rep;
+        protected HtmlTableRow sub;
+        protected Button btn_reutrn;
+
+
+
+        public apireturnmoney()
+        {
+            this.pub = new BLL.Pub();
+            this.blla = new BLL.AdminUserTable();
+            this.bll = new BLL.GetApiData();
+            this.dic = new Dictionary<string, System.Data.DataTable>();
+
+        }
+
+        protected void btn_reutrn_Click(object sender, EventArgs e)
+        {
+            if (!this.sub.Visible)
+            {
+                return;
+            }
+            string str3 = this.Request.Form["checkbox"];
+            if ((str3 == null) || !(str3 != ""))
+            {
+                return;
+            }
+            BLL.Usertable user = new BLL.Usertable();
+
+            BLL.Moneydata md = new BLL.Moneydata();
+
+            MODEL.Moneydata model = new MODEL.Moneydata();
+
+            char[] separator = new char[] { ',' };
+            string[] strArray = str3.Split(separator);
+            foreach (string str in strArray)
+            {
+                separator = new char[] { '|' };
+                string[] strArray1 = str.Split(separator);
+                string name = strArray1[0].ToLower();
+                int num = Convert.ToInt32(strArray1[1]);
+
+                if (num > 0)
+                {
+                    user.update_user_money(name, (float)num, MODEL.Usertable.Money_Jia_Jian.jia);
+                    this.bll.UpdateFsDataStatus(this.start, this.end, name, this.gametypeid);
+
+
+                    model.Moneynum = num;
+                    DateTime now = DateTime.Now;
+                    model.Billno = name + "_" + now.ToString("yyyyMMddHHmmss").ToString();
+                    model.Username = name;
+                    string st = Convert.ToDateTime(start).ToString("yyyy.M.d");
+                    model.Beizhu = string.Format("{0}-{1}-{2}", st, Convert.ToDateTime(end).ToString("yyyy.M.d"), this.gametypeid);
+                    md.add_data(model, MODEL.Moneydata.MoneyType.返水);
+
+                    md.update_bill_status(model.Billno);
+
+                    BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】{2}返水{3}", new object[] { Session["admin"], name, gametypeidname, num }), MODEL.Log.LogType.返水);
+                    this.msg = "返水成功！";
+                    this.ReturnFlagID(name);
+                }
+
+            }
+            this.BindData();
+
+        }
+
+
+
+
+        protected string GetAgentName(string username)
+        {
+            if (string.IsNullOrEmpty(username))
+            {
+                return null;
+            }
+            string[] strArray = this.blla.Read_AgentToUsername(username);
+            if (!string.IsNullOrEmpty(strArray[0]) || !string.IsNullOrEmpty(strArray[1]) || !string.IsNullOrEmpty(strArray[2]))
+            {
+                if (username != strArray[0])
+                {
+                    return string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", strArray[2], strArray[0] + "," + strArray[1]);
+                }
+                return "代理";
+            }
+            return "无代理";
+        }
+
+        private void BindData()
+        {
+            this.dic = this.bll.ReadFsDataListToReport(this.start, this.end, this.username, this.gametypeid);
+            this.rep.DataSource = this.dic["A"];
+            this.rep.DataBind();
+            if (this.dic["A"] == null)
+            {
+                this.sub.Visible = false;
+            }
+            else
+            {
+                this.sub.Visible = true;
+            }
+        }
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            BLL.AdminPub.cookie_session();
+            Response.End();
+            string str = this.Request.QueryString["id"];
+            string str2 = this.Request.Form["txtReturnId"];
+            if (!string.IsNullOrEmpty(str2))
+            {
+                str = str2;
+            }
+            if (((str == "1") || (str == "2")) || (((str == "3") || (str == "4")) || (str == "5")) || ((str == "6") || (str == "7")))
+            {
+                this.gametypeid = Convert.ToInt16(str);
+                switch (this.gametypeid)
+                {
+                    case 1:
+                        this.gametypeidname = "视讯";
+                        break;
+
+                    case 2:
+                        this.gametypeidname = "彩票";
+                        break;
+
+                    case 3:
+                        this.gametypeidname = "电子";
+                        break;
+
+                    case 4:
+                        this.gametypeidname = "体育";
+                        break;
+
+                    case 5:
+                        this.gametypeidname = "棋牌";
+                        break;
+
+                    case 6:
+                        this.gametypeidname = "捕鱼";
+                        break;
+
+                    case 7:
+                        this.gametypeidname = "六合彩";
+                        break;
+
+                    default:
+                        this.gametypeidname = "其他";
+                        break;
+                }
+                this.username = this.Request.Form["susername"];
+                this.start = this.Request.Form["starttime"];
+                this.end = this.Request.Form["endtime"];
+                if ((((this.start == null) || !(this.start != "")) || (this.end == null)) || (this.end == ""))
+                {
+                    this.end = this.start = DateTime.Now.AddDays(-1.0).ToString("yyyy-MM-dd");
+                }
+                this.BindData();
+            }
+            else
+            {
+                Response.End();
+            }
+        }
+        public void ReturnFlagID(string username)
+        {
+            string str = "";
+            for (int i = 0; i < this.dic["B"].Rows.Count; i++)
+            {
+                if (this.dic["B"].Rows[i]["UserName"].ToString() == username)
+                {
+                    str = str + this.dic["B"].Rows[i]["id"].ToString() + ",";
+                }
+            }
+            this.bll.UpdateGetApiDataFlag(str);
+        }
+    }
+}

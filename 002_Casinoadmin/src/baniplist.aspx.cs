@@ -1,0 +1,93 @@
+using BLL;
+using Google.Authenticator;
+using MODEL;
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+namespace Casino.admin
+{
+    public class baniplist : System.Web.UI.Page
+    {
+        Ban_ip ban_ip = new Ban_ip();
+        protected string msg;
+        protected HtmlForm form1;
+        protected Button btn_delete;
+        protected Button btn_edit;
+        protected Repeater rep;
+
+        protected void btn_delete_Click(object sender, EventArgs e)
+        {
+
+            string checkbox = Request.Form["checkedValue"];
+            if (string.IsNullOrEmpty(checkbox)) return;
+            string[] arr = checkbox.Split(',');
+            int iD = 0;
+            if (arr.Length == 0) return;
+            bool b = false;
+            for (int i = 0; i < arr.Length; i++)
+            {
+                if (int.TryParse(arr[i], out iD) && iD > 0)
+                {
+                    b = ban_ip.delone(iD);
+                }
+            }
+            if (!b)
+            {
+                msg = "删除失败";
+            }
+            else
+            {
+                this.msg = "删除成功";
+                GetList();
+            }
+        }
+
+        protected void btn_edit_Click(object sender, EventArgs e)
+        {
+            string ID = Request.Form["id_text"], ip = Request.Form["ip_text"];
+            int n;
+            if (string.IsNullOrEmpty(ip) || !int.TryParse(ID, out n)) return;
+            if (!ban_ip.editip(n, ip))
+            {
+                msg = "更新失败";
+            }
+            else
+            {
+                this.msg = "更新成功";
+                GetList();
+            }
+        }
+
+        private void GetList()
+        {
+            this.rep.DataSource = ban_ip.read_all();
+            rep.DataBind();
+        }
+        protected void Page_Load(object sender, System.EventArgs e)
+        {
+            BLL.AdminPub.cookie_session();
+            if (Request.QueryString["d"] == "delall")
+            {
+                if (!ban_ip.delall())
+                {
+                    msg = "删除失败";
+                }
+                else
+                {
+                    this.msg = "删除成功";
+                }
+            }
+            if (!IsPostBack)
+            {
+                GetList();
+            }
+        }
+
+
+
+
+    }
+}

@@ -1,0 +1,13 @@
+namespace MODEL
+{
+    /// <summary>
+    /// Reply shape whose Data can hold any object, so readers must cast it to the expected type.
+    /// </summary>
+    public class EbetApiResMsg : ResMsg
+    {
+        public string Messebete { get; set; }
+        public object Data { get; set; }
+
+
+    }
+}
