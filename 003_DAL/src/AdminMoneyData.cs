@@ -269,7 +269,7 @@ where moneystatus=1 and inputtime>=@today";
         /// </summary>
         /// <param name="m">id 单号 备注 User 类型</param>
         /// <returns></returns>
-        public bool UpdateUserMoneyBillNo(Moneydata m)
+        public bool UpdateUserMoneyBillNo(MODEL.Moneydata m)
         {
             // The id and moneytype must both match. A record whose type differs from m.Moneytype
             // is left unchanged, and the method then depends on how Execute_Data reports zero

@@ -145,7 +145,7 @@ namespace DAL
 				{
 					return null;
 				}
-				PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
+				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
 				dictionary = new Dictionary<string, object>
 				{
 					{
@@ -300,7 +300,7 @@ namespace DAL
 			if (dataTable != null && num > 0)
 			{
 				Dictionary<string, object> dictionary = new Dictionary<string, object>();
-				PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
+				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
 				dictionary.Add("page", pageObj);
 				// Online accounts sort first and then newest registrations. The row bounds come
 				// from int arithmetic, so only numbers are appended.
@@ -566,7 +566,7 @@ namespace DAL
 				// back to 0.
 				string text = ",isnull((select Count(*) from usertable where is_agent = 1 and(agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZDL',isnull((select Count(*) from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%'),0) as 'ZHY',isnull((select Sum(BetAmount) from getapidata where BetTime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120) and UserName in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZTZ', isnull((select Sum(ValidBetAmount) from getapidata where BetTime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120) and UserName in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZYXTZ',  isnull((select Sum(NetAmount) from getapidata where BetTime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120) and UserName in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZSY',isnull((select sum(moneynum) from moneydata where moneytype = 5 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120)and username in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0)  as 'ZYH',isnull((select sum(moneynum) from moneydata where moneytype = 7 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120)and username in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0)  as 'ZHB', isnull((select sum(moneynum) from moneydata where moneytype = 4 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120)and username in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0)  as 'ZFS', isnull((select sum(moneynum) from moneydata where moneytype =1  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%')),0)  as 'ZCK',   isnull((select sum(moneynum) from moneydata where moneytype =2 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120)and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%')),0)  as 'ZHK',   isnull((select sum(moneynum) from moneydata where moneytype =3 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%')),0)  as 'ZTK',   (select sum(moneynum) from moneydata where moneytype in (1,2,3)  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%'))  as 'ZLS'";
 				Dictionary<string, object> dictionary = new Dictionary<string, object>();
-				PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
+				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
 				dictionary.Add("page", pageObj);
 				string cmdText2 = "select *" + text + " from (select *,row_number() over(order by online DESC,logindatetime DESC) row from usertable where is_agent = 1  and agentid=@agentid and " + str + ") tab where tab.row>" + (nowpagenum - 1) * pagesize + " and tab.row<=" + nowpagenum * pagesize;
 				parameter = new SqlParameter[4]
@@ -635,7 +635,7 @@ namespace DAL
 			{
 				string text = " ,isnull((select sum(moneynum) from moneydata where moneytype =1  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username  =tab.username),0)  as 'ZCK',   isnull((select sum(moneynum) from moneydata where moneytype =2 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120)and username  =tab.username),0)  as 'ZHK',   isnull((select sum(moneynum) from moneydata where moneytype =3  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username =tab.username),0)  as 'ZTK',   isnull((select sum(moneynum) from moneydata where moneytype in (1,2,3)  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username =tab.username),0)  as 'ZLS'";
 				Dictionary<string, object> dictionary = new Dictionary<string, object>();
-				PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
+				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
 				dictionary.Add("page", pageObj);
 				string cmdText2 = "select *" + text + " from (select *,row_number() over(order by logindatetime DESC,online DESC) row from usertable where (agentid = @id or agentset like'%,'+ convert(nvarchar(50),@id) +',%') and " + str + ") tab where tab.row>" + (nowpagenum - 1) * pagesize + " and tab.row<=" + nowpagenum * pagesize;
 				parameter = new SqlParameter[4]

@@ -333,7 +333,7 @@ namespace DAL
             Dictionary<string, object> dic = new Dictionary<string, object>();
             // The page object is built from the joined count, so it stays consistent with the rows
             // returned below.
-            PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, rcount);
+            MODEL.PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, rcount);
             dic.Add("page", p);
             if (username == null || username == "")
             {
@@ -405,7 +405,7 @@ namespace DAL
                         Dictionary<string, object> dic = new Dictionary<string, object>();
                         // The total is the number of rows in the id list fetched above. Every
                         // matching id is loaded just to be counted.
-                        PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
+                        MODEL.PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
                         dic.Add("page", p);
                         sql = @"select * from (select UserName,BetAmount,NetAmount,GameType,BetTime,Game,row_number() over(order by bettime DESC) row from getapidata where username in (select username from usertable where agentid in(select id from usertable where username=@username) and agentid <> 0 ) and bettime between @start and @end) tab where tab.row>@pagestart and tab.row<=@pageend";
                         parm = new SqlParameter[]{
@@ -446,7 +446,7 @@ namespace DAL
                     if (dt != null)
                     {
                         Dictionary<string, object> dic = new Dictionary<string, object>();
-                        PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
+                        MODEL.PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
                         dic.Add("page", p);
                         sql = @"select * from (select UserName,BetAmount,NetAmount,GameType,BetTime,Game,row_number() over(order by bettime DESC) row from getapidata where username in (select username from usertable where agentid in(select id from usertable where username=@username) and agentid <> 0 ) and game=@game and bettime between @start and @end) tab where tab.row>@pagestart and tab.row<=@pageend";
                         parm = new SqlParameter[]{
@@ -488,7 +488,7 @@ namespace DAL
                     {
                         Dictionary<string, object> dic = new Dictionary<string, object>();
 
-                        PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
+                        MODEL.PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
                         dic.Add("page", p);
                         sql = @"select * from (select UserName,BetAmount,NetAmount,GameType,BetTime,Game,row_number() over(order by bettime DESC) row from getapidata where username=@username and bettime between @start and @end) tab where tab.row>@pagestart and tab.row<=@pageend";
                         parm = new SqlParameter[]{
@@ -527,7 +527,7 @@ namespace DAL
                         Dictionary<string, object> dic = new Dictionary<string, object>();
 
 
-                        PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
+                        MODEL.PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
                         dic.Add("page", p);
                         sql = @"select * from (select UserName,BetAmount,NetAmount,GameType,BetTime,Game,row_number() over(order by bettime DESC) row from getapidata where username=@user and game=@game and bettime between @start and @end) tab where tab.row>@pagestart and tab.row<=@pageend";
                         parm = new SqlParameter[]{
@@ -588,7 +588,7 @@ namespace DAL
             if (dt != null)
             {
                 Dictionary<string, object> dic = new Dictionary<string, object>();
-                PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
+                MODEL.PageObj p = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
                 dic.Add("page", p);
 
 

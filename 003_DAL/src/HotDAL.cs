@@ -64,7 +64,7 @@ namespace DAL
             if (dta != null && count > 0)
             {
                 Dictionary<string, object> dic = new Dictionary<string, object>();
-                PageObj page = new PageObj().Get_Page_Num(pagesize, nowpagenum, count);
+                MODEL.PageObj page = new PageObj().Get_Page_Num(pagesize, nowpagenum, count);
                 dic.Add("page", page);
                 // Row numbers start at 1, so page n covers rows (n-1)*size+1 through n*size. For
                 // example, size 10 and page 3 gives rows 21 to 30.
@@ -292,7 +292,7 @@ namespace DAL
             if (dta != null && count > 0)
             {
                 Dictionary<string, object> dic = new Dictionary<string, object>();
-                PageObj page = new PageObj().Get_Page_Num(pagesize, nowpagenum, count);
+                MODEL.PageObj page = new PageObj().Get_Page_Num(pagesize, nowpagenum, count);
                 dic.Add("page", page);
                 // Same paging window as GetHotList, ordered by id.
                 string sql1 = "select * from (select row_number()over(order by id)row,* from hottype " + where + ")tab where tab.row>@pagestart and tab.row<=@pageend";

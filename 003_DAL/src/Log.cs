@@ -74,7 +74,7 @@ namespace DAL
 
             // The count query and the page query each have four variants that must keep the same
             // WHERE conditions, or the page totals will not match the rows returned.
-            MODEL.PageObj po = new MODEL.PageObj().Get_Page_Num(pagesize, nowpagenum, zshu);
+            MODEL.PageObj po = new PageObj().Get_Page_Num(pagesize, nowpagenum, zshu);
             result.Add("page", po);
 
             DataTable dt;

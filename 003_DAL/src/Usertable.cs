@@ -553,10 +553,10 @@ namespace DAL
 
             switch (jj)
             {
-                case MODEL.Usertable.Money_Jia_Jian.Get:
+                case MODEL.Usertable.Money_Jia_Jian.减:
                     sql += "-";
                     break;
-                case MODEL.Usertable.Money_Jia_Jian.Set:
+                case MODEL.Usertable.Money_Jia_Jian.加:
                     sql += "+";
                     break;
                 default:
@@ -583,10 +583,10 @@ namespace DAL
 
             switch (jj)
             {
-                case MODEL.Usertable.Money_Jia_Jian.Get:
+                case MODEL.Usertable.Money_Jia_Jian.减:
                     sql += "-";
                     break;
-                case MODEL.Usertable.Money_Jia_Jian.Set:
+                case MODEL.Usertable.Money_Jia_Jian.加:
                     sql += "+";
                     break;
                 default:
@@ -610,10 +610,10 @@ namespace DAL
 
             switch (jj)
             {
-                case MODEL.Usertable.Money_Jia_Jian.Get:
+                case MODEL.Usertable.Money_Jia_Jian.减:
                     sql += "-";
                     break;
-                case MODEL.Usertable.Money_Jia_Jian.Set:
+                case MODEL.Usertable.Money_Jia_Jian.加:
                     sql += "+";
                     break;
                 default:

@@ -13,13 +13,13 @@ namespace DAL
         {
             try
             {
-                Log.add_log("锁1："+monthstart + "|" + monthend + "|"+weekstart + "|"+weekend + "|"+daystart + "|"+dayend , MODEL.Log.LogType.一般记录);
+                Log.add_log("锁1："+monthstart + "|" + monthend + "|"+weekstart + "|"+weekend + "|"+daystart + "|"+dayend , MODEL.Log.LogType.后台手动操作);
                 string sql = "exec proc_get_gameTZ '" + monthstart + "','" + monthend + "','" + weekstart + "','" + weekend + "','" + daystart + "','" + dayend + "' ";
                 return Helper.GetDataTable(sql, 60);
             }
             catch(Exception ex)
             {
-                Log.add_log("锁2："+ex.Message, MODEL.Log.LogType.一般记录);
+                Log.add_log("锁2："+ex.Message, MODEL.Log.LogType.后台手动操作);
                 return null;
             }
         }
