@@ -78,7 +78,7 @@ namespace BLL
                    Billno = billNo,
                    Beizhu = beizhu,
                };
-               new BLL.Moneydata().add_data(m, MODEL.Moneydata.MoneyType.Gift);            //新增活动账变记录
+               new BLL.Moneydata().add_data(m, MODEL.Moneydata.MoneyType.优惠活动);            //新增活动账变记录
                new BLL.Moneydata().update_bill_status(billNo);           //更新账变表
                new ApplicationHotDAL().UpdateUserMoney(m.Username, m.Moneynum);  //账变后更新会员额度表
            }
@@ -141,7 +141,7 @@ namespace BLL
              
                m.Billno = billNo;
                m.Beizhu = beizhu;
-               new BLL.Moneydata().add_data(m, MODEL.Moneydata.MoneyType.Gift);            //新增活动账变记录
+               new BLL.Moneydata().add_data(m, MODEL.Moneydata.MoneyType.优惠活动);            //新增活动账变记录
                if (!flag)
                    new Moneydata().update_bill_statusFail(billNo);//更新账变表
                else

@@ -34,7 +34,7 @@ namespace BLL
         private static string urlRecord = "/v1/user/record";
         private static string ApiBetUrl = "ApiBetUrl";
 
-        private static string desKey = "";
+        private static string desKey = secretKey;
 
         private static object thisLock = new object();
 
@@ -813,14 +813,14 @@ namespace BLL
                         crb.AddRecord(crm);
                         strErr = string.Format("系统转出【{0}】用户【{1}】至本地钱包成功",
                             userName, balance);
-                        Log.add_log(strErr, MODEL.Log.LogType.系统操作日志);
+                        Log.add_log(strErr, MODEL.Log.LogType.后台财务相关);
                     }
                     else
                     {
                         crb.AddRecord(crm);
                         strErr = string.Format("系统转出【{0}】用户【{1}】至本地钱包成功，但加款失败",
                             userName, balance);
-                        Log.add_log(strErr, MODEL.Log.LogType.系统操作日志);
+                        Log.add_log(strErr, MODEL.Log.LogType.后台财务相关);
                     }
                 }
             }

@@ -17,7 +17,7 @@ namespace BLL
         /// <param name="wherestr"></param>
         /// <param name="spm"></param>
         /// <returns></returns>
-        public List<MODEL.cutproportion> SelectAllWhere(string wherestr, SqlParameter[] spm)
+        public List<MODEL.cutproportion> SelectAllWhere(string wherestr, params SqlParameter[] spm)
         {
             DataTable dt = new DAL.CutProportionDal().SelectAllWhere(wherestr, spm);
             return TableToList(dt);

@@ -9,7 +9,7 @@ namespace BLL
 {
     public class JurisRoleInfoBll
     {
-        public List<JurisRoleInfo> GetJurisRole(string where, SqlParameter[] spm)
+        public List<JurisRoleInfo> GetJurisRole(string where, params SqlParameter[] spm)
         {
             DataTable dt = new JurisRoleInfoDal().GetJurisRole(where, spm);
             List<JurisRoleInfo> ls = new List<JurisRoleInfo>();
@@ -24,7 +24,7 @@ namespace BLL
             }
             return list;
         }
-        public List<JurisPageInfo> GetJurisPage(string where, SqlParameter[] spm)
+        public List<JurisPageInfo> GetJurisPage(string where, params SqlParameter[] spm)
         {
             DataTable dt = new JurisRoleInfoDal().GetJurisPage(where, spm);
             List<JurisPageInfo> ls = new List<JurisPageInfo>();
@@ -74,7 +74,7 @@ namespace BLL
         {
             return new JurisRoleInfoDal().UpRoleBtn(btns, roleid);
         }
-        public List<PagebtnInfo> GetPageBtn(string where, SqlParameter[] spm)
+        public List<PagebtnInfo> GetPageBtn(string where, params SqlParameter[] spm)
         {
             DataTable dt = new JurisRoleInfoDal().GetPageBtn(where, spm);
             List<PagebtnInfo> list = new List<PagebtnInfo>();

@@ -17,7 +17,7 @@ namespace BLL
             return dal.PayInfo(payName);
         }
 
-        public List<paybankinfo> SelectAll(string wherestr, SqlParameter[] spm)
+        public List<paybankinfo> SelectAll(string wherestr, params SqlParameter[] spm)
         {
             DataTable dt = dal.SelectAll(wherestr, spm);
             return DataTableToList(dt);

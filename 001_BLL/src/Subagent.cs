@@ -8,7 +8,7 @@ namespace BLL
         public bool add_subagent(MODEL.Subagent s)
         {
             s.Description = new Pub().Repstr(s.Description);
-            return new DAL.Subagent().add_subagent(s);
+            return new DAL.AdminSubAgent().add_subagent(s);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace BLL
 {
     public class lowercutproportionBll
     {
-        public List<lowercutproportion> GetAllWhere(string where, SqlParameter[] spm)
+        public List<lowercutproportion> GetAllWhere(string where, params SqlParameter[] spm)
         {
             DataTable dt = new lowercutproportionDal().GetAllWhere(where, spm);
             return TableToList(dt);

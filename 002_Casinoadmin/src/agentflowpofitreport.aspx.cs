@@ -237,7 +237,7 @@ namespace Casino.admin
                     MODEL.cutproportion model = BLL.AdminUserTable.UserCutproportion((agentcut.agentgradeid == 0 ? "" : agentcut.agentgradeid.ToString()));//获取占成数据
                     if (model == null)
                     {
-                        model = new cutproportion() { fstype = 2, fs_game = 0, fs_chess = 0, fs_fish = 0, fs_live = 0, fs_lottery = 0, fs_sixlottery = 0, fs_sport = 0 };
+                        model = new MODEL.cutproportion() { fstype = 2, fs_game = 0, fs_chess = 0, fs_fish = 0, fs_live = 0, fs_lottery = 0, fs_sixlottery = 0, fs_sport = 0 };
                     }
                     decimal zrfs = (model.fstype == 2 ? zrtje : zrz) * model.fs_live;
                     decimal dzfs = (model.fstype == 2 ? dztje : dzz) * model.fs_game;

@@ -18,7 +18,7 @@ namespace Casino.admin
     /// </summary>
     public class allagentapireturnmoney : System.Web.UI.Page
     {
-        private GetApiData bll = new GetApiData();
+        private BLL.GetApiData bll = new BLL.GetApiData();
 
         protected string username;
         protected string start;
@@ -26,7 +26,7 @@ namespace Casino.admin
         protected string msg;
         protected int sum;
         protected List<fsList> li;
-        protected List<cutproportion> li1;
+        protected List<MODEL.cutproportion> li1;
         protected void btn_reutrn_Click(object sender, EventArgs e)
         {
             if (IsPostBack)
@@ -53,37 +53,37 @@ namespace Casino.admin
                             fsList c = li.FirstOrDefault(u => u.username == uname);
                             if (c != null)
                             {
-                                cutproportion cf = c.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == c.ptgradeid) : li1.FirstOrDefault(u => u.Is_default);
+                                MODEL.cutproportion cf = c.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == c.ptgradeid) : li1.FirstOrDefault(u => u.Is_default);
                                 if (cf != null)
                                 {
                                     int fsval = Convert.ToInt32(c.zrvalisum * cf.fs_live + c.dzvalisum * cf.fs_game + c.tyvalisum * cf.fs_sport + c.byvalisum * cf.fs_fish + c.qpvalisum * cf.fs_chess + c.cpvalisum * cf.fs_lottery + c.lhcvalisum * cf.fs_sixlottery);
 
                                     if (fsval > 0)
                                     {
-                                        if (ubll.update_user_money(uname, fsval, MODEL.Usertable.Money_Jia_Jian.jia))
+                                        if (ubll.update_user_money(uname, fsval, MODEL.Usertable.Money_Jia_Jian.加))
                                         {
-                                            GetApiData abll = new GetApiData();
+                                            BLL.GetApiData abll = new BLL.GetApiData();
 
                                             if (abll.UpdateFsDataStatus1(start, end, uname))
                                             {
-                                                BLL.Log.add_log(string.Format("管理员【{0}】操作代理【{1}】返水{2}", Session["admin"], uname, fsval), MODEL.Log.LogType.returnwater);
+                                                BLL.Log.add_log(string.Format("管理员【{0}】操作代理【{1}】返水{2}", Session["admin"], uname, fsval), MODEL.Log.LogType.后台财务相关);
                                                 model.Moneynum = fsval;
                                                 model.Billno = uname + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                                                 model.Username = uname;
                                                 model.Beizhu = string.Format("{0}-{1}", start, end);
-                                                mbll.add_data(model, MODEL.Moneydata.MoneyType.fanshui_Hy);
+                                                mbll.add_data(model, MODEL.Moneydata.MoneyType.游戏返水);
                                                 mbll.update_bill_status(model.Billno);
                                                 success++;
                                             }
                                             else
                                             {
-                                                ubll.update_user_money(uname, fsval, MODEL.Usertable.Money_Jia_Jian.jian);
-                                                BLL.Log.add_log(string.Format("管理员【{0}】操作代理【{1}】返水{2},失败，修改反水记录失败", Session["admin"], uname, fsval), MODEL.Log.LogType.returnwater);
+                                                ubll.update_user_money(uname, fsval, MODEL.Usertable.Money_Jia_Jian.减);
+                                                BLL.Log.add_log(string.Format("管理员【{0}】操作代理【{1}】返水{2},失败，修改反水记录失败", Session["admin"], uname, fsval), MODEL.Log.LogType.后台财务相关);
                                             }
                                         }
                                         else
                                         {
-                                            BLL.Log.add_log(string.Format("管理员【{0}】操作代理【{1}】返水{2},失败，加钱失败", Session["admin"], uname, fsval), MODEL.Log.LogType.returnwater);
+                                            BLL.Log.add_log(string.Format("管理员【{0}】操作代理【{1}】返水{2},失败，加钱失败", Session["admin"], uname, fsval), MODEL.Log.LogType.后台财务相关);
                                         }
                                     }
                                 }
@@ -132,7 +132,7 @@ namespace Casino.admin
                 DataTable dt = !string.IsNullOrWhiteSpace(username) ? new BLL.Usertable().GetAgentOrHy(username) == 1 ? bll.SelectfsAll(start, end, username, 0, "agent") : null : bll.SelectfsAll(start, end, username, 0, "agent");
 
                 li1 = new CutProportionBll().SelectAllWhere("usertype=1");
-                li1 = li1 == null ? new List<cutproportion>() : li1;
+                li1 = li1 == null ? new List<MODEL.cutproportion>() : li1;
 
                 li = DTToList(dt);
             }
@@ -170,7 +170,7 @@ namespace Casino.admin
         /// </summary>
         public string Comfs(fsList ui)
         {
-            cutproportion cf = ui.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == ui.ptgradeid) : li1.FirstOrDefault(u => u.Is_default);
+            MODEL.cutproportion cf = ui.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == ui.ptgradeid) : li1.FirstOrDefault(u => u.Is_default);
 
             if (cf == null)
             {

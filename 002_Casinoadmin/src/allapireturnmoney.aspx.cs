@@ -21,7 +21,7 @@ namespace Casino.admin
         protected int sum;
         BLL.GetApiData bll = new BLL.GetApiData();
         protected List<fsList> li;
-        protected List<cutproportion> li1;
+        protected List<MODEL.cutproportion> li1;
         protected void btn_reutrn_Click(object sender, EventArgs e)
         {
             if (this.IsPostBack)
@@ -47,26 +47,26 @@ namespace Casino.admin
                             fsList fd = li.FirstOrDefault(u => u.username == name);
                             if (fd != null)
                             {
-                                cutproportion cu = fd.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == fd.ptgradeid) : li1.FirstOrDefault(u => u.Is_default == true);
+                                MODEL.cutproportion cu = fd.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == fd.ptgradeid) : li1.FirstOrDefault(u => u.Is_default == true);
 
                                 if (cu != null)
                                 {
                                     int mon = Convert.ToInt32(fd.zrvalisum * cu.fs_live + fd.dzvalisum * cu.fs_game + fd.tyvalisum * cu.fs_sport + fd.byvalisum * cu.fs_fish + fd.qpvalisum * cu.fs_chess + fd.cpvalisum * cu.fs_lottery + fd.lhcvalisum * cu.fs_sixlottery);
                                     if (mon > 0)
                                     {
-                                        if (user.update_user_money(name, (float)mon, MODEL.Usertable.Money_Jia_Jian.jia))
+                                        if (user.update_user_money(name, (float)mon, MODEL.Usertable.Money_Jia_Jian.加))
                                         {
                                             BLL.GetApiData gad = new BLL.GetApiData();
                                             
                                             if (gad.UpdateFsDataStatus1(start, end, name))
                                             {
-                                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2}", new object[] { Session["admin"], name, mon }), MODEL.Log.LogType.返水);
+                                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2}", new object[] { Session["admin"], name, mon }), MODEL.Log.LogType.后台财务相关);
                                                 model.Moneynum = mon;
                                                 DateTime now = DateTime.Now;
                                                 model.Billno = name + "_" + now.ToString("yyyyMMddHHmmss").ToString();
                                                 model.Username = name;
                                                 model.Beizhu = string.Format("{0}至{1}", start, end);
-                                                md.add_data(model, MODEL.Moneydata.MoneyType.返水);
+                                                md.add_data(model, MODEL.Moneydata.MoneyType.游戏返水);
 
                                                 md.update_bill_status(model.Billno);
 
@@ -74,13 +74,13 @@ namespace Casino.admin
                                             }
                                             else
                                             {
-                                                user.update_user_money(name, (float)mon, MODEL.Usertable.Money_Jia_Jian.jian);
-                                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2},失败，修改反水记录失败", new object[] { Session["admin"], name, mon }), MODEL.Log.LogType.返水);
+                                                user.update_user_money(name, (float)mon, MODEL.Usertable.Money_Jia_Jian.减);
+                                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2},失败，修改反水记录失败", new object[] { Session["admin"], name, mon }), MODEL.Log.LogType.后台财务相关);
                                             }
                                         }
                                         else
                                         {
-                                            BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2},失败，加钱失败", new object[] { Session["admin"], name, mon }), MODEL.Log.LogType.返水);
+                                            BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2},失败，加钱失败", new object[] { Session["admin"], name, mon }), MODEL.Log.LogType.后台财务相关);
                                         }
                                     }
                                 }
@@ -150,7 +150,7 @@ namespace Casino.admin
 
             li1 = new BLL.CutProportionBll().SelectAllWhere("usertype=1", new SqlParameter[0]);
 
-            li1 = li1 == null ? new List<cutproportion>() : li1;
+            li1 = li1 == null ? new List<MODEL.cutproportion>() : li1;
 
             li = DTToList(dt);
         }
@@ -186,7 +186,7 @@ namespace Casino.admin
         /// <returns></returns>
         public string Comfs(fsList ui)
         {
-            cutproportion cu = ui.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == ui.ptgradeid) : li1.FirstOrDefault(u => u.Is_default == true);
+            MODEL.cutproportion cu = ui.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == ui.ptgradeid) : li1.FirstOrDefault(u => u.Is_default == true);
             string str = "";
             if (cu == null)
             {

@@ -44,7 +44,7 @@ namespace Casino.admin
                     short type = Convert.ToInt16(Returncheckbox[2]);
                     if (moneyd > 0)
                     {
-                        bllUser.update_user_money(_username, moneyd, MODEL.Usertable.Money_Jia_Jian.jia);
+                        bllUser.update_user_money(_username, moneyd, MODEL.Usertable.Money_Jia_Jian.加);
                         bll.UpdateFsDataStatus(start, end, _username, type);
 
                         modelm.Moneynum = moneyd;
@@ -53,10 +53,10 @@ namespace Casino.admin
                         string _start = Convert.ToDateTime(start).ToString("yyyy.M.d");
                         string _end = Convert.ToDateTime(end).ToString("yyyy.M.d");
                         modelm.Beizhu = string.Format("{0}-{1}", _start, _end);
-                        bllm.add_data(modelm, MODEL.Moneydata.MoneyType.体育返水);
+                        bllm.add_data(modelm, MODEL.Moneydata.MoneyType.游戏返水);
                         bllm.update_bill_status(modelm.Billno);
                         BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】{2}返水{3}", Session["admin"], _username,
-                            (MODEL.GetApiData.GameBigName) type, moneyd), MODEL.Log.LogType.返水操作);
+                            (MODEL.GetApiData.GameBigName) type, moneyd), MODEL.Log.LogType.后台财务相关);
                         msg = "返水成功！";
                         ReturnFlagID(_username, type.ToString());
                     }

@@ -1,5 +1,4 @@
 using BLL;
-using Google.Authenticator;
 using MODEL;
 using System;
 using System.Web;
@@ -11,7 +10,7 @@ namespace Casino.admin
 {
     public class baniplist : System.Web.UI.Page
     {
-        Ban_ip ban_ip = new Ban_ip();
+        BLL.Ban_ip ban_ip = new BLL.Ban_ip();
         protected string msg;
         protected HtmlForm form1;
         protected Button btn_delete;

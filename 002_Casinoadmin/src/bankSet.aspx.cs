@@ -89,14 +89,14 @@ namespace Casino.admin
                 if (bankinfo.Update(model) == false)
                 {
                     BLL.Log.add_log(string.Format("管理员【{0}】{1}，ID：{2}！操作失败，原因：未知", Session["admin"],
-                        log_caption, log_info), MODEL.Log.LogType.账户设置);
+                        log_caption, log_info), MODEL.Log.LogType.后台财务相关);
                     msg = "操作失败！";
                 }
                 else
                 {
                     msg = "操作成功！";
                     BLL.Log.add_log(string.Format("管理员【{0}】{1}，ID：{2}！操作成功", Session["admin"],
-                        log_caption, log_info), MODEL.Log.LogType.账户设置);
+                        log_caption, log_info), MODEL.Log.LogType.后台财务相关);
                     GetList("");
                 }
             }
@@ -106,7 +106,7 @@ namespace Casino.admin
                 if (bankinfo.Insert(model) == false)
                 {
                     BLL.Log.add_log(string.Format("管理员【{0}】{1}，ID：{2}！操作失败，原因：未知", Session["admin"],
-                        log_caption, log_info), MODEL.Log.LogType.账户设置);
+                        log_caption, log_info), MODEL.Log.LogType.后台财务相关);
                     msg = "操作失败！";
                 }
                 else
@@ -114,7 +114,7 @@ namespace Casino.admin
                     msg = "操作成功！";
                     BLL.Log.add_log(string.Format("管理员【{0}】{1}，ID：{2}！操作成功", Session["admin"], log_caption,
                             log_info),
-                        MODEL.Log.LogType.账户设置);
+                        MODEL.Log.LogType.后台财务相关);
                     GetList("");
                 }
             }
@@ -169,14 +169,14 @@ namespace Casino.admin
                     if (bankinfo.UpdateStatus(checkbox, make) == false)
                     {
                         BLL.Log.add_log(string.Format("管理员【{0}】{1}，ID：{2}！操作失败，原因：未知", Session["admin"],
-                            log_caption, checkbox), MODEL.Log.LogType.账户设置);
+                            log_caption, checkbox), MODEL.Log.LogType.后台财务相关);
                         msg = "操作失败！";
                     }
                     else
                     {
                         msg = "操作成功！";
                         BLL.Log.add_log(string.Format("管理员【{0}】{1}，ID：{2}！操作成功", Session["admin"],
-                            log_caption, checkbox), MODEL.Log.LogType.账户设置);
+                            log_caption, checkbox), MODEL.Log.LogType.后台财务相关);
                     }
                 }
                 else
@@ -184,14 +184,14 @@ namespace Casino.admin
                     if (bankinfo.Delete(checkbox) == false)
                     {
                         BLL.Log.add_log(string.Format("管理员【{0}】{1}，ID：{2}！操作失败，原因：未知", Session["admin"],
-                            log_caption, checkbox), MODEL.Log.LogType.账户设置);
+                            log_caption, checkbox), MODEL.Log.LogType.后台财务相关);
                         msg = "操作失败！";
                     }
                     else
                     {
                         msg = "操作成功！";
                         BLL.Log.add_log(string.Format("管理员【{0}】{1}，ID：{2}！操作成功", Session["admin"],
-                            log_caption, checkbox), MODEL.Log.LogType.账户设置);
+                            log_caption, checkbox), MODEL.Log.LogType.后台财务相关);
                     }
                 }
             }

@@ -47,12 +47,12 @@ namespace Casino.admin
             }
             try
             {
-                BLL.Log.add_log(string.Format("手动获取全部平台游戏记录开始时间{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), MODEL.Log.LogType.手动获取游戏记录);
+                BLL.Log.add_log(string.Format("手动获取全部平台游戏记录开始时间{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), MODEL.Log.LogType.后台真人相关);
                 message = dataCollection(this.start, this.end);
             }
             catch (Exception ex)
             {
-                BLL.Log.add_log(string.Format("手动获取全部平台游戏记录发生异常{0}", ex), MODEL.Log.LogType.手动获取游戏记录);
+                BLL.Log.add_log(string.Format("手动获取全部平台游戏记录发生异常{0}", ex), MODEL.Log.LogType.后台真人相关);
             }
         }
         //获取数据并添加到数据库
@@ -69,7 +69,7 @@ namespace Casino.admin
                     JArray boingJA = JArray.Parse(boing["Data"].ToString(Newtonsoft.Json.Formatting.None));
                     if (boingJA.Count > 0)
                     {
-                        BLL.Log.add_log(string.Format("成功获取全部平台游戏记录，共计{0}条", boingJA.Count), MODEL.Log.LogType.平台游戏记录获取成功);
+                        BLL.Log.add_log(string.Format("成功获取全部平台游戏记录，共计{0}条", boingJA.Count), MODEL.Log.LogType.后台真人相关);
                         back = Insert(boingJA);
                     }
                 }
@@ -134,7 +134,7 @@ namespace Casino.admin
 
                 foreach (MODEL.GetApiData g in li)
                 {
-                    BLL.GetApiData.AddData(g, MODEL.GetApiData.GameBigName.其他);
+                    BLL.GetApiData.AddData(g, MODEL.GetApiData.GameBigName.所有游戏);
 
                 }
                 DateTime dt2 = DateTime.Now;

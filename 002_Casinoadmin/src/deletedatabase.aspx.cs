@@ -45,7 +45,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("all", "");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理全部数据", log_);
             }
             else
@@ -60,7 +60,7 @@ namespace Casino.admin
                 // v1 purges by the saved day count. v1all passes -1 to the same delete call to
                 // clear the whole table.
                 msg = ExecDataDelete("v1", "applicationhot");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val1"].ToString() + "天，活动申请表", log_);
             }
             else
@@ -73,7 +73,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v1all", "applicationhot");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，活动申请表", log_);
             }
             else
@@ -86,7 +86,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v2", "getapidata");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val2"].ToString() + "天，投注记录表", log_);
             }
             else
@@ -99,7 +99,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v2all", "getapidata");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，投注记录表", log_);
             }
             else
@@ -112,7 +112,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v3", "log");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val3"].ToString() + "天，日志记录表", log_);
             }
             else
@@ -125,7 +125,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v3all", "log");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，日志记录表", log_);
             }
             else
@@ -138,7 +138,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v4", "moneydata");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val4"].ToString() + "天，财务记录表", log_);
             }
             else
@@ -151,7 +151,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v4all", "moneydata");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，财务记录表", log_);
             }
             else
@@ -164,7 +164,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v5", "subagent");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val5"].ToString() + "天，代理申请表", log_);
             }
             else
@@ -177,7 +177,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v5all", "subagent");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，代理申请表", log_);
             }
             else
@@ -190,7 +190,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v6", "usertable");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val6"].ToString() + "天，会员信息表", log_);
             }
             else
@@ -203,7 +203,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v6all", "usertable");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
                 BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，会员信息表", log_);
             }
             else
@@ -381,7 +381,7 @@ namespace Casino.admin
             dataBaseDelete = new DataBaseDelete();
             // The settings are written before any delete runs and before the log entry is made.
             dataBaseDelete.Update(id, v1, v2, v3, v4, v5, v6);
-            MODEL.Log.LogType log_ = MODEL.Log.LogType.ManageLog;
+            MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
             BLL.Log.add_log("管理员【" + Session["admin"] + "】更新数据清理,活动申请表:" + v1 + "，投注记录表:" + v2 + "，日志记录表:" + v3 + "，资金流水表:" + v4 + "，代理申请表:" + v5 + "，会员信息表:" + v6, log_);
             return id;
         }

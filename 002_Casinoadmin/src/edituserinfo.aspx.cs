@@ -168,7 +168,7 @@ namespace Casino.admin
                         }
                     }
                     //获取会员收款账号
-                    GetMoneyAccount bll = new GetMoneyAccount();
+                    BLL.GetMoneyAccount bll = new BLL.GetMoneyAccount();
                     dtaccount = bll.GetAccount(uid);//查找会员存在收款账号
                     // Without stored accounts, three blank rows are built with types 1, 2 and 3,
                     // so the page always lists all three payout kinds.
@@ -260,13 +260,13 @@ namespace Casino.admin
 
                         if (!new AdminUserTable().UpdateUserInfo(u))
                         {
-                            MODEL.Log.LogType log_1 = MODEL.Log.LogType.InfoEdit;
+                            MODEL.Log.LogType log_1 = MODEL.Log.LogType.后台操作会员;
                             BLL.Log.add_log("管理员【" + Session["admin"] + "】修改会员【" + u.Username + "】个人资料失败！原因：未知", log_1);
                             msg = "修改失败！";
                         }
                         else
                         {
-                            MODEL.Log.LogType log_2 = MODEL.Log.LogType.InfoEdit;
+                            MODEL.Log.LogType log_2 = MODEL.Log.LogType.后台操作会员;
                             BLL.Log.add_log("管理员【" + Session["admin"] + "】修改了会员【" + u.Username + "】个人资料！", log_2);
                             msg = "修改成功！";
                         }

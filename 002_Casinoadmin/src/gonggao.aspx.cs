@@ -1,4 +1,3 @@
-using MODEL;
 using BLL;
 using System;
 using BLL;

@@ -126,13 +126,13 @@ namespace Casino.admin
                     // checked boxes arrive as one list.
                     if (!hotBLL.UpdateHotStatus(ischk, status))
                     {
-                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + str + "，ID：" + ischk + "！操作失败，原因：未知", MODEL.Log.LogType.InfoEdit);
+                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + str + "，ID：" + ischk + "！操作失败，原因：未知", MODEL.Log.LogType.后台手动操作);
                         msg = "操作失败！";
                     }
                     else
                     {
                         msg = "操作成功！";
-                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + str + "，ID：" + ischk + "！操作成功", MODEL.Log.LogType.InfoEdit);
+                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + str + "，ID：" + ischk + "！操作成功", MODEL.Log.LogType.后台手动操作);
                     }
                 }
             }

@@ -10,6 +10,7 @@ using System.Web.UI.WebControls;
 using System.Drawing;
 using System.Configuration;
 using System.IO;
+using ResultUpload = Casino.admin.indexhot.ResultUpload;
 
 namespace Casino.admin
 {

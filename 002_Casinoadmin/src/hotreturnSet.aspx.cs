@@ -139,13 +139,13 @@ namespace Casino.admin
                     //执行删除类型操作指令
                     if (!this.blla.DeleteHotType(checkbox))
                     {
-                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + checkbox + "！操作失败，原因：未知", MODEL.Log.LogType.Other);
+                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + checkbox + "！操作失败，原因：未知", MODEL.Log.LogType.后台手动操作);
                         msg = "操作失败！";
                     }
                     else
                     {
                         msg = "操作成功！";
-                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + checkbox + "！操作成功", MODEL.Log.LogType.Other);
+                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + checkbox + "！操作成功", MODEL.Log.LogType.后台手动操作);
                     }
                 }
             }

@@ -39,13 +39,13 @@ namespace Casino.admin
                         tip = "活动类型更新";
                         if (!_hotBLL.UpdateHotType(model))
                         {
-                            BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + id + "！操作失败，原因：未知", MODEL.Log.LogType.Other);
+                            BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + id + "！操作失败，原因：未知", MODEL.Log.LogType.后台手动操作);
                             this.msg = "操作失败！";
                         }
                         else
                         {
                             this.msg = "操作成功！";
-                            BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + id + "！操作成功", MODEL.Log.LogType.Other);
+                            BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + id + "！操作成功", MODEL.Log.LogType.后台手动操作);
                             BindAll("");//跟新成功，刷新整个页面
                         }
                     }
@@ -54,13 +54,13 @@ namespace Casino.admin
                         tip = "活动类型新增";
                         if (!_hotBLL.InsertHotType(model))
                         {
-                            BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + id + "！操作失败，原因：未知", MODEL.Log.LogType.Other);
+                            BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + id + "！操作失败，原因：未知", MODEL.Log.LogType.后台手动操作);
                             this.msg = "操作失败！";
                         }
                         else
                         {
                             this.msg = "操作成功！";
-                            BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + id + "！操作成功", MODEL.Log.LogType.Other);
+                            BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + id + "！操作成功", MODEL.Log.LogType.后台手动操作);
                             BindAll("");//跟新成功，刷新整个页面
                         }
                     }
@@ -113,13 +113,13 @@ namespace Casino.admin
                     //执行删除类型操作指令
                     if (!this._hotBLL.DeleteHotType(checkbox))
                     {
-                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + checkbox + "！操作失败，原因：未知", MODEL.Log.LogType.Other);
+                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + checkbox + "！操作失败，原因：未知", MODEL.Log.LogType.后台手动操作);
                         this.msg = "操作失败！";
                     }
                     else
                     {
                         this.msg = "操作成功！";
-                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + checkbox + "！操作成功", MODEL.Log.LogType.Other);
+                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + tip + "，ID：" + checkbox + "！操作成功", MODEL.Log.LogType.后台手动操作);
                     }
                 }
             }

@@ -22,7 +22,7 @@ namespace Casino.admin
             {
                 BLL.ReturnMoneyBLL moneyBll = new BLL.ReturnMoneyBLL();
                 moneyBll.Delete(delIdInt);
-                BLL.Log.add_log(string.Format("管理员【{0}】操作返利设置，删除了ID{1}", Session["admin"],delIdInt), MODEL.Log.LogType.CaoZuoJv);
+                BLL.Log.add_log(string.Format("管理员【{0}】操作返利设置，删除了ID{1}", Session["admin"],delIdInt), MODEL.Log.LogType.后台手动操作);
             }
             if (string.IsNullOrEmpty(typeid))
             {
@@ -87,7 +87,7 @@ namespace Casino.admin
             {
                 BLL.ReturnMoneyBLL moneyBll = new BLL.ReturnMoneyBLL();
                 moneyBll.Update(model);
-                BLL.Log.add_log(string.Format("管理员【{0}】操作返利设置，更新了ID{1}的参数值，成功", Session["admin"],model.Id), MODEL.Log.LogType.CaoZuoJv);
+                BLL.Log.add_log(string.Format("管理员【{0}】操作返利设置，更新了ID{1}的参数值，成功", Session["admin"],model.Id), MODEL.Log.LogType.后台手动操作);
                 msg = "提交成功";
                 GetRepData();
             }
@@ -95,7 +95,7 @@ namespace Casino.admin
             {
                 BLL.ReturnMoneyBLL moneyBll = new BLL.ReturnMoneyBLL();
                 moneyBll.Insert(model);
-                BLL.Log.add_log(string.Format("管理员【{0}】操作返利设置，新增了一列参数，成功", Session["admin"]), MODEL.Log.LogType.CaoZuoJv);
+                BLL.Log.add_log(string.Format("管理员【{0}】操作返利设置，新增了一列参数，成功", Session["admin"]), MODEL.Log.LogType.后台手动操作);
                 msg = "提交成功";
                 GetRepData();
             }

@@ -82,10 +82,10 @@ namespace Casino.admin
                                 //加款
                                 BLL.Moneydata bll_moneydata = new BLL.Moneydata();
                                 MODEL.Moneydata md = new MODEL.Moneydata() { Beizhu = beizhu, Billno = string.Format("{0}_{1}", username, DateTime.Now.ToString("yyyyMMddHHmmss")), Moneynum = Convert.ToInt32(jkmoney), Username = username };
-                                usertable.update_user_money(md.Username, md.Moneynum, MODEL.Usertable.Money_Jia_Jian.Jia);
+                                usertable.update_user_money(md.Username, md.Moneynum, MODEL.Usertable.Money_Jia_Jian.加);
                                 bll_moneydata.add_data(md, (MODEL.Moneydata.MoneyType)Convert.ToInt16(jktype));
                                 bll_moneydata.update_bill_status(md.Billno);
-                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], md.Username, md.Moneynum, beizhu), MODEL.Log.LogType.CaoZuoKuan);
+                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], md.Username, md.Moneynum, beizhu), MODEL.Log.LogType.后台财务相关);
                                 this.msg = string.Format("加款成功!", money);
                                 this.money = BLL.Usertable.read_money(username);
                                 break;
@@ -96,8 +96,8 @@ namespace Casino.admin
                                 if (m <= money)
                                 {
                                     //扣款
-                                    usertable.update_user_money(username, m, MODEL.Usertable.Money_Jia_Jian.Jian);
-                                    BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】扣款{2}，原因：{3}", Session["admin"], username, m, beizhu), MODEL.Log.LogType.CaoZuoKuan);
+                                    usertable.update_user_money(username, m, MODEL.Usertable.Money_Jia_Jian.减);
+                                    BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】扣款{2}，原因：{3}", Session["admin"], username, m, beizhu), MODEL.Log.LogType.后台财务相关);
                                     this.msg = "扣款成功！";
                                     this.money = BLL.Usertable.read_money(username);
                                 }
@@ -111,8 +111,8 @@ namespace Casino.admin
                             {
                                 int n = Convert.ToInt32(jkmoney);
                                 //加上负数。。。
-                                usertable.update_user_money(username, n, MODEL.Usertable.Money_Jia_Jian.Jia);
-                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], username, n, beizhu), MODEL.Log.LogType.CaoZuoKuan);
+                                usertable.update_user_money(username, n, MODEL.Usertable.Money_Jia_Jian.加);
+                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], username, n, beizhu), MODEL.Log.LogType.后台财务相关);
                                 this.msg = string.Format("加款成功!", money);
                                 this.money = BLL.Usertable.read_money(username);
                                 

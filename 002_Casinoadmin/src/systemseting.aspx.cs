@@ -132,7 +132,7 @@ namespace Casino.admin
                     {
                         msg = "更新成功";
                     }
-                    BLL.Log.add_log(string.Format("管理员【{0}】更新系统设置数据", Session["admin"]), MODEL.Log.LogType.CaoZuoJv);
+                    BLL.Log.add_log(string.Format("管理员【{0}】更新系统设置数据", Session["admin"]), MODEL.Log.LogType.后台手动操作);
                 }
                 else
                 {
@@ -146,7 +146,7 @@ namespace Casino.admin
                     {
                         msg = "更新成功";
                     }
-                    BLL.Log.add_log(string.Format("管理员【{0}】新增系统设置数据", Session["admin"]), MODEL.Log.LogType.CaoZuoJv);
+                    BLL.Log.add_log(string.Format("管理员【{0}】新增系统设置数据", Session["admin"]), MODEL.Log.LogType.后台手动操作);
                 }
 
                 this.model = new Systemseting();

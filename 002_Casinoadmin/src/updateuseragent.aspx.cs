@@ -63,7 +63,7 @@ namespace Casino.admin
                     {
                         this.usertable.UpdateMyAgentID(username, agentId);
                         this.msg = "更新代理成功！";
-                        BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】从代理ID：{2}更新到代理ID:{3}", Session["admin"], username, finalTxt, agentId), MODEL.Log.LogType.CaoZuoHuiYuan);
+                        BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】从代理ID：{2}更新到代理ID:{3}", Session["admin"], username, finalTxt, agentId), MODEL.Log.LogType.后台操作会员);
                     }
                 }
 

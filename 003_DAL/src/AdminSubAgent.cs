@@ -48,6 +48,19 @@ namespace DAL
         }
 
         /// <summary>
+        /// 代理申请(待审核)
+        /// </summary>
+        public bool add_subagent(MODEL.Subagent s)
+        {
+            string sql = "insert into subagent(username,description,status,inputtime) values(@username,@description,0,getdate())";
+            var p = new[] {
+                new SqlParameter("@username",s.Username),
+                new SqlParameter("@description",s.Description)
+            };
+            return Helper.Execute_Data(sql, p);
+        }
+
+        /// <summary>
         /// 删除代理
         /// </summary>
         /// <param name="username"></param>

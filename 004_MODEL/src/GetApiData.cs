@@ -119,6 +119,7 @@ namespace MODEL
             GG,
             UG,
             MT,
+            所有游戏,
         }
     }
 }

@@ -72,14 +72,14 @@ namespace Casino
                     int minute = int.Parse(sArray[1]);
                     if (DateTime.Now.Hour == hour && DateTime.Now.Minute == minute)
                     {
-                        BLL.Log.add_log(string.Format("定时代理自动返水，执行时间{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), MODEL.Log.LogType.常规);
+                        BLL.Log.add_log(string.Format("定时代理自动返水，执行时间{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), MODEL.Log.LogType.系统定时任务);
                         agentReturnWaterCollection();
                     }
                 }
             }
             catch (Exception ex)
             {
-                BLL.Log.add_log(string.Format("获取代理返水记录发生异常{0}", ex), MODEL.Log.LogType.常规);
+                BLL.Log.add_log(string.Format("获取代理返水记录发生异常{0}", ex), MODEL.Log.LogType.系统定时任务);
             }
         }
 
@@ -133,29 +133,29 @@ namespace Casino
                             (ui.lhcvalisum * ptCut.fs_sixlottery));
                             if (returnMoney > 0)
                             {
-                                if (bllus.update_user_money(li, returnMoney, MODEL.Usertable.Money_Jia_Jian.加钱))
+                                if (bllus.update_user_money(li, returnMoney, MODEL.Usertable.Money_Jia_Jian.加))
                                 {
                                     BLL.GetApiData apiData = new BLL.GetApiData();
                                     if (apiData.UpdateFsDataStatus1(beginTime, endTime, li))
                                     {
-                                        BLL.Log.add_log(string.Format("系统自动返水操作代理【{0}】返水{1}", li, returnMoney), MODEL.Log.LogType.会员);
+                                        BLL.Log.add_log(string.Format("系统自动返水操作代理【{0}】返水{1}", li, returnMoney), MODEL.Log.LogType.系统定时任务);
                                         udmd.Moneynum = returnMoney;
                                         udmd.Billno = li + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                                         udmd.Username = li;
                                         udmd.Beizhu = string.Format("{0}-{1}", beginTime, endTime);
-                                        md.add_data(udmd, MODEL.Moneydata.MoneyType.返水);
+                                        md.add_data(udmd, MODEL.Moneydata.MoneyType.游戏返水);
                                         md.update_bill_status(udmd.Billno);
                                         r++;
                                     }
                                     else
                                     {
-                                        bllus.update_user_money(li, returnMoney, MODEL.Usertable.Money_Jia_Jian.减钱);
-                                        BLL.Log.add_log(string.Format("系统自动返水操作代理【{0}】返水{1},失败，修改反水记录失败", li, returnMoney), MODEL.Log.LogType.会员);
+                                        bllus.update_user_money(li, returnMoney, MODEL.Usertable.Money_Jia_Jian.减);
+                                        BLL.Log.add_log(string.Format("系统自动返水操作代理【{0}】返水{1},失败，修改反水记录失败", li, returnMoney), MODEL.Log.LogType.系统定时任务);
                                     }
                                 }
                                 else
                                 {
-                                    BLL.Log.add_log(string.Format("系统自动返水操作代理【{0}】返水{1},失败，加钱失败", li, returnMoney), MODEL.Log.LogType.会员);
+                                    BLL.Log.add_log(string.Format("系统自动返水操作代理【{0}】返水{1},失败，加钱失败", li, returnMoney), MODEL.Log.LogType.系统定时任务);
                                 }
                             }
                         }
@@ -168,12 +168,12 @@ namespace Casino
         {
             try
             {
-                BLL.Log.add_log(string.Format("获取全部平台游戏记录开始时间{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), MODEL.Log.LogType.常规);
+                BLL.Log.add_log(string.Format("获取全部平台游戏记录开始时间{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), MODEL.Log.LogType.系统定时任务);
                 dataCollection();
             }
             catch (Exception ex)
             {
-                BLL.Log.add_log(string.Format("获取全部平台游戏记录发生异常{0}", ex), MODEL.Log.LogType.常规);
+                BLL.Log.add_log(string.Format("获取全部平台游戏记录发生异常{0}", ex), MODEL.Log.LogType.系统定时任务);
             }
         }
 
@@ -181,12 +181,12 @@ namespace Casino
         {
             try
             {
-                BLL.Log.add_log(string.Format("获取全部平台游戏历史记录开始时间{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), MODEL.Log.LogType.常规);
+                BLL.Log.add_log(string.Format("获取全部平台游戏历史记录开始时间{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), MODEL.Log.LogType.系统定时任务);
                 historyDataCollection();
             }
             catch (Exception ex)
             {
-                BLL.Log.add_log(string.Format("获取全部平台游戏历史记录发生异常{0}", ex), MODEL.Log.LogType.常规);
+                BLL.Log.add_log(string.Format("获取全部平台游戏历史记录发生异常{0}", ex), MODEL.Log.LogType.系统定时任务);
             }
         }
 
@@ -200,7 +200,7 @@ namespace Casino
                     JArray jlist = JArray.Parse(obj["Data"].ToString());
                     if (jlist.Count > 0)
                     {
-                        BLL.Log.add_log(string.Format("成功获取全部平台游戏记录，共计{0}条", jlist.Count), MODEL.Log.LogType.常规);
+                        BLL.Log.add_log(string.Format("成功获取全部平台游戏记录，共计{0}条", jlist.Count), MODEL.Log.LogType.系统定时任务);
                         Insert(jlist);
                     }
                 }
@@ -224,7 +224,7 @@ namespace Casino
                     JArray jlist = JArray.Parse(obj["Data"].ToString());
                     if (jlist.Count > 0)
                     {
-                        BLL.Log.add_log(string.Format("成功获取全部平台历史游戏记录，共计{0}条", jlist.Count), MODEL.Log.LogType.常规);
+                        BLL.Log.add_log(string.Format("成功获取全部平台历史游戏记录，共计{0}条", jlist.Count), MODEL.Log.LogType.系统定时任务);
                         Insert(jlist);
                     }
                 }
@@ -293,14 +293,14 @@ namespace Casino
                     int minute = int.Parse(sArray[1]);
                     if (DateTime.Now.Hour == hour && DateTime.Now.Minute == minute)
                     {
-                        BLL.Log.add_log(string.Format("定时会员自动返水，执行时间{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), MODEL.Log.LogType.常规);
+                        BLL.Log.add_log(string.Format("定时会员自动返水，执行时间{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), MODEL.Log.LogType.系统定时任务);
                         returnWaterCollection();
                     }
                 }
             }
             catch (Exception ex)
             {
-                BLL.Log.add_log(string.Format("获取返水记录发生异常{0}", ex), MODEL.Log.LogType.常规);
+                BLL.Log.add_log(string.Format("获取返水记录发生异常{0}", ex), MODEL.Log.LogType.系统定时任务);
             }
         }
 
@@ -356,29 +356,29 @@ namespace Casino
                             (ui.lhcvalisum * ptCut.fs_sixlottery));
                             if (returnMoney > 0)
                             {
-                                if (bllus.update_user_money(lower, returnMoney, MODEL.Usertable.Money_Jia_Jian.加钱))
+                                if (bllus.update_user_money(lower, returnMoney, MODEL.Usertable.Money_Jia_Jian.加))
                                 {
                                     BLL.GetApiData apiData = new BLL.GetApiData();
                                     if (apiData.UpdateFsDataStatus1(beginTime, endTime, lower))
                                     {
-                                        BLL.Log.add_log(string.Format("系统自动返水操作会员【{0}】返水{1}", lower, returnMoney), MODEL.Log.LogType.会员);
+                                        BLL.Log.add_log(string.Format("系统自动返水操作会员【{0}】返水{1}", lower, returnMoney), MODEL.Log.LogType.系统定时任务);
                                         udmd.Moneynum = returnMoney;
                                         udmd.Billno = lower + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                                         udmd.Username = lower;
                                         udmd.Beizhu = string.Format("{0}至{1}", beginTime, endTime);
-                                        md.add_data(udmd, MODEL.Moneydata.MoneyType.返水);
+                                        md.add_data(udmd, MODEL.Moneydata.MoneyType.游戏返水);
                                         md.update_bill_status(udmd.Billno);
                                         r++;
                                     }
                                     else
                                     {
-                                        bllus.update_user_money(lower, returnMoney, MODEL.Usertable.Money_Jia_Jian.减钱);
-                                        BLL.Log.add_log(string.Format("系统自动返水操作会员【{0}】返水{1},失败，修改反水记录失败", lower, returnMoney), MODEL.Log.LogType.会员);
+                                        bllus.update_user_money(lower, returnMoney, MODEL.Usertable.Money_Jia_Jian.减);
+                                        BLL.Log.add_log(string.Format("系统自动返水操作会员【{0}】返水{1},失败，修改反水记录失败", lower, returnMoney), MODEL.Log.LogType.系统定时任务);
                                     }
                                 }
                                 else
                                 {
-                                    BLL.Log.add_log(string.Format("系统自动返水操作会员【{0}】返水{1},失败，加钱失败", lower, returnMoney), MODEL.Log.LogType.会员);
+                                    BLL.Log.add_log(string.Format("系统自动返水操作会员【{0}】返水{1},失败，加钱失败", lower, returnMoney), MODEL.Log.LogType.系统定时任务);
                                 }
                             }
                         }

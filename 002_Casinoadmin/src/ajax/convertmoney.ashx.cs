@@ -44,7 +44,7 @@ namespace Casino.admin.ajax
                 }
                 catch
                 {
-                    BLL.Log.add_log(string.Format("管理员【{0}】转换会员【{1}】额度{2}失败，原因：输入的金额不是数字", adminuserid, username, downorup), MODEL.Log.LogType.用户管理);
+                    BLL.Log.add_log(string.Format("管理员【{0}】转换会员【{1}】额度{2}失败，原因：输入的金额不是数字", adminuserid, username, downorup), MODEL.Log.LogType.后台操作会员);
                     context.Response.End();
                 }
                 if (inout == "in")
@@ -81,21 +81,21 @@ namespace Casino.admin.ajax
                         {
                             if (Convert.ToBoolean(json["Success"]))
                             {
-                                bool st = botbll.update_user_money(username, downorup, MODEL.Usertable.Money_Jia_Jian.减少);
+                                bool st = botbll.update_user_money(username, downorup, MODEL.Usertable.Money_Jia_Jian.减);
                                 if (!st)
                                 {
-                                    BLL.Log.add_log(string.Format("管理员【{0}】转入会员【{1}】额度{2}至{3}成功，但扣款失败", adminuserid, username, downorup, apitype), MODEL.Log.LogType.用户管理);
+                                    BLL.Log.add_log(string.Format("管理员【{0}】转入会员【{1}】额度{2}至{3}成功，但扣款失败", adminuserid, username, downorup, apitype), MODEL.Log.LogType.后台操作会员);
                                     context.Response.Write("转入成功，但扣款失败！");
                                     return;
                                 }
-                                BLL.Log.add_log(string.Format("管理员【{0}】转入会员【{1}】额度{2}至{3}成功", adminuserid, username, downorup, apitype), MODEL.Log.LogType.用户管理);
+                                BLL.Log.add_log(string.Format("管理员【{0}】转入会员【{1}】额度{2}至{3}成功", adminuserid, username, downorup, apitype), MODEL.Log.LogType.后台操作会员);
                                 context.Response.Write("ok");
 
 
                             }
                             else
                             {
-                                BLL.Log.add_log(string.Format("管理员【{0}】转入会员【{1}】额度{2}失败，原因：{3}", adminuserid, username, downorup, json["Data"]), MODEL.Log.LogType.用户管理);
+                                BLL.Log.add_log(string.Format("管理员【{0}】转入会员【{1}】额度{2}失败，原因：{3}", adminuserid, username, downorup, json["Data"]), MODEL.Log.LogType.后台操作会员);
                                 context.Response.Write("转入失败！");
                             }
 
@@ -103,13 +103,13 @@ namespace Casino.admin.ajax
                         }
                         else
                         {
-                            BLL.Log.add_log(string.Format("管理员【{0}】转入会员【{1}】额度{2}失败，原因：超时或平台维护", adminuserid, username, downorup), MODEL.Log.LogType.用户管理);
+                            BLL.Log.add_log(string.Format("管理员【{0}】转入会员【{1}】额度{2}失败，原因：超时或平台维护", adminuserid, username, downorup), MODEL.Log.LogType.后台操作会员);
                             context.Response.Write("超时，请重试！");
                         }
                     }
                     else
                     {
-                        BLL.Log.add_log(string.Format("管理员【{0}】转入会员【{1}】额度{2}失败，原因：转入额度大于现有额度", adminuserid, username, downorup), MODEL.Log.LogType.用户管理);
+                        BLL.Log.add_log(string.Format("管理员【{0}】转入会员【{1}】额度{2}失败，原因：转入额度大于现有额度", adminuserid, username, downorup), MODEL.Log.LogType.后台操作会员);
                         context.Response.Write("转入失败！");
                     }
                 }
@@ -129,26 +129,26 @@ namespace Casino.admin.ajax
                     {
                         if (Convert.ToBoolean(json["Success"]))
                         {
-                            bool st = botbll.update_user_money(username, downorup, MODEL.Usertable.Money_Jia_Jian.增加);
+                            bool st = botbll.update_user_money(username, downorup, MODEL.Usertable.Money_Jia_Jian.加);
                             if (!st)
                             {
-                                BLL.Log.add_log(string.Format("管理员【{0}】转出会员【{1}】额度{2}至{3}成功，但加款失败", adminuserid, username, downorup, apitype), MODEL.Log.LogType.用户管理);
+                                BLL.Log.add_log(string.Format("管理员【{0}】转出会员【{1}】额度{2}至{3}成功，但加款失败", adminuserid, username, downorup, apitype), MODEL.Log.LogType.后台操作会员);
                                 context.Response.Write("转入成功，但加款失败！");
                                 return;
                             }
-                            BLL.Log.add_log(string.Format("管理员【{0}】转出会员【{1}】额度{2}至{3}成功", adminuserid, username, downorup, apitype), MODEL.Log.LogType.用户管理);
+                            BLL.Log.add_log(string.Format("管理员【{0}】转出会员【{1}】额度{2}至{3}成功", adminuserid, username, downorup, apitype), MODEL.Log.LogType.后台操作会员);
                             context.Response.Write("ok");
 
                         }
                         else
                         {
-                            BLL.Log.add_log(string.Format("管理员【{0}】转出会员【{1}】额度{2}失败，原因：有可能转出额度大于平台现有额度", adminuserid, username, downorup), MODEL.Log.LogType.用户管理);
+                            BLL.Log.add_log(string.Format("管理员【{0}】转出会员【{1}】额度{2}失败，原因：有可能转出额度大于平台现有额度", adminuserid, username, downorup), MODEL.Log.LogType.后台操作会员);
                             context.Response.Write("转出失败！");
                         }
                     }
                     else
                     {
-                        BLL.Log.add_log(string.Format("管理员【{0}】转出会员【{1}】额度{2}失败，原因：超时或平台维护", adminuserid, username, downorup), MODEL.Log.LogType.用户管理);
+                        BLL.Log.add_log(string.Format("管理员【{0}】转出会员【{1}】额度{2}失败，原因：超时或平台维护", adminuserid, username, downorup), MODEL.Log.LogType.后台操作会员);
                         context.Response.Write("超时，请重试！");
                     }
                 }

@@ -31,7 +31,7 @@ namespace Casino.admin.ajax
                     context.Response.Write("操作失败");
                     return;
                 }
-                BLL.Log.add_log($"管理员【{context.Session["admin"]}】删除了反水比例,id【{id}】。", MODEL.Log.LogType.概率管理);
+                BLL.Log.add_log($"管理员【{context.Session["admin"]}】删除了反水比例,id【{id}】。", MODEL.Log.LogType.后台操作会员);
 
                 BLL.CutProportionBll bll = new BLL.CutProportionBll();
 

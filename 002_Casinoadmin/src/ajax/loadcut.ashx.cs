@@ -45,7 +45,7 @@ namespace Casino.admin.ajax
             #region
             try
             {
-                List<cutproportion> li = cut.SelectAllWhere(wheresql, para);
+                List<MODEL.cutproportion> li = cut.SelectAllWhere(wheresql, para);
                 JavaScriptSerializer javaScriptSerializer = new JavaScriptSerializer();
                 context.Response.Write(javaScriptSerializer.Serialize(li));
             }

@@ -51,7 +51,7 @@ namespace Casino.admin.ajax
                     context.Response.Write("参数错误！");
                     return;
                 }
-                cutproportion cut = new cutproportion();
+                MODEL.cutproportion cut = new MODEL.cutproportion();
                 cut.id = id;
                 cut.grade = grade;
                 cut.Is_default = isdefault;
@@ -72,7 +72,7 @@ namespace Casino.admin.ajax
                 {
                     context.Response.Write(new CutProportionBll().AddCut(cut));
                     //添加日志
-                    BLL.Log.add_log(string.Format("管理员【{0}】添加了反水比例。", context.Session["admin"]), MODEL.Log.LogType.会员管理);
+                    BLL.Log.add_log(string.Format("管理员【{0}】添加了反水比例。", context.Session["admin"]), MODEL.Log.LogType.后台操作会员);
 
                 }
                 else if (type == "update")
@@ -82,7 +82,7 @@ namespace Casino.admin.ajax
                         context.Response.Write("参数错误！");
                         return;
                     }
-                    BLL.Log.add_log(string.Format("管理员【{0}】修改了反水比例,id【{1}】。", context.Session["admin"], cut.id), MODEL.Log.LogType.会员管理);
+                    BLL.Log.add_log(string.Format("管理员【{0}】修改了反水比例,id【{1}】。", context.Session["admin"], cut.id), MODEL.Log.LogType.后台操作会员);
                     context.Response.Write(new CutProportionBll().UpdateCut(cut));
 
                 }

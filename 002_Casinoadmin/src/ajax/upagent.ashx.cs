@@ -40,7 +40,7 @@ namespace Casino.admin.ajax
             Usertable us = new Usertable();
             if (us.UpdateAgent(id, agentFlag))
             {
-                Log.add_log(string.Format("管理员【{0}】操作会员【{1}】{2}代理", context.Session["admin"], username, czInfo), MODEL.Log.LogType.代理操作);
+                Log.add_log(string.Format("管理员【{0}】操作会员【{1}】{2}代理", context.Session["admin"], username, czInfo), MODEL.Log.LogType.后台操作会员);
                 context.Response.Write("修改成功");
             }
             else

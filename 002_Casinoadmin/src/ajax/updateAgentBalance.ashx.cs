@@ -54,11 +54,11 @@ namespace Casino.admin.ajax
                     };
                     int Balance = BLL.Usertable.readAgentBalance(id);
                     MODEL.Usertable.Money_Jia_Jian action_type = 0;
-                    action_type = MODEL.Usertable.Money_Jia_Jian.扣分;
+                    action_type = MODEL.Usertable.Money_Jia_Jian.减;
 
                     if (type == true)//增加
                     {
-                        action_type = MODEL.Usertable.Money_Jia_Jian.加分;
+                        action_type = MODEL.Usertable.Money_Jia_Jian.加;
                         if (jjtype == 1)
                         {
                             zsMoney = System.Convert.ToInt32(System.Convert.ToSingle(Pub.Get_AppSetting("hk_lv")) * upmoney);
@@ -101,11 +101,11 @@ namespace Casino.admin.ajax
                             datazs.Billno = uname + "_song" + System.DateTime.Now.ToString("yyyyMMddHHmmssfff");
                             datazs.Beizhu = "转账入款-赠送彩金";
                             datazs.Moneystatus = 1;
-                            new BLL.Moneydata().add_data(datazs, MODEL.Moneydata.MoneyType.彩金中心);
+                            new BLL.Moneydata().add_data(datazs, MODEL.Moneydata.MoneyType.优惠活动);
                             new BLL.Moneydata().update_bill_status(datazs.Billno);
                             sMessage = string.Format("加款成功，加款{0}，赠送彩金{1}", upmoney, zsMoney);
                         }
-                        BLL.Log.add_log(czlog, MODEL.Log.LogType.会员管理);
+                        BLL.Log.add_log(czlog, MODEL.Log.LogType.后台财务相关);
                         context.Response.Write(sMessage);
                     }
                     else
@@ -116,7 +116,7 @@ namespace Casino.admin.ajax
             }
             else
             {
-                BLL.Log.add_log(string.Format("管理员【{0}】未权限下操作了会员额度加减失败，属于非法操作", context.Session["admin"]), MODEL.Log.LogType.会员管理);
+                BLL.Log.add_log(string.Format("管理员【{0}】未权限下操作了会员额度加减失败，属于非法操作", context.Session["admin"]), MODEL.Log.LogType.后台财务相关);
                 context.Response.Write("您暂无权限。");
             }
         }

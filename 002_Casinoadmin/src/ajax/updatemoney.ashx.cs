@@ -48,12 +48,12 @@ namespace Casino.admin.ajax
                         MODEL.Moneydata model = new MODEL.Moneydata();
                         model.Beizhu = yuany;
                         int m = BLL.Usertable.read_money(id);
-                        MODEL.Usertable.Money_Jia_Jian jj = MODEL.Usertable.Money_Jia_Jian.JIA;
-                        jj = MODEL.Usertable.Money_Jia_Jian.JIA;
+                        MODEL.Usertable.Money_Jia_Jian jj = MODEL.Usertable.Money_Jia_Jian.减;
+                        jj = MODEL.Usertable.Money_Jia_Jian.减;
                         if (type)
                         {
 
-                            jj = MODEL.Usertable.Money_Jia_Jian.JIAN;
+                            jj = MODEL.Usertable.Money_Jia_Jian.加;
                             if (jjtype == 1)
                             {
                                 hklv = Convert.ToInt32(Convert.ToSingle(BLL.Pub.Get_AppSetting("hk_lv")) * money);
@@ -98,11 +98,11 @@ namespace Casino.admin.ajax
                                  mdata2.Billno = mdata2.Username + "_song" + DateTime.Now.ToString("yyyyMMddHHmmssfff");
                                  mdata2.Beizhu = "转账入款-赠送彩金";
                                  mdata2.Moneystatus = 1;
-                                 bll2.add_data(mdata2, MODEL.Moneydata.MoneyType.在线存款);
+                                 bll2.add_data(mdata2, MODEL.Moneydata.MoneyType.优惠活动);
                                  bll2.update_bill_status(mdata2.Billno);
                                  msg = string.Format("加款成功，加款{0}，赠送彩金{1}",money,hklv);
                             }
-                            BLL.Log.add_log(log,MODEL.Log.LogType.财务);
+                            BLL.Log.add_log(log,MODEL.Log.LogType.后台财务相关);
                             context.Response.Write(msg);
                         }
                         else
@@ -118,13 +118,13 @@ namespace Casino.admin.ajax
                 }
                 else
                 {
-                    BLL.Log.add_log(string.Format("管理员【{0}】未权限下操作了会员额度加减失败，属于非法操作",context.Session["admin"]),MODEL.Log.LogType.财务);
+                    BLL.Log.add_log(string.Format("管理员【{0}】未权限下操作了会员额度加减失败，属于非法操作",context.Session["admin"]),MODEL.Log.LogType.后台财务相关);
                     context.Response.Write("您暂无权限。");
                 }
             }
             else
             {
-                 BLL.Log.add_log(string.Format("管理员【{0}】未权限下操作了会员额度加减失败，属于非法操作", context.Session["admin"]), MODEL.Log.LogType.财务);
+                 BLL.Log.add_log(string.Format("管理员【{0}】未权限下操作了会员额度加减失败，属于非法操作", context.Session["admin"]), MODEL.Log.LogType.后台财务相关);
                 context.Response.Write("您暂无权限。");
             }
             

@@ -67,7 +67,7 @@ namespace Casino.member.ajax {
                 if (g)
                 {
                     convertbll.AddRecord(record);
-                    BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，原因：超时或平台维护", username), MODEL.Log.LogType.会员);
+                    BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，原因：超时或平台维护", username), MODEL.Log.LogType.会员真人相关);
                     context.Response.Write("超时，请重试！");
                 }
                 else {
@@ -78,12 +78,12 @@ namespace Casino.member.ajax {
                         if (j)
                         {
                             convertbll.AddRecord(record);
-                            BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，原因：未知", username), MODEL.Log.LogType.会员);
+                            BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，原因：未知", username), MODEL.Log.LogType.会员真人相关);
                             context.Response.Write("转入失败," + resultob["Data"].ToString());
                         }
                         else {
                             convertbll.AddRecord(record);
-                            BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，原因：平台维护", username), MODEL.Log.LogType.会员);
+                            BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，原因：平台维护", username), MODEL.Log.LogType.会员真人相关);
                             context.Response.Write("平台维护");
                         }
                     }
@@ -92,7 +92,7 @@ namespace Casino.member.ajax {
                         if (k)
                         {
                             convertbll.AddRecord(record);
-                            BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，返回Code:{1}，Message:{2}", username, resultob["Code"], resultob["Data"]), MODEL.Log.LogType.会员);
+                            BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，返回Code:{1}，Message:{2}", username, resultob["Code"], resultob["Data"]), MODEL.Log.LogType.会员真人相关);
                             context.Response.Write("转入失败");
                         }
                         else
@@ -111,7 +111,7 @@ namespace Casino.member.ajax {
                                     record.NewMoney = (float)(user.Mymoney + money);
                                     record.ConvertText = string.Format("会员【{0}】一键转出【{1}】，账户增加【{2}】", user.Username, money, money);
                                     convertbll.AddRecord(record);
-                                    BLL.Log.add_log(string.Format("会员【{0}】一键转出成功，加款：【{1}】", username, money), MODEL.Log.LogType.会员);
+                                    BLL.Log.add_log(string.Format("会员【{0}】一键转出成功，加款：【{1}】", username, money), MODEL.Log.LogType.会员真人相关);
                                     context.Response.Write("ok");
                                 }
                             }
@@ -119,7 +119,7 @@ namespace Casino.member.ajax {
                             {
                                 record.ConvertText = string.Format("会员【{0}】一键转出【{1}】，账户增加【0】", user.Username, money);
                                 convertbll.AddRecord(record);
-                                BLL.Log.add_log(string.Format("会员【{0}】一键出处成功，但加款失败 【{1}】", username, money), MODEL.Log.LogType.会员);
+                                BLL.Log.add_log(string.Format("会员【{0}】一键出处成功，但加款失败 【{1}】", username, money), MODEL.Log.LogType.会员真人相关);
                                 context.Response.Write("转入成功，但扣款失败！");
                             }
 

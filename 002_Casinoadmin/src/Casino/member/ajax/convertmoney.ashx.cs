@@ -134,7 +134,7 @@ namespace Casino.member.ajax
                 }
                 catch
                 {
-                    BLL.Log.add_log(string.Format("会员【{0}】转换{1}失败，原因：输入的金额不是数字", username, cash), MODEL.Log.LogType.会员);
+                    BLL.Log.add_log(string.Format("会员【{0}】转换{1}失败，原因：输入的金额不是数字", username, cash), MODEL.Log.LogType.会员真人相关);
                     context.Response.End();
                 }
                 ConvertRecordBll convertrecordbll = new ConvertRecordBll();
@@ -171,7 +171,7 @@ namespace Casino.member.ajax
                                 if (bt)
                                 {
                                     convertrecordbll.AddRecord(record);
-                                    BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：超时或平台维护", username, cash), MODEL.Log.LogType.会员);
+                                    BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：超时或平台维护", username, cash), MODEL.Log.LogType.会员真人相关);
                                     context.Response.Write("超时，请重试！");
                                 }
                                 else
@@ -183,13 +183,13 @@ namespace Casino.member.ajax
                                         if (bz)
                                         {
                                             convertrecordbll.AddRecord(record);
-                                            BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：未知", username, cash), MODEL.Log.LogType.会员);
+                                            BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：未知", username, cash), MODEL.Log.LogType.会员真人相关);
                                             context.Response.Write("转入失败," + converResult["Data"].ToString());
                                         }
                                         else
                                         {
                                             convertrecordbll.AddRecord(record);
-                                            BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：平台维护", username, cash), MODEL.Log.LogType.会员);
+                                            BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：平台维护", username, cash), MODEL.Log.LogType.会员真人相关);
                                             context.Response.Write(gameCode + "平台维护");
                                         }
                                     }
@@ -206,7 +206,7 @@ namespace Casino.member.ajax
                                                 gameCode,
                                                 converResult["Code"],
                                                 converResult["Message"]
-                                            }), MODEL.Log.LogType.会员);
+                                            }), MODEL.Log.LogType.会员真人相关);
                                             context.Response.Write("转入失败");
                                         }
                                         else
@@ -221,14 +221,14 @@ namespace Casino.member.ajax
                                                     record.NewMoney = (float)(user.Mymoney - cash);
                                                     record.IsComplete = true;
                                                     convertrecordbll.AddRecord(record);
-                                                    BLL.Log.add_log(string.Format("会员【{0}】转入{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员);
+                                                    BLL.Log.add_log(string.Format("会员【{0}】转入{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员真人相关);
                                                     context.Response.Write("ok");
                                                 }
                                             }
                                             else
                                             {
                                                 convertrecordbll.AddRecord(record);
-                                                BLL.Log.add_log(string.Format("会员【{0}】转入{2}至{1}成功，但扣款失败", username, gameCode, cash), MODEL.Log.LogType.会员);
+                                                BLL.Log.add_log(string.Format("会员【{0}】转入{2}至{1}成功，但扣款失败", username, gameCode, cash), MODEL.Log.LogType.会员真人相关);
                                                 context.Response.Write("转入成功，但扣款失败！");
                                             }
                                         }
@@ -238,7 +238,7 @@ namespace Casino.member.ajax
                             else
                             {
                                 convertrecordbll.AddRecord(record);
-                                BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：转入额度大于现有额度", username, cash), MODEL.Log.LogType.会员);
+                                BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：转入额度大于现有额度", username, cash), MODEL.Log.LogType.会员真人相关);
                                 context.Response.Write("转入失败！");
                             }
                         }
@@ -263,7 +263,7 @@ namespace Casino.member.ajax
                         if (cf)
                         {
                             convertrecordbll.AddRecord(record);
-                            BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：超时或平台维护", username, cash), MODEL.Log.LogType.会员);
+                            BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：超时或平台维护", username, cash), MODEL.Log.LogType.会员真人相关);
                             context.Response.Write("超时，请重试！");
                         }
                         else
@@ -275,13 +275,13 @@ namespace Casino.member.ajax
                                 if (ci)
                                 {
                                     convertrecordbll.AddRecord(record);
-                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：有可能转出额度大于平台现有额度", username, cash), MODEL.Log.LogType.会员);
+                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：有可能转出额度大于平台现有额度", username, cash), MODEL.Log.LogType.会员真人相关);
                                     context.Response.Write("转出失败," + result2["Data"].ToString());
                                 }
                                 else
                                 {
                                     convertrecordbll.AddRecord(record);
-                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：平台维护", username, cash), MODEL.Log.LogType.会员);
+                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：平台维护", username, cash), MODEL.Log.LogType.会员真人相关);
                                     context.Response.Write(gameCode + "平台维护");
                                 }
                             }
@@ -298,7 +298,7 @@ namespace Casino.member.ajax
                                         gameCode,
                                         result2["Code"],
                                         result2["Message"]
-                                    }), MODEL.Log.LogType.会员);
+                                    }), MODEL.Log.LogType.会员真人相关);
                                     context.Response.Write("转出失败");
                                 }
                                 else
@@ -314,14 +314,14 @@ namespace Casino.member.ajax
                                             record.NewMoney = (float)(user.Mymoney + cash);
                                             record.IsComplete = true;
                                             convertrecordbll.AddRecord(record);
-                                            BLL.Log.add_log(string.Format("会员【{0}】转出{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员);
+                                            BLL.Log.add_log(string.Format("会员【{0}】转出{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员真人相关);
                                             context.Response.Write("ok");
                                         }
                                     }
                                     else
                                     {
                                         convertrecordbll.AddRecord(record);
-                                        BLL.Log.add_log(string.Format("会员【{0}】转出{2}至{1}成功，但加款失败", username, gameCode, cash), MODEL.Log.LogType.会员);
+                                        BLL.Log.add_log(string.Format("会员【{0}】转出{2}至{1}成功，但加款失败", username, gameCode, cash), MODEL.Log.LogType.会员真人相关);
                                         context.Response.Write("转出成功，但加款失败！");
                                     }
                                 }
