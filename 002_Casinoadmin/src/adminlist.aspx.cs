@@ -20,6 +20,15 @@ namespace Casino.admin {
                     msg = "删除成功！";
                 }
             }
+            var roleid = Request.Form["roleid"];
+            if (roleid != null && roleid != "") {
+                if (!bll.UpadminRole(Convert.ToInt32(Request.Form["adminid"]), Convert.ToInt32(roleid))) {
+                    msg = "修改失败！";
+                }
+                else {
+                    msg = "修改成功！";
+                }
+            }
             rep.DataSource = bll.ReadAdminList();
             rep.DataBind();
         }

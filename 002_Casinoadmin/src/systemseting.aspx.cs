@@ -126,11 +126,11 @@ namespace Casino.admin
                     //更新
                     if (systemSeting.Update(setmodel))
                     {
-                        msg = "更新失败";
+                        msg = "更新成功";
                     }
                     else 
                     {
-                        msg = "更新成功";
+                        msg = "更新失败";
                     }
                     BLL.Log.add_log(string.Format("管理员【{0}】更新系统设置数据", Session["admin"]), MODEL.Log.LogType.后台手动操作);
                 }

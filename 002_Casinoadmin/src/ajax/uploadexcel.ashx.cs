@@ -52,6 +52,11 @@ namespace Casino.admin.ajax
                 }
                 string filename = fulImport.FileName;
                 li1 = BLL.Api_CodeBll.GetApiStr("");
+                string filePath = GetExcel(context);
+                if (filePath != null)
+                {
+                    GetExcelDatatable(filePath, context);
+                }
             }
             catch (Exception v)
             {

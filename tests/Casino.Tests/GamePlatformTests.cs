@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Net;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Casino.Tests
+{
+    public class GamePlatformTests
+    {
+        const string GameApi = "http://127.0.0.1:18080";
+
+        static string Convert(string name, string inout, string money) => Site.Post("/member/ajax/convertmoney.ashx",
+            TestData.Form("type", "ht", "username", name, "apitype", "ag", "inout", inout, "moneydata", money)).Body;
+
+        // A tester's bet on the game platform's stand-in.
+        static void Bet(string name, string order, int amount, int winLoss)
+        {
+            using (var wc = new WebClient { Encoding = System.Text.Encoding.UTF8 })
+                Assert.Contains("\"code\":10000", wc.DownloadString(GameApi + "/Test/PlaceBet?platformCode=ag&userName=" + name +
+                    "&gameOrderId=" + order + "&betAmount=" + amount + "&winLoss=" + winLoss + "&gameType=3"));
+        }
+
+        [Fact]
+        public void Wallet_moves_into_a_platform_and_back_and_balances_follow()
+        {
+            string name = TestData.Unique("wt");
+            TestData.Member(name, 500);
+            Assert.Contains("500", InProcessSite.Run("/admin/convertUserMoney.aspx", "username=" + name));
+
+            Assert.Equal("ok", Convert(name, "in", "200"));
+            Assert.Equal(300, TestData.Money(name));
+            Assert.Equal("转入失败！", Convert(name, "in", "301"));
+            Assert.Contains("\"Data\": 200", Site.Post("/admin/ajax/ref_ed.ashx", TestData.Form("platformCode", "ag", "username", name)).Body);
+            Assert.Contains("\"ag\": 200", Site.Post("/admin/ajax/getAllBalance.ashx", TestData.Form("username", name)).Body);
+
+            Assert.Equal("ok", Convert(name, "out", "50"));
+            Assert.Equal(350, TestData.Money(name));
+            Assert.Equal("ok", Site.Post("/member/ajax/OneTouchTransfer.ashx", TestData.Form("type", "ht", "username", name)).Body);
+            Assert.Equal(500, TestData.Money(name));
+            Assert.Equal(3, System.Convert.ToInt32(TestData.Scalar("select COUNT(*) from converrecord where UserName=@u and IsComplete=1", "@u", name)));
+        }
+
+        [Fact]
+        public void Platform_transfer_records_and_bulletin_come_from_the_platform()
+        {
+            string name = TestData.Unique("tr");
+            TestData.Member(name, 100);
+            Assert.Equal("ok", Convert(name, "in", "60"));
+            string range = "&start=" + TestData.Today + "&end=" + TestData.Tomorrow;
+            string records = Site.Get("/admin/ajax/loadtransferrecord.ashx?plat=ag" + range).Body;
+            Assert.Matches("\"userName\": \"" + name + "\"[^}]*\"amount\": 60", records);
+            Assert.Equal("0", Site.Get("/admin/ajax/loadtransferrecord.ashx?plat=" + range).Body);
+
+            string notice = TestData.Unique("公告");
+            using (var wc = new WebClient { Encoding = System.Text.Encoding.UTF8 })
+                wc.DownloadString(GameApi + "/Test/Bulletin?content=" + Uri.EscapeDataString(notice));
+            Assert.Equal(notice, Site.Get("/admin/ajax/getbulletin.ashx").Body);
+            Assert.Contains("loadtransferrecord.ashx", InProcessSite.Run("/admin/bitransferrecord.aspx"));
+        }
+
+        [Fact]
+        public void Bet_records_collected_by_period_are_listed_totalled_and_summed_per_platform()
+        {
+            string name = TestData.Unique("br");
+            TestData.Member(name, 1000);
+            Assert.Equal("ok", Convert(name, "in", "500"));
+            Bet(name, name + "1", 100, 50);
+            Bet(name, name + "2", 40, -40);
+
+            string page = InProcessSite.Run("/admin/betRecordCollect.aspx");
+            var form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+                form[m.Groups[1].Value] = m.Groups[2].Value;
+            form[Regex.Match(page, "name=\"([^\"]*btn_collect)\"").Groups[1].Value] = "获取游戏记录";
+            form["starttime"] = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss");
+            form["endtime"] = DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss");
+            Assert.Contains("成功采集到", InProcessSite.Run("/admin/betRecordCollect.aspx", "", form));
+
+            var period = TestData.Form("pageId", "AG", "susername", name, "starttime", TestData.Today, "endtime", TestData.Tomorrow);
+            string list = InProcessSite.Run("/admin/apidatalist.aspx", "", period);
+            Assert.Contains(name + "1", list);
+            Assert.Contains(name + "2", list);
+            Assert.Contains("共 2 条", list);
+            string report = InProcessSite.Run("/admin/apidatalistreport.aspx", "", period);
+            Assert.Matches("<td>2</td><td>140</td>\\s*<td>140</td><td>10</td>", report);
+            string water = InProcessSite.Run("/admin/apidatalistwater.aspx", "", period);
+            Assert.Matches(name + "</td><td>[^<]*</td>\\s*(<td>0</td>)*<td>10</td>", water);
+        }
+
+        [Fact]
+        public void Timers_store_the_platform_bets_in_getapidata()
+        {
+            string name = TestData.Unique("tm");
+            TestData.Member(name, 300);
+            Assert.Equal("ok", Convert(name, "in", "300"));
+            Bet(name, name + "1", 80, 20);
+
+            InProcessSite.Call(RunTimers, "myTimer_Elapsed");
+            Assert.Equal(1, InProcessSite.Call(Collected, name));
+            Bet(name, name + "2", 30, -30);
+            InProcessSite.Call(RunTimers, "myHistoryTimer_Elapsed");
+            Assert.Equal(2, InProcessSite.Call(Collected, name));
+        }
+
+        static int Collected(string name) => BLL.GetApiData.GetAdminDataCount(name, "AG", DateTime.Today, DateTime.Today.AddDays(1));
+
+        // Runs in the site's domain: what Application_Start's timer calls on each tick.
+        static bool RunTimers(string handler)
+        {
+            var type = Type.GetType("Casino.Global, Casino", true);
+            type.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(type), new object[] { null, null });
+            return true;
+        }
+
+        [Fact]
+        public void Merchant_balances_quota_channels_and_recharge()
+        {
+            Assert.StartsWith("{", Site.Get("/admin/ajax/apied.ashx").Body);
+            Assert.Contains("TRC20", Site.Post("/admin/ajax/getRechargeConfig.ashx", TestData.Form("currency", "CNY")).Body);
+            Assert.Equal("0", Site.Post("/admin/ajax/getRechargeConfig.ashx", TestData.Form("currency", "")).Body);
+            Assert.Equal("维护", Site.Post("/admin/ajax/getRechargeConfig.ashx", TestData.Form("currency", "XXX")).Body);
+
+            decimal Recharged() => decimal.Parse(Regex.Match(Site.Get("/admin/ajax/refreshQuota.ashx").Body, "\"recharged\": ([0-9.]+)").Groups[1].Value);
+            decimal before = Recharged();
+            string order = Site.Post("/admin/ajax/merchantRecharge.ashx", TestData.Form("balance", "1000", "platType", "USDT", "currency", "CNY", "coinNetwork", "TRC20")).Body;
+            Assert.Contains("\"orderNo\"", order);
+            Assert.Equal(before + 1000, Recharged());
+            Assert.Equal("0", Site.Post("/admin/ajax/merchantRecharge.ashx", TestData.Form("balance", "", "platType", "USDT", "currency", "CNY", "coinNetwork", "TRC20")).Body);
+        }
+    }
+}
