@@ -18,9 +18,10 @@ namespace Casino.Tests
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
 
         /// <summary>POST the fields and one PNG per named file input as multipart/form-data.</summary>
-        static Site.Reply Upload(string path, Dictionary<string, string> form, params string[] fileInputs) => Upload(path, form, ".png", fileInputs);
+        static Site.Reply Upload(string path, Dictionary<string, string> form, params string[] fileInputs) => UploadAs(".png", path, form, fileInputs);
 
-        static Site.Reply Upload(string path, Dictionary<string, string> form, string ext, params string[] fileInputs)
+        /// <summary>As Upload, the files named with the extension ext.</summary>
+        static Site.Reply UploadAs(string ext, string path, Dictionary<string, string> form, params string[] fileInputs)
         {
             string b = "----casino" + PageForm.Id();
             var ms = new MemoryStream();
@@ -142,7 +143,7 @@ namespace Casino.Tests
         public void Indexhot_saves_the_home_popup_image_and_text()
         {
             string rem = "popup " + PageForm.Id();
-            Assert.Contains("手机页面图片上传失败！", Upload("/admin/indexhot.aspx", PageForm.Get("/admin/indexhot.aspx", "mysumbilt", "提交"), ".gif", "filemobile").Body);
+            Assert.Contains("手机页面图片上传失败！", UploadAs(".gif", "/admin/indexhot.aspx", PageForm.Get("/admin/indexhot.aspx", "mysumbilt", "提交"), "filemobile").Body);
             var page = Upload("/admin/indexhot.aspx", PageForm.Get("/admin/indexhot.aspx", "show", "1", "set_rem", rem, "mysumbilt", "提交"), "filemobile").Body;
             Assert.Contains("提交成功！", page);
             Assert.Contains(rem, page);
