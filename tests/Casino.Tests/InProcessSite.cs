@@ -9,7 +9,6 @@ using System.Web;
 using System.Web.Compilation;
 using System.Web.Hosting;
 using System.Web.SessionState;
-using Xunit;
 
 namespace Casino.Tests
 {
@@ -193,35 +192,6 @@ namespace Casino.Tests
             public override int ReadEntityBody(byte[] buffer, int size) => 0;
             public override void SendKnownResponseHeader(int index, string value) { if (index == HeaderLocation) Location = value; }
             public override void SendResponseFromMemory(byte[] data, int length) => Output.Write(data, 0, length);
-        }
-    }
-
-    public class InProcessSiteTests
-    {
-        [Fact]
-        public void Money_added_by_the_admin_handler_reaches_the_member_and_the_reply_says_so()
-        {
-            string name = "ip" + DateTime.Now.ToString("HHmmssfff");
-            int id = InProcessSite.Call(Register, name);
-
-            string reply = InProcessSite.Run("/admin/ajax/updatemoney.ashx", "", new Dictionary<string, string>
-            {
-                ["id"] = id.ToString(), ["upmoney"] = "150", ["jjtype"] = "2", ["type"] = "true", ["yuany"] = "test", ["name"] = name,
-            });
-
-            Assert.Equal("加款成功，加款150", reply);
-            Assert.Equal(150, InProcessSite.Call(BLL.Usertable.read_money, id));
-        }
-
-        static int Register(string name)
-        {
-            new DAL.Usertable().regster(new MODEL.Usertable
-            {
-                Username = name, Password = "pw", Myname = name, Myphone = "", Myoutmoneypassword = "", Regaddress = "",
-                Regip = "127.0.0.1", Regdatetime = DateTime.Now,
-            });
-            return Convert.ToInt32(DAL.Helper.Read_All_Data("select id from usertable where username=@username",
-                new System.Data.SqlClient.SqlParameter("@username", name)).Rows[0]["id"]);
         }
     }
 }

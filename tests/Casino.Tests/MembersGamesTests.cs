@@ -102,6 +102,8 @@ namespace Casino.Tests
             Assert.Equal("扣款失败，扣款金额大于会员余额！", Update("false", "76"));
             Assert.Equal("扣款成功，扣款25", Update("false", "25"));
             Assert.Equal(50, TestData.Money(name));
+            Assert.Equal("加款成功，加款10", Update("true", "10"));
+            Assert.Equal(60, TestData.Money(name));
 
             Assert.Contains("\"hk\":", Site.Get("/admin/ajax/moneynotmakecount.ashx").Body);
         }
