@@ -16,7 +16,8 @@ for i in $(seq 1 300); do
 done
 [ "$code" = 200 ] || { echo "the site did not start:"; tail -n 40 run/start.log; }
 export MONO_IOMAP=all
-mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe \
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: *//')
+mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
   tests/Casino.Tests/bin/Debug/net48/Casino.Tests.dll -noshadow -parallel none 2>&1 | tee run/tests.log
 kill -TERM $site 2>/dev/null; wait $site 2>/dev/null
 summary=$(grep -E 'Total: [0-9]+' run/tests.log | tail -n 1)
