@@ -280,7 +280,7 @@ namespace GameApi
         static JsonObject Sums(IEnumerable<Wallet> ws)
         {
             var o = new JsonObject();
-            foreach (var g in ws.GroupBy(w => w.platformCode, StringComparer.OrdinalIgnoreCase)) o[g.First().platformCode] = g.Sum(w => w.balance);
+            foreach (var g in ws.GroupBy(w => w.platformCode, StringComparer.OrdinalIgnoreCase)) o[g.Key.ToUpperInvariant()] = g.Sum(w => w.balance);
             return o;
         }
         static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);

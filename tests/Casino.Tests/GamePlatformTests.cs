@@ -34,7 +34,9 @@ namespace Casino.Tests
             Assert.Equal(300, TestData.Money(name));
             Assert.Equal("转入失败！", Convert(name, "in", "301"));
             Assert.Contains("\"Data\": 200", Site.Post("/admin/ajax/ref_ed.ashx", TestData.Form("platformCode", "ag", "username", name)).Body);
-            Assert.Contains("\"ag\": 200", Site.Post("/admin/ajax/getAllBalance.ashx", TestData.Form("username", name)).Body);
+            Assert.Contains("\"AG\": 200", Site.Post("/admin/ajax/getAllBalance.ashx", TestData.Form("username", name)).Body);
+            Assert.Equal("ok", Site.Post("/admin/ajax/updateopen.ashx", TestData.Form("type", "3")).Body);
+            Assert.True(System.Convert.ToDecimal(TestData.Scalar("select api_money from api_code where api_name='AG'")) >= 200);
 
             Assert.Equal("ok", Convert(name, "out", "50"));
             Assert.Equal(350, TestData.Money(name));

@@ -16,7 +16,7 @@
 </ItemTemplate></asp:Repeater>
 </table>
 <div id="pagebox" runat="server" visible="false">
-<a href="javascript:search(1)">首页</a> <a href="javascript:search(<%= pageobj.PageUpNum %>)">上一页</a> <%= pageobj.PageIndexNum %>/<%= pageobj.PageLastNum %>
+<a href="javascript:search(1)">首页</a> <a href="javascript:search(<%= pageobj.PageUpNum %>)">上一页</a> <%= nowpage %>/<%= pageobj.PageLastNum %>
 <a href="javascript:search(<%= pageobj.PageDownNum %>)">下一页</a> <a href="javascript:search(<%= pageobj.PageLastNum %>)">末页</a>
 </div>
 <script>

@@ -3,7 +3,7 @@
 <html>
 <head><meta charset="utf-8" /><title>禁止IP列表</title></head>
 <body>
-<form id="form1" runat="server">
+<form id="form1" runat="server" action="baniplist.aspx">
 <p id="msg"><%= msg %></p>
 <table border="1">
 <tr><th></th><th>ID</th><th>IP</th></tr>

@@ -16,7 +16,7 @@
 <p><button type="submit" name="make" value="qy">启用</button> <button type="submit" name="make" value="ty">停用</button>
 <button type="submit" name="make" value="sc" onclick="return confirm('确定要删除吗？')">删除</button></p>
 <div id="pagebox" runat="server" visible="false">
-<a href="?page=1">首页</a> <a href="?page=<%= pageobj.PageUpNum %>">上一页</a> <%= pageobj.PageIndexNum %>/<%= pageobj.PageLastNum %>
+<a href="?page=1">首页</a> <a href="?page=<%= pageobj.PageUpNum %>">上一页</a> <%= nowpage %>/<%= pageobj.PageLastNum %>
 <a href="?page=<%= pageobj.PageDownNum %>">下一页</a> <a href="?page=<%= pageobj.PageLastNum %>">末页</a>
 </div>
 <p>ID(0为新增) <asp:TextBox ID="txtbanktypeid" runat="server" Text="0" /> 开户银行 <asp:TextBox ID="txtbanktype" runat="server" />

@@ -46,7 +46,7 @@ function loadcut() {
 function setcut() {
     var f = document.getElementById("cutform").querySelectorAll("input,select"), a = [], id = "";
     for (var i = 0; i < f.length; i++) {
-        if (f[i].name == "id") id = f[i].value;
+        if (f[i].name == "id" && !(id = f[i].value)) continue;
         a.push(f[i].name + "=" + encodeURIComponent(f[i].value));
     }
     a.push("type=" + (id ? "update" : "add"));

@@ -38,7 +38,7 @@
 <h3>平台开关</h3>
 <table border="1"><tr><th>字段</th><th>值</th><th></th></tr>
 <% foreach (var f in new[] { new { n = "ags", v = u.ags }, new { n = "is_allbets", v = u.is_allbets }, new { n = "is_cq9s", v = u.is_cq9s }, new { n = "is_ags", v = u.is_ags }, new { n = "is_pgs", v = u.is_pgs } }) { %>
-<tr><td><%= f.n %></td><td><%= f.v %></td><td><button type="button" onclick="changeEnable('<%= f.n %>',<%= f.v %>)">切换</button></td></tr><% } %>
+<tr><td><%= f.n %></td><td id="f_<%= f.n %>"><%= f.v %></td><td><button type="button" onclick="changeEnable('<%= f.n %>')">切换</button></td></tr><% } %>
 </table>
 <h3>快速加减款</h3>
 <p>金额 <input type="text" id="upmoney" /> 类型 <select id="jjtype"><option value="1">线上存款</option><option value="4">游戏返水</option><option value="5">优惠活动</option><option value="6">其它情况</option></select>
@@ -54,8 +54,9 @@ function post(url, data, done) {
     x.onload = function () { done(x.responseText); };
     x.send(data);
 }
-function changeEnable(t, v) {
-    post("ajax/updateuser.ashx", "id=<%= u.Id %>&changeType=" + t + "&changeValue=" + v, function (r) { alert(r == "ok" ? "操作成功" : r); location.reload(); });
+function changeEnable(t) {
+    var c = document.getElementById("f_" + t), v = c.innerHTML;
+    post("ajax/updateuser.ashx", "id=<%= u.Id %>&changeType=" + t + "&changeValue=" + v, function (r) { alert(r == "ok" ? "操作成功" : r); if (r == "ok") c.innerHTML = v == "0" ? "1" : "0"; });
 }
 function bimoney() {
     post("ajax/getbimoney.ashx", "queryType=money&name=" + encodeURIComponent("<%= HttpUtility.JavaScriptStringEncode(u.Username) %>"), function (r) { document.getElementById("bimoney").innerHTML = r; });

@@ -18,7 +18,7 @@
 <button type="submit" name="make" value="sc" onclick="return confirm('确定要删除吗？')">删除</button>
 <input type="hidden" name="sportID" id="sportID" /><button type="submit" name="make" value="px" onclick="order()">保存排序</button></p>
 <div id="pagebox" runat="server" visible="false">
-<a href="?page=1">首页</a> <a href="?page=<%= pageobj.PageUpNum %>">上一页</a> <%= pageobj.PageIndexNum %>/<%= pageobj.PageLastNum %>
+<a href="?page=1">首页</a> <a href="?page=<%= pageobj.PageUpNum %>">上一页</a> <%= nowpage %>/<%= pageobj.PageLastNum %>
 <a href="?page=<%= pageobj.PageDownNum %>">下一页</a> <a href="?page=<%= pageobj.PageLastNum %>">末页</a>
 </div>
 <script>

@@ -14,7 +14,7 @@
 </table>
 <p><button type="submit" name="make" value="sc" onclick="return confirm('确定要删除吗？')">删除选中</button></p>
 <div id="pagebox" runat="server" visible="false">
-<a href="?page=1">首页</a> <a href="?page=<%= pageobj.PageUpNum %>">上一页</a> <%= pageobj.PageIndexNum %>/<%= pageobj.PageLastNum %>
+<a href="?page=1">首页</a> <a href="?page=<%= pageobj.PageUpNum %>">上一页</a> <%= nowpage %>/<%= pageobj.PageLastNum %>
 <a href="?page=<%= pageobj.PageDownNum %>">下一页</a> <a href="?page=<%= pageobj.PageLastNum %>">末页</a>
 </div>
 <p>ID(0为新增) <asp:TextBox ID="txthottypeId" runat="server" Text="0" /> 名称 <asp:TextBox ID="txthottypeName" runat="server" />
