@@ -15,22 +15,9 @@ namespace Casino.Tests
         static readonly string D = DateTime.Today.AddDays(-40).ToString("yyyy-MM-dd");
         static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
 
-        static string Name(string p) => p + Guid.NewGuid().ToString("N").Substring(0, 8);
-
         // Database work runs in the site's application domain (its web.config names the database); the lambdas
         // passed there capture nothing and take their values from the argument array.
         static T In<T>(Func<object[], T> f, params object[] a) => InProcessSite.Call(f, a);
-
-        static SqlParameter[] Params(object[] a, int from) =>
-            Enumerable.Range(0, (a.Length - from) / 2).Select(i => new SqlParameter((string)a[from + 2 * i], a[from + 2 * i + 1])).ToArray();
-
-        static object Scalar(string sql, params object[] nameValues) =>
-            In(a => DAL.Helper.Read_All_Data((string)a[0], Params(a, 1))?.Rows[0][0], new object[] { sql }.Concat(nameValues).ToArray());
-
-        static bool Execute(string sql, params object[] nameValues) =>
-            In(a => DAL.Helper.Execute_Data((string)a[0], Params(a, 1)), new object[] { sql }.Concat(nameValues).ToArray());
-
-        static int Money(string user) => Convert.ToInt32(Scalar("select mymoney from usertable where username=@u", "@u", user));
 
         static int Reg(string name, int agentid = 0, string address = "") => In(a =>
         {
@@ -45,7 +32,7 @@ namespace Casino.Tests
         static int Agent(string name)
         {
             int id = Reg(name);
-            Execute("update usertable set is_agent=1 where id=@id", "@id", id);
+            TestData.Execute("update usertable set is_agent=1 where id=@id", "@id", id);
             return id;
         }
 
@@ -75,7 +62,7 @@ namespace Casino.Tests
             return form;
         }
 
-        static bool IsAgent(string user) => Convert.ToBoolean(Scalar("select is_agent from usertable where username=@u", "@u", user));
+        static bool IsAgent(string user) => Convert.ToBoolean(TestData.Scalar("select is_agent from usertable where username=@u", "@u", user));
 
         // The posted name of a server button (inside the master page it carries the content placeholder's prefix).
         static string Button(string html, string id) => Regex.Match(html, "name=\"([^\"]*" + id + ")\"").Groups[1].Value;
@@ -87,7 +74,7 @@ namespace Casino.Tests
         [Fact]
         public void Agent_list_shows_the_agent_with_its_members_bets()
         {
-            string a = Name("al"), m = Name("am");
+            string a = TestData.Unique("al"), m = TestData.Unique("am");
             int aid = Agent(a);
             Reg(m, aid);
             Bet(m, 1, 300, 250, -50, Today);
@@ -103,10 +90,10 @@ namespace Casino.Tests
         [Fact]
         public void Agent_application_is_approved_or_deleted()
         {
-            string x = Name("sx"), y = Name("sy");
+            string x = TestData.Unique("sx"), y = TestData.Unique("sy");
             Reg(x); Reg(y);
-            Execute("insert into subagent(username,description,status) values(@u,'apply',0)", "@u", x);
-            Execute("insert into subagent(username,description,status) values(@u,'apply',0)", "@u", y);
+            TestData.Execute("insert into subagent(username,description,status) values(@u,'apply',0)", "@u", x);
+            TestData.Execute("insert into subagent(username,description,status) values(@u,'apply',0)", "@u", y);
 
             Assert.Contains("审核成功！", InProcessSite.Run("/admin/agentshenhe.aspx", "ok=" + x));
             Assert.True(IsAgent(x));
@@ -120,7 +107,7 @@ namespace Casino.Tests
         [Fact]
         public void Upagent_sets_and_unsets_an_agent()
         {
-            string x = Name("ua");
+            string x = TestData.Unique("ua");
             int id = Reg(x);
             Assert.Equal("修改成功", InProcessSite.Run("/admin/ajax/upagent.ashx", "", new Dictionary<string, string> { ["id"] = id.ToString(), ["hyname"] = x, ["agentFlag"] = "1" }));
             Assert.True(IsAgent(x));
@@ -131,51 +118,51 @@ namespace Casino.Tests
         [Fact]
         public void Member_is_moved_under_an_agent()
         {
-            string a = Name("ma"), m = Name("mm");
+            string a = TestData.Unique("ma"), m = TestData.Unique("mm");
             int aid = Agent(a);
             Reg(m);
 
             string body = InProcessSite.Run("/admin/updateuseragent.aspx", "username=" + m, new Dictionary<string, string> { ["make"] = aid.ToString(), ["txtagentname"] = "" });
             Assert.Contains("更新代理成功！", body);
-            Assert.Equal(aid + "|," + aid + ",", Scalar("select convert(nvarchar(20),agentid)+'|'+agentset from usertable where username=@u", "@u", m));
+            Assert.Equal(aid + "|," + aid + ",", TestData.Scalar("select convert(nvarchar(20),agentid)+'|'+agentset from usertable where username=@u", "@u", m));
             Assert.Contains("帐号不存在！", InProcessSite.Run("/admin/updateuseragent.aspx", "username="));
         }
 
         [Fact]
         public void Agent_balance_is_added_and_an_overdraft_refused()
         {
-            string a = Name("ab");
+            string a = TestData.Unique("ab");
             int aid = Agent(a);
             var form = new Dictionary<string, string> { ["id"] = aid.ToString(), ["upmoney"] = "200", ["jjtype"] = "2", ["type"] = "true", ["yuany"] = "test", ["name"] = a };
             Assert.Equal("加款成功，加款200", InProcessSite.Run("/admin/ajax/updateAgentBalance.ashx", "", form));
-            Assert.Equal(200, Convert.ToInt32(Scalar("select agent_balance from usertable where id=@id", "@id", aid)));
+            Assert.Equal(200, Convert.ToInt32(TestData.Scalar("select agent_balance from usertable where id=@id", "@id", aid)));
 
             form["type"] = "false"; form["upmoney"] = "500";
             Assert.Equal("扣款失败，扣款金额大于会员余额！", InProcessSite.Run("/admin/ajax/updateAgentBalance.ashx", "", form));
             form["upmoney"] = "50"; form["yuany"] = "";
             Assert.Equal("操作失败，网络错误。", InProcessSite.Run("/admin/ajax/updateAgentBalance.ashx", "", form));
-            Assert.Equal(200, Convert.ToInt32(Scalar("select agent_balance from usertable where id=@id", "@id", aid)));
+            Assert.Equal(200, Convert.ToInt32(TestData.Scalar("select agent_balance from usertable where id=@id", "@id", aid)));
         }
 
         [Fact]
         public void Agent_domain_is_bound_only_to_an_agent()
         {
-            string a = Name("da"), m = Name("dm"), url = a + ".example.com";
+            string a = TestData.Unique("da"), m = TestData.Unique("dm"), url = a + ".example.com";
             Agent(a); Reg(m);
             Assert.Contains(a + "的代理域名已绑定", InProcessSite.Run("/admin/addagentdomain.aspx", "", new Dictionary<string, string> { ["username"] = a, ["yuming"] = url }));
             Assert.Contains(a + "的代理域名已存在", InProcessSite.Run("/admin/addagentdomain.aspx", "", new Dictionary<string, string> { ["username"] = a, ["yuming"] = "x" + url }));
             Assert.Contains(m + "不是代理", InProcessSite.Run("/admin/addagentdomain.aspx", "", new Dictionary<string, string> { ["username"] = m, ["yuming"] = url }));
-            Assert.Equal(url, Scalar("select url from agenturl where agentid=(select id from usertable where username=@u)", "@u", a));
+            Assert.Equal(url, TestData.Scalar("select url from agenturl where agentid=(select id from usertable where username=@u)", "@u", a));
         }
 
         [Fact]
         public void Agent_domain_list_shows_and_deletes_a_domain()
         {
-            string a = Name("dl"), url = a + ".example.com";
+            string a = TestData.Unique("dl"), url = a + ".example.com";
             int aid = Agent(a);
-            Execute("insert into agenturl(agentid,url) values(@a,@u)", "@a", aid, "@u", url);
+            TestData.Execute("insert into agenturl(agentid,url) values(@a,@u)", "@a", aid, "@u", url);
             Assert.Contains("<td>" + url + "</td>", InProcessSite.Run("/admin/agentdomainlist.aspx"));
-            int id = Convert.ToInt32(Scalar("select id from agenturl where url=@u", "@u", url));
+            int id = Convert.ToInt32(TestData.Scalar("select id from agenturl where url=@u", "@u", url));
 
             string body = InProcessSite.Run("/admin/agentdomainlist.aspx", "del=" + id);
             Assert.Contains("删除成功！", body);
@@ -187,7 +174,7 @@ namespace Casino.Tests
         [Fact]
         public void Agent_report_sums_members_money_and_the_commission_tier()
         {
-            string a = Name("ra"), m = Name("rm");
+            string a = TestData.Unique("ra"), m = TestData.Unique("rm");
             Reg(m, Agent(a));
             Money(m, 1000, MODEL.Moneydata.MoneyType.线上存款);
             Money(m, 300, MODEL.Moneydata.MoneyType.线上取款);
@@ -200,7 +187,7 @@ namespace Casino.Tests
         [Fact]
         public void Agent_commission_report_applies_the_agent_grade_to_members_valid_bets()
         {
-            string a = Name("ca"), m = Name("cm");
+            string a = TestData.Unique("ca"), m = TestData.Unique("cm");
             Reg(m, Agent(a));
             Bet(m, 1, 12000, 10000, 0, D);
 
@@ -211,7 +198,7 @@ namespace Casino.Tests
         [Fact]
         public void Agent_flow_report_totals_the_bets_of_direct_members()
         {
-            string a = Name("fa"), m = Name("fm");
+            string a = TestData.Unique("fa"), m = TestData.Unique("fm");
             int aid = Agent(a);
             Reg(m, aid);
             Bet(m, 1, 100, 80, 10, D);
@@ -225,7 +212,7 @@ namespace Casino.Tests
         [Fact]
         public void Agent_profit_report_sums_deposits_and_withdrawals_of_members()
         {
-            string a = Name("pa"), m = Name("pm");
+            string a = TestData.Unique("pa"), m = TestData.Unique("pm");
             int aid = Agent(a);
             Reg(m, aid);
             Money(m, 1000, MODEL.Moneydata.MoneyType.线上存款);
@@ -240,7 +227,7 @@ namespace Casino.Tests
         [Fact]
         public void Agent_members_page_lists_each_member_with_its_deposits()
         {
-            string a = Name("ia"), m = Name("im");
+            string a = TestData.Unique("ia"), m = TestData.Unique("im");
             int aid = Agent(a);
             Reg(m, aid);
             Money(m, 400, MODEL.Moneydata.MoneyType.线上存款);
@@ -254,14 +241,14 @@ namespace Casino.Tests
         [Fact]
         public void Rebate_grade_is_added_read_and_deleted_and_an_empty_grade_refused()
         {
-            string g = Name("g");
+            string g = TestData.Unique("g");
             var form = new Dictionary<string, string>
             {
                 ["id"] = "0", ["usertype"] = "2", ["fstype"] = "1", ["isdefault"] = "false", ["grade"] = g, ["fs_live"] = "1.5", ["fs_game"] = "2",
                 ["fs_chess"] = "0", ["fs_sport"] = "0", ["fs_fish"] = "0", ["fs_lottery"] = "0", ["fs_sixlottery"] = "0", ["type"] = "add",
             };
             Assert.Equal("True", InProcessSite.Run("/admin/ajax/setcut.ashx", "", form));
-            int id = Convert.ToInt32(Scalar("select id from cutproportion where grade=@g", "@g", g));
+            int id = Convert.ToInt32(TestData.Scalar("select id from cutproportion where grade=@g", "@g", g));
             Assert.Contains("\"grade\":\"" + g + "\"", InProcessSite.Run("/admin/ajax/loadcut.ashx", "usertype=2"));
             Assert.DoesNotContain(g, InProcessSite.Run("/admin/ajax/loadcut.ashx", "usertype=1"));
             Assert.Equal("1,0.0150,0.0200,0.0000,0.0000,0.0000,0.0000,0.0000", InProcessSite.Run("/admin/ajax/getagentfs.ashx", "username=x&type=" + id));
@@ -289,7 +276,7 @@ namespace Casino.Tests
             string row = Row(reply.Body, "<td>" + start + "</td>");
             Assert.Contains("<td>" + start + "</td><td>" + (start + 1000) + "</td><td>5</td><td>0</td><td>1</td>", row);   // loss "x" is taken as 0
 
-            int id = Convert.ToInt32(Scalar("select Id from returnmoney where ProfitLossStart=@s", "@s", start));
+            int id = Convert.ToInt32(TestData.Scalar("select Id from returnmoney where ProfitLossStart=@s", "@s", start));
             Assert.DoesNotContain("<td>" + start + "</td>", Site.Get("/admin/returnmongy.aspx?typeid=1&delId=" + id).Body);
         }
 
@@ -298,7 +285,7 @@ namespace Casino.Tests
         [Fact]
         public void Member_rebate_in_one_click_pays_the_default_grade_on_valid_bets()
         {
-            string m = Name("rb");
+            string m = TestData.Unique("rb");
             Reg(m);
             Bet(m, 1, 12000, 10000, -500, D);
             Bet(m, 3, 1000, 500, 100, D);
@@ -309,15 +296,15 @@ namespace Casino.Tests
 
             form["checkbox"] = m; form[Button(list, "btn_reutrn")] = "一键返水";
             Assert.Contains("反水成功！", InProcessSite.Run("/admin/allapireturnmoney.aspx", "", Postback(list, form)));
-            Assert.Equal(85, Money(m));
-            Assert.Equal(0, Convert.ToInt32(Scalar("select count(*) from getapidata where UserName=@u and ReFlag=0", "@u", m)));
-            Assert.Equal(85, Convert.ToInt32(Scalar("select moneynum from moneydata where username=@u and moneytype=4", "@u", m)));
+            Assert.Equal(85, TestData.Money(m));
+            Assert.Equal(0, Convert.ToInt32(TestData.Scalar("select count(*) from getapidata where UserName=@u and ReFlag=0", "@u", m)));
+            Assert.Equal(85, Convert.ToInt32(TestData.Scalar("select moneynum from moneydata where username=@u and moneytype=4", "@u", m)));
         }
 
         [Fact]
         public void Agent_rebate_in_one_click_pays_the_agents_own_bets()
         {
-            string a = Name("rg");
+            string a = TestData.Unique("rg");
             Agent(a);
             Bet(a, 1, 6000, 5000, 0, D);
 
@@ -327,16 +314,16 @@ namespace Casino.Tests
 
             form["checkbox"] = a; form[Button(list, "btn_reutrn")] = "一键返水";
             Assert.Contains("反水成功！", InProcessSite.Run("/admin/allagentapireturnmoney.aspx", "", Postback(list, form)));
-            Assert.Equal(40, Money(a));
-            Assert.Equal(1, Convert.ToInt32(Scalar("select count(*) from getapidata where UserName=@u and ReFlag=1", "@u", a)));
+            Assert.Equal(40, TestData.Money(a));
+            Assert.Equal(1, Convert.ToInt32(TestData.Scalar("select count(*) from getapidata where UserName=@u and ReFlag=1", "@u", a)));
         }
 
         [Fact]
         public void Member_rebate_by_game_type_pays_the_rate_of_that_type()
         {
-            string m = Name("ro");
+            string m = TestData.Unique("ro");
             Reg(m);
-            Execute("update systemseting set fs_lv6=0.02");
+            TestData.Execute("update systemseting set fs_lv6=0.02");
             Bet(m, 6, 3000, 2500, 0, D);
             Bet(m, 2, 1000, 1000, 0, D);
 
@@ -347,14 +334,14 @@ namespace Casino.Tests
 
             form["checkbox"] = box; form["btnOneReturn"] = "返水";
             Assert.Contains("返水成功！", Site.Post("/admin/apireturnmoneyOne.aspx", Postback(list, form)).Body);
-            Assert.Equal(50, Money(m));
-            Assert.Equal(1, Convert.ToInt32(Scalar("select count(*) from getapidata where UserName=@u and ReFlag=0", "@u", m)));   // lottery bet not paid
+            Assert.Equal(50, TestData.Money(m));
+            Assert.Equal(1, Convert.ToInt32(TestData.Scalar("select count(*) from getapidata where UserName=@u and ReFlag=0", "@u", m)));   // lottery bet not paid
         }
 
         [Fact]
         public void Rebate_timers_pay_members_and_agents_at_the_set_time()
         {
-            string m = Name("tm"), a = Name("ta");
+            string m = TestData.Unique("tm"), a = TestData.Unique("ta");
             Reg(m); Agent(a);
             Bet(m, 1, 6000, 5000, 0, Today);
             Bet(a, 3, 2000, 1000, 0, Today);
@@ -369,9 +356,9 @@ namespace Casino.Tests
                 return 0;
             }, "returnWaterCollection", "agentReturnWaterCollection");
 
-            Assert.Equal(40, Money(m));   // 5000 x 0.8%
-            Assert.Equal(10, Money(a));   // 1000 x 1%
-            Assert.Equal(40, Convert.ToInt32(Scalar("select moneynum from moneydata where username=@u and moneytype=4", "@u", m)));
+            Assert.Equal(40, TestData.Money(m));   // 5000 x 0.8%
+            Assert.Equal(10, TestData.Money(a));   // 1000 x 1%
+            Assert.Equal(40, Convert.ToInt32(TestData.Scalar("select moneynum from moneydata where username=@u and moneytype=4", "@u", m)));
         }
 
         // ---- dashboard ----
@@ -391,7 +378,7 @@ namespace Casino.Tests
             Assert.Contains("load(\"easytongji\"", main.Body);
 
             string tongji = Get("easytongji"), inout = Get("getmoneyinorout"), report = Get("getmoneyReport"), reg = Get("getnewuserchart");
-            string m = Name("dm");
+            string m = TestData.Unique("dm");
             Reg(m);
             Money(m, 500, MODEL.Moneydata.MoneyType.线上存款);
 
@@ -407,9 +394,9 @@ namespace Casino.Tests
         [Fact]
         public void Dashboard_charts_follow_todays_bets_and_online_members()
         {
-            string m = Name("cb");
+            string m = TestData.Unique("cb");
             Reg(m, 0, "澳门省" + m);
-            Execute("update usertable set online=2 where username=@u", "@u", m);
+            TestData.Execute("update usertable set online=2 where username=@u", "@u", m);
             int map = int.Parse(Regex.Match(Get("getuseripmap"), "name: '澳门', value: (\\d+)").Groups[1].Value);
             Assert.True(map >= 1);
 
