@@ -568,83 +568,12 @@ GO
 -- Rebate base per user: bets not yet rebated (ReFlag = 0) between @start and @end, counted and summed
 -- per game category (zr live 1, cp lottery 2, dz slots 3, ty sport 4, qp chess 5, by fish 6, lhc six-lottery 7):
 -- betsum = BetAmount, winsum = NetAmount, valisum = ValidBetAmount.
--- ptviewproc1: one user.
-CREATE PROCEDURE ptviewproc1
+-- ptviewtotals: the rows of the four procedures below; a NULL filter is not applied.
+CREATE PROCEDURE ptviewtotals
     @start datetime,
     @end datetime,
-    @username nvarchar(50)
-AS
-BEGIN
-    SELECT u.username, u.myname, u.ptgradeid, COUNT(g.id) AS betcount,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 1 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS zrbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 1 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS zrwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 1 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS zrvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 2 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS cpbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 2 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS cpwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 2 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS cpvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 3 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS dzbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 3 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS dzwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 3 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS dzvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 4 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS tybetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 4 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS tywinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 4 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS tyvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 5 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS qpbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 5 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS qpwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 5 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS qpvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 6 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS bybetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 6 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS bywinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 6 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS byvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 7 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS lhcbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 7 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS lhcwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 7 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS lhcvalisum
-    FROM getapidata g
-    INNER JOIN usertable u ON u.username = g.UserName
-    WHERE g.BetTime BETWEEN @start AND @end AND g.ReFlag = 0 AND u.username = @username
-    GROUP BY u.username, u.myname, u.ptgradeid
-    ORDER BY u.username
-END
-GO
-
--- ptviewproc2: every member (not agents).
-CREATE PROCEDURE ptviewproc2
-    @start datetime,
-    @end datetime
-AS
-BEGIN
-    SELECT u.username, u.myname, u.ptgradeid, COUNT(g.id) AS betcount,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 1 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS zrbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 1 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS zrwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 1 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS zrvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 2 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS cpbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 2 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS cpwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 2 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS cpvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 3 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS dzbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 3 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS dzwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 3 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS dzvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 4 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS tybetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 4 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS tywinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 4 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS tyvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 5 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS qpbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 5 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS qpwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 5 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS qpvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 6 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS bybetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 6 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS bywinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 6 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS byvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 7 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS lhcbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 7 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS lhcwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 7 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS lhcvalisum
-    FROM getapidata g
-    INNER JOIN usertable u ON u.username = g.UserName
-    WHERE g.BetTime BETWEEN @start AND @end AND g.ReFlag = 0 AND u.is_agent = 0
-    GROUP BY u.username, u.myname, u.ptgradeid
-    ORDER BY u.username
-END
-GO
-
--- ptviewproc3: the direct downline of agent @agentid.
-CREATE PROCEDURE ptviewproc3
-    @start datetime,
-    @end datetime,
+    @username nvarchar(50),
+    @is_agent bit,
     @agentid int
 AS
 BEGIN
@@ -672,9 +601,44 @@ BEGIN
         CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 7 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS lhcvalisum
     FROM getapidata g
     INNER JOIN usertable u ON u.username = g.UserName
-    WHERE g.BetTime BETWEEN @start AND @end AND g.ReFlag = 0 AND u.agentid = @agentid
+    WHERE g.BetTime BETWEEN @start AND @end AND g.ReFlag = 0
+        AND (@username IS NULL OR u.username = @username)
+        AND (@is_agent IS NULL OR u.is_agent = @is_agent)
+        AND (@agentid IS NULL OR u.agentid = @agentid)
     GROUP BY u.username, u.myname, u.ptgradeid
     ORDER BY u.username
+END
+GO
+
+-- ptviewproc1: one user.
+CREATE PROCEDURE ptviewproc1
+    @start datetime,
+    @end datetime,
+    @username nvarchar(50)
+AS
+BEGIN
+    EXEC ptviewtotals @start, @end, @username, NULL, NULL
+END
+GO
+
+-- ptviewproc2: every member (not agents).
+CREATE PROCEDURE ptviewproc2
+    @start datetime,
+    @end datetime
+AS
+BEGIN
+    EXEC ptviewtotals @start, @end, NULL, 0, NULL
+END
+GO
+
+-- ptviewproc3: the direct downline of agent @agentid.
+CREATE PROCEDURE ptviewproc3
+    @start datetime,
+    @end datetime,
+    @agentid int
+AS
+BEGIN
+    EXEC ptviewtotals @start, @end, NULL, NULL, @agentid
 END
 GO
 
@@ -684,33 +648,7 @@ CREATE PROCEDURE agentptviewproc2
     @end datetime
 AS
 BEGIN
-    SELECT u.username, u.myname, u.ptgradeid, COUNT(g.id) AS betcount,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 1 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS zrbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 1 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS zrwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 1 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS zrvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 2 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS cpbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 2 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS cpwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 2 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS cpvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 3 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS dzbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 3 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS dzwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 3 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS dzvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 4 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS tybetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 4 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS tywinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 4 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS tyvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 5 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS qpbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 5 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS qpwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 5 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS qpvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 6 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS bybetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 6 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS bywinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 6 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS byvalisum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 7 THEN g.BetAmount ELSE 0 END), 0) AS decimal(18,2)) AS lhcbetsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 7 THEN g.NetAmount ELSE 0 END), 0) AS decimal(18,2)) AS lhcwinsum,
-        CAST(ISNULL(SUM(CASE WHEN g.ReGameType = 7 THEN g.ValidBetAmount ELSE 0 END), 0) AS decimal(18,2)) AS lhcvalisum
-    FROM getapidata g
-    INNER JOIN usertable u ON u.username = g.UserName
-    WHERE g.BetTime BETWEEN @start AND @end AND g.ReFlag = 0 AND u.is_agent = 1
-    GROUP BY u.username, u.myname, u.ptgradeid
-    ORDER BY u.username
+    EXEC ptviewtotals @start, @end, NULL, 1, NULL
 END
 GO
 
