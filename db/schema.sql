@@ -55,7 +55,7 @@ CREATE TABLE usertable (
     is_ags int NOT NULL DEFAULT (0),
     is_pgs int NOT NULL DEFAULT (0),
     addagent bit NOT NULL DEFAULT (0),
-    ig_tray nvarchar(50) NULL,
+    ig_tray nvarchar(500) NULL,
     gamepassword nvarchar(50) NULL,
     usdt_address nvarchar(200) NULL,
     gb_wallet_address nvarchar(200) NULL,
@@ -888,7 +888,8 @@ INSERT INTO jurispageinfo (id, pagename, pageurl, naviid, navitext) VALUES
     (53, N'默认网址编辑', N'defaulturledit.aspx', 9, N'系统'),
     (54, N'添加禁止IP', N'addbanip.aspx', 9, N'系统'),
     (55, N'禁止IP列表', N'baniplist.aspx', 9, N'系统'),
-    (56, N'数据清理', N'deletedatabase.aspx', 9, N'系统')
+    (56, N'数据清理', N'deletedatabase.aspx', 9, N'系统'),
+    (57, N'会员列表', N'userlist.aspx', 3, N'会员')
 GO
 
 -- buttons checked by id: 2 = wallet conversion, 3 = edit member

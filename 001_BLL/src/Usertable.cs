@@ -331,6 +331,7 @@ namespace BLL
                     ig_tray = table.Rows[0]["ig_tray"].ToString(),
                     addagent = Convert.ToBoolean(table.Rows[0]["addagent"]),
                     walletType = Convert.ToInt32(table.Rows[0]["wallettype"]),
+                    ags = Convert.ToInt32(table.Rows[0]["ags"]),
                     is_allbets = Convert.ToInt32(table.Rows[0]["is_allbets"]),
                     is_cq9s = Convert.ToInt32(table.Rows[0]["is_cq9s"]),
                     is_ags = Convert.ToInt32(table.Rows[0]["is_ags"]),

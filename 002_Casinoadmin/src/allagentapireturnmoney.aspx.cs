@@ -89,7 +89,7 @@ namespace Casino.admin
                                 }
                             }
                         }
-                        DataTable dt = bll.SelectfsAll(start, end, username, 0, "hy");
+                        DataTable dt = bll.SelectfsAll(start, end, username, 0, "agent");
 
                         li = DTToList(dt);
 

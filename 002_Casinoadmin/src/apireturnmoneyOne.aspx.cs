@@ -48,7 +48,7 @@ namespace Casino.admin
                         bll.UpdateFsDataStatus(start, end, _username, type);
 
                         modelm.Moneynum = moneyd;
-                        modelm.Billno = _username + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
+                        modelm.Billno = _username + "_" + type + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                         modelm.Username = _username;
                         string _start = Convert.ToDateTime(start).ToString("yyyy.M.d");
                         string _end = Convert.ToDateTime(end).ToString("yyyy.M.d");

@@ -106,6 +106,14 @@ namespace Casino.admin
             }
             try
             {
+                string ids = Request.Form["ids"];
+                if (!string.IsNullOrEmpty(ids))
+                {
+                    string money = Request.Form["money"], rem = Request.Form["rem"], passtype = Request.Form["passtype"];
+                    bool ok = passtype == "pass" && string.IsNullOrEmpty(money) ? applicationHotBLL.PassHotAllData(ids, rem)
+                        : applicationHotBLL.PassHotAllData(passtype, ids, string.IsNullOrEmpty(money) ? 0 : Convert.ToInt32(money), rem);
+                    msg = ok ? "审核成功！" : "审核失败！";
+                }
                 timeA = S_Today.ToString("yyyy-MM-dd");
                 timeB = E_Today.ToString("yyyy-MM-dd");
                 returnOne = searchtype;

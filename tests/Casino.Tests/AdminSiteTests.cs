@@ -99,16 +99,28 @@ namespace Casino.Tests
         }
 
         [Fact]
-        public void Jurisoperrate_shows_roles_pages_and_buttons()
+        public void Jurisoperrate_adds_renames_a_role_and_grants_it_the_ticked_pages_only()
         {
             string role = "role" + PageForm.Id();
-            Assert.True(new BLL.JurisRoleInfoBll().AddRole(role));
-            string page = InProcessSite.Run("/admin/jurisoperrate.aspx");
-            Assert.Contains("<td>" + role + "</td>", page);
-            var first = new BLL.JurisRoleInfoBll().GetJurisPage("").First();
-            Assert.Contains("<td>" + first.pageurl + "</td>", page);
-            var btn = new BLL.JurisRoleInfoBll().GetPageBtn("").First();
-            Assert.Contains("<td>" + btn.pageid + "</td><td>" + btn.btnname + "</td>", page);
+            Assert.Contains("保存成功！", InProcessSite.Run("/admin/jurisoperrate.aspx", "", F("id", "0", "rolename", role, "saverole", "保存角色")));
+            int id = new BLL.JurisRoleInfoBll().GetJurisRole(" where rolename=@n", new SqlParameter("@n", role)).Single().id;
+            Assert.Contains("保存成功！", InProcessSite.Run("/admin/jurisoperrate.aspx", "", F("id", id.ToString(), "rolename", role + "x", "saverole", "保存角色")));
+            Assert.Contains("<td>" + role + "x</td>", InProcessSite.Run("/admin/jurisoperrate.aspx"));
+
+            var pages = new BLL.JurisRoleInfoBll().GetJurisPage("");
+            int adminlist = pages.Single(p => p.pageurl == "adminlist.aspx").id, btn = new BLL.JurisRoleInfoBll().GetPageBtn("").First().id;
+            Assert.Contains("保存成功！", InProcessSite.Run("/admin/jurisoperrate.aspx", "roleid=" + id, F("pageid", adminlist.ToString(), "btnid", btn.ToString(), "saveright", "保存权限")));
+            string shown = InProcessSite.Run("/admin/jurisoperrate.aspx", "roleid=" + id);
+            Assert.Contains("name=\"pageid\" value=\"" + adminlist + "\" checked", shown);
+            Assert.Contains("name=\"btnid\" value=\"" + btn + "\" checked", shown);
+
+            // an account given the role opens the granted page and is refused the others
+            string name = "adm" + PageForm.Id();
+            Assert.True(new BLL.AdminTable().addadmin(name, "pw"));
+            int adminId = (int)PageForm.Rows("select id from admintable where administrator=@n", new SqlParameter("@n", name)).Rows[0][0];
+            Assert.Contains("修改成功！", InProcessSite.Run("/admin/adminlist.aspx", "", F("adminid", adminId.ToString(), "roleid", id.ToString())));
+            Assert.Contains("<td>" + name + "</td>", InProcessSite.Run("/admin/adminlist.aspx", "", null, name));
+            Assert.Contains("您无权限访问。", InProcessSite.Run("/admin/logdata.aspx", "", null, name));
         }
 
         [Fact]
@@ -147,6 +159,7 @@ namespace Casino.Tests
         public void Gonggao_saves_the_notice_and_keeps_it_when_the_field_is_empty()
         {
             string text = "notice " + PageForm.Id();
+            Assert.Contains("更新成功！", Site.Post("/admin/gonggao.aspx", F("gonggao", "<p>" + text + " <b>html</b></p>")).Body);
             var saved = Site.Post("/admin/gonggao.aspx", F("gonggao", text)).Body;
             Assert.Contains("更新成功！", saved);
             Assert.Contains(text, saved);

@@ -88,6 +88,36 @@ namespace Casino.Tests
         }
 
         [Fact]
+        public void Agent_list_pages_sub_agents_and_a_search_without_match_lists_none()
+        {
+            string a = TestData.Unique("ap");
+            int aid = Agent(a);
+            for (int i = 0; i < 21; i++)
+                TestData.Execute("update usertable set is_agent=1 where id=@id", "@id", Reg(a + "s" + i, aid));
+            string q = "sjagentid=" + aid + "&page=2";
+            string page2 = InProcessSite.Run("/admin/agentlist.aspx", q);
+            Assert.Contains(" 2/2", page2);
+            var search = InProcessSite.Send("/admin/agentlist.aspx", q, Postback(page2, new Dictionary<string, string> { ["searchtype"] = "zh", ["searchstr"] = "none" + a }));
+            Assert.Equal(200, search.Status);
+            Assert.DoesNotContain(a + "s", search.Body);
+        }
+
+        [Fact]
+        public void Member_list_shows_the_members_under_an_agent_by_filter()
+        {
+            string a = TestData.Unique("ul");
+            int aid = Agent(a);
+            Reg(a + "m", aid);
+            TestData.Execute("update usertable set is_agent=1 where id=@id", "@id", Reg(a + "g", aid));
+            string all = InProcessSite.Run("/admin/userlist.aspx", "parentid=" + aid);
+            Assert.Contains("<td>" + a + "m</td>", all);
+            Assert.Contains("<td>" + a + "g</td>", all);
+            string members = InProcessSite.Run("/admin/userlist.aspx", "parentid=" + aid + "&par=fdlhy");
+            Assert.Contains("<td>" + a + "m</td>", members);
+            Assert.DoesNotContain("<td>" + a + "g</td>", members);
+        }
+
+        [Fact]
         public void Agent_application_is_approved_or_deleted()
         {
             string x = TestData.Unique("sx"), y = TestData.Unique("sy");
@@ -304,16 +334,20 @@ namespace Casino.Tests
         [Fact]
         public void Agent_rebate_in_one_click_pays_the_agents_own_bets()
         {
-            string a = TestData.Unique("rg");
+            string a = TestData.Unique("rg"), m = TestData.Unique("rh");
             Agent(a);
             Bet(a, 1, 6000, 5000, 0, D);
+            Reg(m);
+            Bet(m, 1, 6000, 5000, 0, D);
 
-            var form = new Dictionary<string, string> { ["susername"] = a, ["starttime"] = D, ["endtime"] = D };
+            var form = new Dictionary<string, string> { ["susername"] = "", ["starttime"] = D, ["endtime"] = D };
             string list = InProcessSite.Run("/admin/allagentapireturnmoney.aspx", "", form);
             Assert.Contains("<td class='text-red'>40</td>", Row(list, "value=\"" + a + "\""));
 
             form["checkbox"] = a; form[Button(list, "btn_reutrn")] = "一键返水";
-            Assert.Contains("反水成功！", InProcessSite.Run("/admin/allagentapireturnmoney.aspx", "", Postback(list, form)));
+            string paid = InProcessSite.Run("/admin/allagentapireturnmoney.aspx", "", Postback(list, form));
+            Assert.Contains("反水成功！", paid);
+            Assert.DoesNotContain("value=\"" + m + "\"", paid);   // the list after paying holds agents only
             Assert.Equal(40, TestData.Money(a));
             Assert.Equal(1, Convert.ToInt32(TestData.Scalar("select count(*) from getapidata where UserName=@u and ReFlag=1", "@u", a)));
         }
@@ -323,8 +357,9 @@ namespace Casino.Tests
         {
             string m = TestData.Unique("ro");
             Reg(m);
-            TestData.Execute("update systemseting set fs_lv6=0.02");
+            TestData.Execute("update systemseting set fs_lv6=0.02, fs_lv5=0.01");
             Bet(m, 6, 3000, 2500, 0, D);
+            Bet(m, 5, 1000, 1000, 0, D);
             Bet(m, 2, 1000, 1000, 0, D);
 
             var form = new Dictionary<string, string> { ["susername"] = m, ["starttime"] = D, ["endtime"] = D };
@@ -332,9 +367,10 @@ namespace Casino.Tests
             string box = m + "|50|6";   // fish: 2500 x 2%
             Assert.Contains("value=\"" + box + "\"", list);
 
-            form["checkbox"] = box; form["btnOneReturn"] = "返水";
+            form["checkbox"] = box + "," + m + "|10|5"; form["btnOneReturn"] = "返水";
             Assert.Contains("返水成功！", Site.Post("/admin/apireturnmoneyOne.aspx", Postback(list, form)).Body);
-            Assert.Equal(50, TestData.Money(m));
+            Assert.Equal(60, TestData.Money(m));
+            Assert.Equal(2, Convert.ToInt32(TestData.Scalar("select count(*) from moneydata where username=@u and moneytype=4 and moneystatus=1", "@u", m)));
             Assert.Equal(1, Convert.ToInt32(TestData.Scalar("select count(*) from getapidata where UserName=@u and ReFlag=0", "@u", m)));   // lottery bet not paid
         }
 
@@ -404,7 +440,11 @@ namespace Casino.Tests
             Bet(m, 3, 777, 777, 0, Today, "IM");
             Assert.True(Today_(Get("getInputTotal"), "IM") >= im + 777);
 
-            Assert.Equal(200, Site.Get("/admin/ajax/moneyInoutporportion.ashx").Status);
+            Money(m, 300, MODEL.Moneydata.MoneyType.线上存款);
+            var month = In(a => new BLL.Chart().GetMoneyInOur());
+            string pie = Get("moneyInoutporportion");
+            Assert.Contains("{value:" + month["M1"] + ", name:'存款'}", pie);
+            Assert.Contains("{value:" + month["M3"] + ", name:'提款'}", pie);
             Assert.Equal(Today + "," + DateTime.Today.AddDays(-7).ToString("yyyy-MM-dd"), Site.Post("/admin/ajax/getTime.ashx", new Dictionary<string, string> { ["type"] = "2" }).Body);
         }
     }

@@ -43,6 +43,8 @@ namespace Casino.Tests
             Assert.Equal("ok", Site.Post("/member/ajax/OneTouchTransfer.ashx", TestData.Form("type", "ht", "username", name)).Body);
             Assert.Equal(500, TestData.Money(name));
             Assert.Equal(3, System.Convert.ToInt32(TestData.Scalar("select COUNT(*) from converrecord where UserName=@u and IsComplete=1", "@u", name)));
+            Assert.Equal("ok", Site.Post("/admin/ajax/convertmoney.ashx", TestData.Form("username", name, "apitype", "ag", "inout", "in", "moneydata", "10")).Body);
+            Assert.Equal(490, TestData.Money(name));
         }
 
         [Fact]
@@ -51,16 +53,20 @@ namespace Casino.Tests
             string name = TestData.Unique("tr");
             TestData.Member(name, 100);
             Assert.Equal("ok", Convert(name, "in", "60"));
+            // searched with the dates as the page pre-fills them: today, and the same format for yesterday
+            string page = InProcessSite.Run("/admin/bitransferrecord.aspx");
+            Func<string, string, string> prefilled = (id, day) => Uri.EscapeDataString(Regex.Match(page, "id=\"" + id + "\" value=\"([^\"]*)\"").Groups[1].Value.Replace(TestData.Today, day));
+            Func<string, string> search = day => Site.Get("/admin/ajax/loadtransferrecord.ashx?plat=ag&start=" + prefilled("start", day) + "&end=" + prefilled("end", day)).Body;
+            Assert.Matches("\"userName\": \"" + name + "\"[^}]*\"amount\": 60", search(TestData.Today));
+            Assert.DoesNotContain(name, search(DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")));
             string range = "&start=" + TestData.Today + "&end=" + TestData.Tomorrow;
-            string records = Site.Get("/admin/ajax/loadtransferrecord.ashx?plat=ag" + range).Body;
-            Assert.Matches("\"userName\": \"" + name + "\"[^}]*\"amount\": 60", records);
             Assert.Equal("0", Site.Get("/admin/ajax/loadtransferrecord.ashx?plat=" + range).Body);
 
             string notice = TestData.Unique("公告");
             using (var wc = new WebClient { Encoding = System.Text.Encoding.UTF8 })
                 wc.DownloadString(GameApi + "/Test/Bulletin?content=" + Uri.EscapeDataString(notice));
             Assert.Equal(notice, Site.Get("/admin/ajax/getbulletin.ashx").Body);
-            Assert.Contains("loadtransferrecord.ashx", InProcessSite.Run("/admin/bitransferrecord.aspx"));
+            Assert.Contains("loadtransferrecord.ashx", page);
         }
 
         [Fact]

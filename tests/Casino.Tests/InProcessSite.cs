@@ -14,7 +14,7 @@ namespace Casino.Tests
 {
     /// <summary>
     /// Runs a page or handler of the web root in this process, with the session that login.aspx gives the
-    /// administrator `admin` (pageli, pageids, btns computed through BLL as login does), for the jobs that need
+    /// administrator `admin` or another (pageli, pageids, btns computed through BLL as login does), for the jobs that need
     /// what only login puts in the session. The application lives in its own application domain (web.config of
     /// the web root, its bin/, pages compiled by ASP.NET at run time), kept for the whole test run.
     /// Global.asax and the HTTP modules are not run: only the page or handler itself.
@@ -36,13 +36,16 @@ namespace Casino.Tests
 
         static readonly Lazy<Host> host = new Lazy<Host>(Start, LazyThreadSafetyMode.ExecutionAndPublication);
 
-        /// <summary>Body of the reply to a GET (form == null) or a form POST of virtualPath, e.g. "/admin/hot.aspx".</summary>
-        public static string Run(string virtualPath, string query = "", IDictionary<string, string> form = null)
-            => Send(virtualPath, query, form).Body;
+        /// <summary>
+        /// Body of the reply to a GET (form == null) or a form POST of virtualPath, e.g. "/admin/hot.aspx", in the
+        /// session that login gives the administrator `admin`.
+        /// </summary>
+        public static string Run(string virtualPath, string query = "", IDictionary<string, string> form = null, string admin = "admin")
+            => Send(virtualPath, query, form, admin).Body;
 
         /// <summary>Status, Location and body of the reply.</summary>
-        public static Reply Send(string virtualPath, string query = "", IDictionary<string, string> form = null)
-            => host.Value.Run(virtualPath, query ?? "", form == null ? null : new Dictionary<string, string>(form));
+        public static Reply Send(string virtualPath, string query = "", IDictionary<string, string> form = null, string admin = "admin")
+            => host.Value.Run(virtualPath, query ?? "", form == null ? null : new Dictionary<string, string>(form), admin);
 
         /// <summary>
         /// Runs f in the application's domain (its web.config, so BLL and DAL reach the site's database) and returns
@@ -104,7 +107,7 @@ namespace Casino.Tests
 
             public object Call(Delegate f, object arg) => f.DynamicInvoke(f.Method.GetParameters().Length == 0 ? null : new[] { arg });
 
-            public Reply Run(string virtualPath, string query, Dictionary<string, string> form)
+            public Reply Run(string virtualPath, string query, Dictionary<string, string> form, string admin)
             {
                 var body = form == null ? null : Encoding.UTF8.GetBytes(string.Join("&",
                     form.Select(kv => HttpUtility.UrlEncode(kv.Key) + "=" + HttpUtility.UrlEncode(kv.Value ?? ""))));
@@ -117,7 +120,7 @@ namespace Casino.Tests
                     SessionStateUtility.AddHttpSessionStateToContext(ctx, new HttpSessionStateContainer(
                         Guid.NewGuid().ToString("N"), new SessionStateItemCollection(), new HttpStaticObjectsCollection(),
                         20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-                    try { Login(ctx.Session); }
+                    try { Login(ctx.Session, admin); }
                     catch (Exception e) { throw new InvalidOperationException("computing the login session failed: " + e); }
                     // As the pipeline does around a handler: lets Response.End end the request by ThreadAbortException.
                     typeof(HttpContext).GetMethod("BeginTimeoutPossible", BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(ctx, null);
@@ -139,17 +142,17 @@ namespace Casino.Tests
                 finally { HttpContext.Current = saved; }
             }
 
-            // What login.aspx.cs puts in the session after a successful login of admin.
-            static void Login(HttpSessionState session)
+            // What login.aspx.cs puts in the session after a successful login of the administrator.
+            static void Login(HttpSessionState session, string admin)
             {
-                int roleId = new BLL.AdminTable().GetAdminRoleId("admin");
+                int roleId = new BLL.AdminTable().GetAdminRoleId(admin);
                 if (roleId <= 0)
-                    throw new InvalidOperationException("login refuses admin: it has no role");
+                    throw new InvalidOperationException("login refuses " + admin + ": it has no role");
                 session["pageli"] = new BLL.JurisRoleInfoBll().GetJurisPage("");
                 session["pageids"] = new BLL.JurisRoleInfoBll().GetRolePage(roleId);
                 session["btns"] = new BLL.JurisRoleInfoBll().GetRoleBtn(roleId);
-                session["admin"] = "admin";
-                session["Uid"] = "admin";
+                session["admin"] = admin;
+                session["Uid"] = admin;
             }
         }
 

@@ -75,6 +75,8 @@ namespace Casino.Tests
 
             Assert.Equal("ok", Site.Post("/admin/ajax/updateuser.ashx", TestData.Form("id", id.ToString(), "changeType", "is_pgs", "changeValue", "0")).Body);
             Assert.Equal(1, Convert.ToInt32(TestData.Scalar("select is_pgs from usertable where id=@id", "@id", id)));
+            TestData.Execute("update usertable set ags=1 where id=@id", "@id", id);
+            Assert.Contains("id=\"f_ags\">1<", InProcessSite.Run("/admin/edituserinfo.aspx", "username=" + name));
             Assert.Equal("75", Site.Post("/admin/ajax/getbimoney.ashx", TestData.Form("queryType", "money", "name", name)).Body);
         }
 

@@ -84,7 +84,7 @@ namespace Casino.Tests
             Assert.Contains("类型名称不能为空！", empty.Body);
 
             var form = PageForm.Get("/admin/hotedit.aspx", "type", typeId, "typeName", type, "title", "title " + type, "hottime", "all year",
-                "pc", "body " + type, "hotbtnvalues", "0", "hotZCmoney", "8", "btn_submit", "提交");
+                "pc", "<p>body <b>" + type + "</b></p>", "hotbtnvalues", "0", "hotZCmoney", "8", "btn_submit", "提交");
             var saved = Upload("/admin/hotedit.aspx", form, "filemobile", "filepc").Body;
             Assert.Contains("提交成功！", saved);
             int id = int.Parse(PageForm.Of(saved)["hotId"]);
@@ -92,6 +92,7 @@ namespace Casino.Tests
             Assert.Equal(type, row["typeName"].ToString());
             Assert.Equal("<h3>title " + type + "</h3>", row["title"].ToString());
             Assert.Equal(8, Convert.ToInt32(row["ZCmoney"]));
+            Assert.Contains("<p>body <b>" + type + "</b></p>", row["pc"].ToString());
             foreach (var col in new[] { "mobileimg", "pcimg" })
             {
                 string url = row[col].ToString();
@@ -167,10 +168,11 @@ namespace Casino.Tests
         }
 
         [Fact]
-        public void ApplicationHot_lists_a_members_applications_by_status_and_promotion()
+        public void ApplicationHot_lists_passes_and_refuses_a_members_applications()
         {
             string user = "u" + PageForm.Id();
-            foreach (var (rem, status) in new[] { ("wants " + user, 1), ("paid " + user, 2) })
+            TestData.Member(user, 0);
+            foreach (var (rem, status) in new[] { ("wants " + user, 1), ("paid " + user, 2), ("more " + user, 1), ("last " + user, 1) })
                 new BLL.ApplicationHotBLL().InsertAppHot(new MODEL.Applicationhot
                 {
                     Hotid = 1, Hottype = 77, Hottypename = "deposit", HotRem = rem, Username = user, Myname = "", Myphone = "", Regip = "",
@@ -185,6 +187,17 @@ namespace Casino.Tests
             Assert.DoesNotContain("paid " + user, pending);
             search["searchtype"] = "0";
             Assert.Contains("paid " + user, InProcessSite.Run("/admin/applicationHot.aspx", "", search));
+
+            Func<string, int> id = rem => Convert.ToInt32(TestData.Scalar("select id from applicationhot where hotRem=@r", "@r", rem + " " + user));
+            Func<string, string, string, string> audit = (ids, passtype, money) => InProcessSite.Run("/admin/applicationHot.aspx", "",
+                new Dictionary<string, string>(search) { ["ids"] = ids, ["passtype"] = passtype, ["money"] = money, ["rem"] = "ok" });
+            Assert.Contains("审核成功！", audit(id("wants").ToString(), "pass", ""));        // the amount applied for
+            Assert.Contains("审核成功！", audit(id("more").ToString(), "pass", "50"));
+            Assert.Contains("审核成功！", audit(id("last").ToString(), "no", ""));
+            Assert.Equal(70, TestData.Money(user));
+            Assert.Equal("2,2,3", string.Join(",", new[] { "wants", "more", "last" }.Select(r => TestData.Scalar("select applicationStatus from applicationhot where id=@i", "@i", id(r)))));
+            Assert.Equal("20:1,50:1,20:2", string.Join(",", PageForm.Rows("select moneynum, moneystatus from moneydata where username=@u and moneytype=5 order by id", new SqlParameter("@u", user))
+                .Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1])));
         }
 
         [Fact]
@@ -216,7 +229,10 @@ namespace Casino.Tests
             string bank = "PB" + PageForm.Id();
             foreach (var code in new[] { "C1", "C2" })
                 Assert.Contains("添加成功", InProcessSite.Run("/admin/setbankcode.aspx", "", F("addbank", "新增银行", "bankname", bank + code, "bankcode", code, "bankimg", "/b.png", "banktype", "1")));
-            Assert.Contains("<td>" + bank + "C1</td>", InProcessSite.Run("/admin/setbankcode.aspx"));
+            var rows = Regex.Matches(InProcessSite.Run("/admin/setbankcode.aspx"), "<tr><td>\\d+</td>.*?</tr>", RegexOptions.Singleline).Cast<Match>().Select(m => m.Value).ToList();
+            Assert.Contains(rows, r => r.Contains("<td>" + bank + "C1</td>"));
+            Assert.DoesNotContain("上移", rows.First());
+            Assert.DoesNotContain("下移", rows.Last());
 
             Func<List<MODEL.paybankinfo>> mine = () => new BLL.PayBankInfoBll().SelectAll("bankName like @n", new SqlParameter("@n", bank + "%"));
             string json = Site.Post("/admin/ajax/loadbank.ashx", F("bankname", bank)).Body;

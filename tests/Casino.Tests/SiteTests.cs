@@ -57,6 +57,7 @@ namespace Casino.Tests
             var links = Regex.Matches(File.ReadAllText(Path.Combine(admin, "left.aspx")), "(?:href|formaction|action)=\"([^\"]+\\.aspx)\"")
                 .Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
             Assert.True(links.Count > 50);
+            Assert.DoesNotContain(links, l => l.StartsWith("agentflow") || l == "agentuserinoutinfo.aspx");   // reached from agentlist with an agent
             Assert.Equal(new string[0], links.Where(l => !File.Exists(Path.Combine(admin, l))).ToArray());
         }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Text;
@@ -21,11 +22,12 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            Dictionary<string, string> datadic = new BLL.Chart().GetMoneyInOur();
             StringBuilder s = new StringBuilder();
             s.Append(" { ");
             s.Append(" title : {");
-            s.Append(" text: '某站点用户访问来源',");
-            s.Append(" subtext: '纯属虚构',");
+            s.Append(" text: '出入款比例',");
+            s.Append(" subtext: '本月',");
             s.Append(" x:'center'");
             s.Append(" },");
             s.Append(" tooltip : {");
@@ -35,20 +37,18 @@ namespace Casino.admin.ajax
             s.Append(" legend: {");
             s.Append(" orient: 'vertical',");
             s.Append(" left: 'left',");
-            s.Append(" data: ['直接访问','邮件营销','联盟广告','视频广告','搜索引擎']");
+            s.Append(" data: ['存款','汇款','提款']");
             s.Append(" },");
             s.Append(" series : [");
             s.Append(" {");
-            s.Append(" name: '访问来源',");
+            s.Append(" name: '出入款',");
             s.Append(" type: 'pie',");
             s.Append(" radius : '55%',");
             s.Append(" center: ['50%', '60%'],");
             s.Append(" data:[");
-            s.Append(" {value:335, name:'直接访问'},");
-            s.Append(" {value:310, name:'邮件营销'},");
-            s.Append(" {value:234, name:'联盟广告'},");
-            s.Append(" {value:135, name:'视频广告'},");
-            s.Append(" {value:1548, name:'搜索引擎'}");
+            s.Append(" {value:" + datadic["M1"] + ", name:'存款'},");
+            s.Append(" {value:" + datadic["M2"] + ", name:'汇款'},");
+            s.Append(" {value:" + datadic["M3"] + ", name:'提款'}");
             s.Append(" ],");
             s.Append(" itemStyle: {");
             s.Append(" emphasis: {");
@@ -60,7 +60,7 @@ namespace Casino.admin.ajax
             s.Append(" }");
             s.Append(" ]");
             s.Append(" }");
-            context.Response.Write("Hello World");
+            context.Response.Write(s.ToString());
         }
     }
 }

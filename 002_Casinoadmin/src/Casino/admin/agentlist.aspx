@@ -6,7 +6,7 @@
 <input type="submit" value="查询" /> <span id="msg"><%= msg %></span> <%= djlist() %></p>
 <table border="1">
 <tr><th>ID</th><th>帐号</th><th>姓名</th><th>状态</th><th>上级</th><th>等级</th><th>代理余额</th><th>下级代理</th><th>会员</th><th>总投注</th><th>有效投注</th><th>输赢</th><th>存款</th><th>汇款</th><th>提款</th><th>盈亏</th><th>返水</th><th>优惠</th><th>红包</th><th>流水</th><th>操作</th></tr>
-<asp:Repeater ID="rep" runat="server"><ItemTemplate>
+<asp:Repeater ID="rep" runat="server" EnableViewState="false"><ItemTemplate>
 <tr><td><%# Eval("id") %></td><td><%# Eval("username") %></td><td><%# Eval("myname") %></td><td><%# OnLineStatus(Convert.ToInt16(Eval("online"))) %></td>
 <td><%# GetAgentName(Convert.ToInt32(Eval("agentid"))) %></td><td><%# Handler(Eval("agentgradeid").ToString()) %></td><td><%# Eval("agent_balance") %></td>
 <td><a href="agentlist.aspx?sjagentid=<%# Eval("id") %>&amp;sjagentname=<%# HttpUtility.UrlEncode(Eval("username").ToString()) %>"><%# Eval("ZDL") %></a></td>
@@ -20,8 +20,8 @@
 <button type="button" onclick="balance(<%# Eval("id") %>,'<%# Eval("username") %>',false)">扣款</button></td></tr>
 </ItemTemplate></asp:Repeater>
 </table>
-<div id="pagebox" runat="server" visible="false">
-<a href="?page=1&amp;sjagentid=<%= sjagentid %>">首页</a> <a href="?page=<%= pageobj.PageUpNum %>&amp;sjagentid=<%= sjagentid %>">上一页</a> <%= pageobj.PageIndexNum %>/<%= pageobj.PageLastNum %>
+<div id="pagebox" runat="server" visible="false" EnableViewState="false">
+<a href="?page=1&amp;sjagentid=<%= sjagentid %>">首页</a> <a href="?page=<%= pageobj.PageUpNum %>&amp;sjagentid=<%= sjagentid %>">上一页</a> <%= nowpage %>/<%= pageobj.PageLastNum %>
 <a href="?page=<%= pageobj.PageDownNum %>&amp;sjagentid=<%= sjagentid %>">下一页</a> <a href="?page=<%= pageobj.PageLastNum %>&amp;sjagentid=<%= sjagentid %>">末页</a>
 </div>
 <p>设为代理：会员ID <input type="text" id="agentuid" size="6" /> 帐号 <input type="text" id="agentuname" /> <button type="button" onclick="upagent(document.getElementById('agentuid').value,document.getElementById('agentuname').value,1)">设为代理</button></p>

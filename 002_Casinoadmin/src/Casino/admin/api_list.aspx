@@ -39,7 +39,7 @@ function loadapi() {
             var a = li[i], id = a.Id;
             h += "<tr><td>" + id + "</td><td>" + inp("plat" + id, a.api_name, 6) + "</td><td>" + inp("title" + id, a.api_title) + "</td><td>" + inp("main" + id, a.api_mainname)
                 + "</td><td>" + inp("ptype" + id, a.plattype, 4) + "</td><td>" + inp("lang" + id, a.game_lang, 4) + "</td><td>" + chk("hot" + id, a.ifhot) + "</td><td>" + chk("new" + id, a.ifnew)
-                + "</td><td>" + a.api_money + "</td><td>" + a.api_reserve + " <button type='button' onclick=\"sort(" + id + ",'up')\">上移</button><button type='button' onclick=\"sort(" + id + ",'down')\">下移</button>"
+                + "</td><td>" + a.api_money + "</td><td>" + a.api_reserve + (i > 0 ? " <button type='button' onclick=\"sort(" + id + ",'up')\">上移</button>" : "") + (i < li.length - 1 ? "<button type='button' onclick=\"sort(" + id + ",'down')\">下移</button>" : "")
                 + "</td><td>" + (a.is_open ? "开" : "关") + " <button type='button' onclick='open_(" + id + ")'>切换</button>"
                 + "</td><td><button type='button' onclick='saveapi(" + id + ")'>保存</button> <button type='button' onclick='del(" + id + ")'>删除</button></td></tr>";
             o += "<option value='" + id + "'>" + esc(a.api_title) + "</option>";

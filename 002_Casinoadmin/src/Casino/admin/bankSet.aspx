@@ -7,7 +7,7 @@
 <p>开户银行 <input type="text" name="searchstr" /> <input type="submit" value="查询" /> <span id="msg"><%= msg %></span></p>
 <table border="1">
 <tr><th></th><th>ID</th><th>开户银行</th><th>银行卡号</th><th>收款人</th><th>支行信息</th><th>状态</th><th></th></tr>
-<asp:Repeater ID="rep" runat="server"><ItemTemplate>
+<asp:Repeater ID="rep" runat="server" EnableViewState="false"><ItemTemplate>
 <tr><td><input type="checkbox" name="checkbox" value="<%# Eval("id") %>" /></td><td><%# Eval("id") %></td><td><%# Eval("banktype") %></td><td><%# Eval("bankid") %></td>
 <td><%# Eval("bankinfo") %></td><td><%# Eval("bankExinfo") %></td><td><%# Eval("status").ToString() == "1" ? "启用" : "停用" %></td>
 <td><button type="button" onclick="edit(this)">编辑</button></td></tr>
@@ -15,7 +15,7 @@
 </table>
 <p><button type="submit" name="make" value="qy">启用</button> <button type="submit" name="make" value="ty">停用</button>
 <button type="submit" name="make" value="sc" onclick="return confirm('确定要删除吗？')">删除</button></p>
-<div id="pagebox" runat="server" visible="false">
+<div id="pagebox" runat="server" visible="false" EnableViewState="false">
 <a href="?page=1">首页</a> <a href="?page=<%= pageobj.PageUpNum %>">上一页</a> <%= nowpage %>/<%= pageobj.PageLastNum %>
 <a href="?page=<%= pageobj.PageDownNum %>">下一页</a> <a href="?page=<%= pageobj.PageLastNum %>">末页</a>
 </div>

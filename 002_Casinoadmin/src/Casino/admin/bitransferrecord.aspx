@@ -2,8 +2,8 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder" runat="server">
 <p>平台公告：<span id="bulletin"></span></p>
 <p>平台 <select id="plat"><% foreach (var a in li) { %><option value="<%= HttpUtility.HtmlAttributeEncode(a.api_name) %>"><%= HttpUtility.HtmlEncode(a.api_title ?? a.api_name) %></option><% } %></select>
-开始 <input type="text" id="start" value="<%= DateTime.Now.ToString("yyyy-MM-dd 00:00:00") %>" />
-结束 <input type="text" id="end" value="<%= DateTime.Now.ToString("yyyy-MM-dd 23:59:59") %>" />
+开始 <input type="text" id="start" value="<%= DateTime.Now.ToString("yyyy-MM-dd") %>" />
+结束 <input type="text" id="end" value="<%= DateTime.Now.ToString("yyyy-MM-dd") %>" />
 <button type="button" onclick="load()">查询</button> <span id="msg"><%= msg %></span></p>
 <table border="1"><thead><tr><th>单号</th><th>会员</th><th>平台</th><th>类型</th><th>金额</th><th>转换前</th><th>转换后</th><th>时间</th></tr></thead><tbody id="list"></tbody></table>
 <script>

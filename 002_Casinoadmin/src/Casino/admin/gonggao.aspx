@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="Casino.admin.gonggao" %>
+<%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" Inherits="Casino.admin.gonggao" %>
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>网站公告</title></head>

@@ -5,7 +5,7 @@
 类型名称 <input type="text" name="searchstr" /> <input type="submit" value="查询" /> <span id="msg"><%= msg %></span></p>
 <table border="1">
 <tr><th></th><th>ID</th><th>类型</th><th>标题</th><th>活动时间</th><th>手机图</th><th>PC图</th><th>状态</th><th>注册彩金</th><th>存送档数</th><th>排序</th><th>操作</th></tr>
-<asp:Repeater ID="rep" runat="server"><ItemTemplate>
+<asp:Repeater ID="rep" runat="server" EnableViewState="false"><ItemTemplate>
 <tr><td><input type="checkbox" name="checkbox" value="<%# Eval("id") %>" /></td><td><%# Eval("id") %></td><td><%# Eval("typeName") %></td>
 <td><%# ReplaceHtmlTag(Eval("title")) %></td><td><%# ReplaceHtmlTag(Eval("hottime")) %></td><td><%# Eval("mobileimg") %></td><td><%# Eval("pcimg") %></td>
 <td><%# Eval("status").ToString() == "1" ? "启用" : "停用" %></td><td><%# Eval("ZCmoney") %></td><td><%# Eval("CSId") %></td>
@@ -17,7 +17,7 @@
 <p><button type="submit" name="make" value="qy">启用</button> <button type="submit" name="make" value="ty">停用</button>
 <button type="submit" name="make" value="sc" onclick="return confirm('确定要删除吗？')">删除</button>
 <input type="hidden" name="sportID" id="sportID" /><button type="submit" name="make" value="px" onclick="order()">保存排序</button></p>
-<div id="pagebox" runat="server" visible="false">
+<div id="pagebox" runat="server" visible="false" EnableViewState="false">
 <a href="?page=1">首页</a> <a href="?page=<%= pageobj.PageUpNum %>">上一页</a> <%= nowpage %>/<%= pageobj.PageLastNum %>
 <a href="?page=<%= pageobj.PageDownNum %>">下一页</a> <a href="?page=<%= pageobj.PageLastNum %>">末页</a>
 </div>

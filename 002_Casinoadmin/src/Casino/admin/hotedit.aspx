@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="Casino.admin.hotedit" %>
+<%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" Inherits="Casino.admin.hotedit" %>
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>活动编辑</title></head>

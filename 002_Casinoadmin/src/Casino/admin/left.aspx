@@ -26,6 +26,7 @@
 <input type="submit" formaction="convertUserMoney.aspx" value="额度转换" />
 <input type="submit" formaction="updateuseragent.aspx" value="修改代理" />
 </form>
+<a href="userlist.aspx">会员列表</a><br />
 <a href="jiajianmoney.aspx">会员加减款</a><br />
 <a href="convertrecord.aspx">额度转换记录</a><br />
 <a href="bitransferrecord.aspx">平台转账记录</a><br />
@@ -37,9 +38,6 @@
 <a href="agentdomainlist.aspx">代理域名列表</a><br />
 <a href="agentreport.aspx">代理报表</a><br />
 <a href="agentcommiereport.aspx">代理佣金报表</a><br />
-<a href="agentflowreport.aspx">代理会员投注报表</a><br />
-<a href="agentflowpofitreport.aspx">代理盈亏报表</a><br />
-<a href="agentuserinoutinfo.aspx">代理会员存取款</a><br />
 
 <h4>游戏平台</h4>
 <a href="api_list.aspx">平台列表</a><br />

@@ -6,7 +6,7 @@
 <thead><tr><th>ID</th><th>排序</th><th>银行名称</th><th>银行编码</th><th>图片</th><th>类型</th><th>启用</th><th>操作</th></tr></thead>
 <tbody id="banks">
 <% if (li != null) foreach (var b in li) { %><tr><td><%= b.id %></td><td><%= b.bankSort %></td><td><%= b.bankName %></td><td><%= b.bankCode %></td><td><%= b.bankImg %></td><td><%= b.bankType %></td><td><%= b.isEnable %></td>
-<td><button type="button" onclick="sortBank(<%= b.id %>,'up')">上移</button> <button type="button" onclick="sortBank(<%= b.id %>,'down')">下移</button> <button type="button" onclick="editBank(this)">编辑</button> <button type="button" onclick="delBank(<%= b.id %>)">删除</button></td></tr><% } %>
+<td><% if (li.IndexOf(b) > 0) { %><button type="button" onclick="sortBank(<%= b.id %>,'up')">上移</button> <% } if (li.IndexOf(b) < li.Count - 1) { %><button type="button" onclick="sortBank(<%= b.id %>,'down')">下移</button> <% } %><button type="button" onclick="editBank(this)">编辑</button> <button type="button" onclick="delBank(<%= b.id %>)">删除</button></td></tr><% } %>
 </tbody>
 </table>
 <p>ID <input type="text" name="id" id="bankid" value="0" /> 名称 <input type="text" name="bankname" id="bankname" /> 编码 <input type="text" name="bankcode" id="bankcode" />
@@ -40,7 +40,7 @@ function findBank() {
         for (var i = 0; i < list.length; i++) {
             var b = list[i];
             html += "<tr><td>" + b.id + "</td><td>" + b.bankSort + "</td><td>" + b.bankName + "</td><td>" + b.bankCode + "</td><td>" + b.bankImg + "</td><td>" + b.bankType + "</td><td>" + b.isEnable + "</td>"
-                + "<td><button type='button' onclick='sortBank(" + b.id + ",\"up\")'>上移</button> <button type='button' onclick='sortBank(" + b.id + ",\"down\")'>下移</button> "
+                + "<td>" + (i > 0 ? "<button type='button' onclick='sortBank(" + b.id + ",\"up\")'>上移</button> " : "") + (i < list.length - 1 ? "<button type='button' onclick='sortBank(" + b.id + ",\"down\")'>下移</button> " : "")
                 + "<button type='button' onclick='editBank(this)'>编辑</button> <button type='button' onclick='delBank(" + b.id + ")'>删除</button></td></tr>";
         }
         document.getElementById("banks").innerHTML = html;
