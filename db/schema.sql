@@ -664,52 +664,24 @@ CREATE PROCEDURE proc_get_gameTZ
 AS
 BEGIN
     SELECT
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'AG' THEN BetAmount ELSE 0 END), 0) AS int) AS AG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'BBIN' THEN BetAmount ELSE 0 END), 0) AS int) AS BBIN,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'MG' THEN BetAmount ELSE 0 END), 0) AS int) AS MG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'PT' THEN BetAmount ELSE 0 END), 0) AS int) AS PT,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'QP' THEN BetAmount ELSE 0 END), 0) AS int) AS QP,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'AB' THEN BetAmount ELSE 0 END), 0) AS int) AS AB,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType IN ('EB', 'EBET') THEN BetAmount ELSE 0 END), 0) AS int) AS EB,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'OG' THEN BetAmount ELSE 0 END), 0) AS int) AS OG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'BG' THEN BetAmount ELSE 0 END), 0) AS int) AS BG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'IM' THEN BetAmount ELSE 0 END), 0) AS int) AS IM,
-        CAST(ISNULL(SUM(BetAmount), 0) AS int) AS total,
-        'M' AS type
-    FROM getapidata
-    WHERE BetTime BETWEEN @monthstart AND @monthend
-    UNION ALL
-    SELECT
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'AG' THEN BetAmount ELSE 0 END), 0) AS int) AS AG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'BBIN' THEN BetAmount ELSE 0 END), 0) AS int) AS BBIN,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'MG' THEN BetAmount ELSE 0 END), 0) AS int) AS MG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'PT' THEN BetAmount ELSE 0 END), 0) AS int) AS PT,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'QP' THEN BetAmount ELSE 0 END), 0) AS int) AS QP,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'AB' THEN BetAmount ELSE 0 END), 0) AS int) AS AB,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType IN ('EB', 'EBET') THEN BetAmount ELSE 0 END), 0) AS int) AS EB,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'OG' THEN BetAmount ELSE 0 END), 0) AS int) AS OG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'BG' THEN BetAmount ELSE 0 END), 0) AS int) AS BG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'IM' THEN BetAmount ELSE 0 END), 0) AS int) AS IM,
-        CAST(ISNULL(SUM(BetAmount), 0) AS int) AS total,
-        'W' AS type
-    FROM getapidata
-    WHERE BetTime BETWEEN @weekstart AND @weekend
-    UNION ALL
-    SELECT
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'AG' THEN BetAmount ELSE 0 END), 0) AS int) AS AG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'BBIN' THEN BetAmount ELSE 0 END), 0) AS int) AS BBIN,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'MG' THEN BetAmount ELSE 0 END), 0) AS int) AS MG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'PT' THEN BetAmount ELSE 0 END), 0) AS int) AS PT,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'QP' THEN BetAmount ELSE 0 END), 0) AS int) AS QP,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'AB' THEN BetAmount ELSE 0 END), 0) AS int) AS AB,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType IN ('EB', 'EBET') THEN BetAmount ELSE 0 END), 0) AS int) AS EB,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'OG' THEN BetAmount ELSE 0 END), 0) AS int) AS OG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'BG' THEN BetAmount ELSE 0 END), 0) AS int) AS BG,
-        CAST(ISNULL(SUM(CASE WHEN PlatformType = 'IM' THEN BetAmount ELSE 0 END), 0) AS int) AS IM,
-        CAST(ISNULL(SUM(BetAmount), 0) AS int) AS total,
-        'N' AS type
-    FROM getapidata
-    WHERE BetTime BETWEEN @daystart AND @dayend
+        CAST(ISNULL(SUM(CASE WHEN g.PlatformType = 'AG' THEN g.BetAmount ELSE 0 END), 0) AS int) AS AG,
+        CAST(ISNULL(SUM(CASE WHEN g.PlatformType = 'BBIN' THEN g.BetAmount ELSE 0 END), 0) AS int) AS BBIN,
+        CAST(ISNULL(SUM(CASE WHEN g.PlatformType = 'MG' THEN g.BetAmount ELSE 0 END), 0) AS int) AS MG,
+        CAST(ISNULL(SUM(CASE WHEN g.PlatformType = 'PT' THEN g.BetAmount ELSE 0 END), 0) AS int) AS PT,
+        CAST(ISNULL(SUM(CASE WHEN g.PlatformType = 'QP' THEN g.BetAmount ELSE 0 END), 0) AS int) AS QP,
+        CAST(ISNULL(SUM(CASE WHEN g.PlatformType = 'AB' THEN g.BetAmount ELSE 0 END), 0) AS int) AS AB,
+        CAST(ISNULL(SUM(CASE WHEN g.PlatformType IN ('EB', 'EBET') THEN g.BetAmount ELSE 0 END), 0) AS int) AS EB,
+        CAST(ISNULL(SUM(CASE WHEN g.PlatformType = 'OG' THEN g.BetAmount ELSE 0 END), 0) AS int) AS OG,
+        CAST(ISNULL(SUM(CASE WHEN g.PlatformType = 'BG' THEN g.BetAmount ELSE 0 END), 0) AS int) AS BG,
+        CAST(ISNULL(SUM(CASE WHEN g.PlatformType = 'IM' THEN g.BetAmount ELSE 0 END), 0) AS int) AS IM,
+        CAST(ISNULL(SUM(g.BetAmount), 0) AS int) AS total,
+        p.type
+    FROM (SELECT 1 AS n, 'M' AS type, @monthstart AS s, @monthend AS e
+          UNION ALL SELECT 2, 'W', @weekstart, @weekend
+          UNION ALL SELECT 3, 'N', @daystart, @dayend) p
+    LEFT JOIN getapidata g ON g.BetTime BETWEEN p.s AND p.e
+    GROUP BY p.n, p.type
+    ORDER BY p.n
 END
 GO
 
