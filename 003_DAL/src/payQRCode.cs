@@ -66,52 +66,22 @@ namespace DAL
 
         public Dictionary<string, Object> GetQRList(int pagesize, int nowpagenum, string payname)
         {
-            string sql = "select id from payqrcode";
-            DataTable dt = null;
-            if (!string.IsNullOrEmpty(payname))
-            {
-                sql = "select id from payqrcode where payname=@payname";
-                SqlParameter[] sp = new SqlParameter[] { new SqlParameter("@payname", payname) };
-                dt = Helper.Read_All_Data(sql, sp);
-            }
-            else
-            {
-                dt = Helper.Read_All_Data(sql);
-            }
-
-            if (dt != null)
-            {
-                string strcome = "";
-                DataTable dt2 = null;
-                Dictionary<string, Object> dic = new Dictionary<string, object>();
-                MODEL.PageObj page = new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count);
-                dic.Add("page", page);
-                if (!string.IsNullOrEmpty(payname))
-                {
-                    strcome = "select * from (select *,row_number() over(order by id DESC) row from payqrcode where payname=@payname) tab where tab.row>@pagestart and tab.row<=@pageend";
-                    SqlParameter[] sp = new SqlParameter[]{
-                        new SqlParameter("@payname",payname),
-                        new SqlParameter("@pagestart",(nowpagenum-1)*pagesize),
-                        new SqlParameter("@pageend",nowpagenum*pagesize)
-                    };
-                    dt2 = Helper.Read_All_Data(strcome, sp);
-                }
-                else
-                {
-                    strcome = "select * from (select *,row_number() over(order by id DESC) row from payqrcode) tab where tab.row>@pagestart and tab.row<=@pageend";
-                    SqlParameter[] sp = new SqlParameter[]{
-                        new SqlParameter("@pagestart",(nowpagenum-1)*pagesize),
-                        new SqlParameter("@pageend",nowpagenum*pagesize)
-                    };
-                    dt2 = Helper.Read_All_Data(strcome, sp);
-                }
-                dic.Add("dt", dt2);
-                return dic;
-            }
-            else
+            string where = string.IsNullOrEmpty(payname) ? "" : " where payname=@payname";
+            DataTable dt = Helper.Read_All_Data("select id from payqrcode" + where, new SqlParameter[] { new SqlParameter("@payname", payname ?? "") });
+            if (dt == null)
             {
                 return null;
             }
+            Dictionary<string, Object> dic = new Dictionary<string, object>();
+            dic.Add("page", new PageObj().Get_Page_Num(pagesize, nowpagenum, dt.Rows.Count));
+            string strcome = "select * from (select *,row_number() over(order by id DESC) row from payqrcode" + where + ") tab where tab.row>@pagestart and tab.row<=@pageend";
+            SqlParameter[] sp = new SqlParameter[]{
+                new SqlParameter("@payname",payname ?? ""),
+                new SqlParameter("@pagestart",(nowpagenum-1)*pagesize),
+                new SqlParameter("@pageend",nowpagenum*pagesize)
+            };
+            dic.Add("dt", Helper.Read_All_Data(strcome, sp));
+            return dic;
         }
 
         public DataTable GetQRList(int status)
