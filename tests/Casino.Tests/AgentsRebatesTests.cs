@@ -54,14 +54,6 @@ namespace Casino.Tests
             return bll.update_bill_status(m.Billno);
         }, user, amount, type);
 
-        // A postback of a server form: the hidden fields of the page as first served, plus the given fields.
-        static Dictionary<string, string> Postback(string html, Dictionary<string, string> form)
-        {
-            foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"(__\\w+)\"[^>]*value=\"([^\"]*)\""))
-                form[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
-            return form;
-        }
-
         static bool IsAgent(string user) => Convert.ToBoolean(TestData.Scalar("select is_agent from usertable where username=@u", "@u", user));
 
         // The posted name of a server button (inside the master page it carries the content placeholder's prefix).
@@ -97,7 +89,7 @@ namespace Casino.Tests
             string q = "sjagentid=" + aid + "&page=2";
             string page2 = InProcessSite.Run("/admin/agentlist.aspx", q);
             Assert.Contains(" 2/2", page2);
-            var search = InProcessSite.Send("/admin/agentlist.aspx", q, Postback(page2, new Dictionary<string, string> { ["searchtype"] = "zh", ["searchstr"] = "none" + a }));
+            var search = InProcessSite.Send("/admin/agentlist.aspx", q, TestData.Postback(page2, new Dictionary<string, string> { ["searchtype"] = "zh", ["searchstr"] = "none" + a }));
             Assert.Equal(200, search.Status);
             Assert.DoesNotContain(a + "s", search.Body);
         }
@@ -297,7 +289,7 @@ namespace Casino.Tests
             int start = new Random().Next(100000, 999999);
             var page = Site.Get("/admin/returnmongy.aspx?typeid=1");
             Assert.Equal(200, page.Status);
-            var reply = Site.Post("/admin/returnmongy.aspx?typeid=1", Postback(page.Body, new Dictionary<string, string>
+            var reply = Site.Post("/admin/returnmongy.aspx?typeid=1", TestData.Postback(page.Body, new Dictionary<string, string>
             {
                 ["retrun_id"] = "", ["retrun_type"] = "1", ["sorting"] = "3", ["profitlossstart"] = start.ToString(), ["profitlossend"] = (start + 1000).ToString(),
                 ["rofit"] = "5", ["loss"] = "x", ["submit"] = "提交",
@@ -325,7 +317,7 @@ namespace Casino.Tests
             Assert.Contains("<td class='text-red'>85</td>", Row(list, "value=\"" + m + "\""));   // 10000 x 0.8% + 500 x 1%
 
             form["checkbox"] = m; form[Button(list, "btn_reutrn")] = "一键返水";
-            Assert.Contains("反水成功！", InProcessSite.Run("/admin/allapireturnmoney.aspx", "", Postback(list, form)));
+            Assert.Contains("反水成功！", InProcessSite.Run("/admin/allapireturnmoney.aspx", "", TestData.Postback(list, form)));
             Assert.Equal(85, TestData.Money(m));
             Assert.Equal(0, Convert.ToInt32(TestData.Scalar("select count(*) from getapidata where UserName=@u and ReFlag=0", "@u", m)));
             Assert.Equal(85, Convert.ToInt32(TestData.Scalar("select moneynum from moneydata where username=@u and moneytype=4", "@u", m)));
@@ -345,7 +337,7 @@ namespace Casino.Tests
             Assert.Contains("<td class='text-red'>40</td>", Row(list, "value=\"" + a + "\""));
 
             form["checkbox"] = a; form[Button(list, "btn_reutrn")] = "一键返水";
-            string paid = InProcessSite.Run("/admin/allagentapireturnmoney.aspx", "", Postback(list, form));
+            string paid = InProcessSite.Run("/admin/allagentapireturnmoney.aspx", "", TestData.Postback(list, form));
             Assert.Contains("反水成功！", paid);
             Assert.DoesNotContain("value=\"" + m + "\"", paid);   // the list after paying holds agents only
             Assert.Equal(40, TestData.Money(a));
@@ -363,12 +355,12 @@ namespace Casino.Tests
             Bet(m, 2, 1000, 1000, 0, D);
 
             var form = new Dictionary<string, string> { ["susername"] = m, ["starttime"] = D, ["endtime"] = D };
-            string list = Site.Post("/admin/apireturnmoneyOne.aspx", Postback(Site.Get("/admin/apireturnmoneyOne.aspx").Body, new Dictionary<string, string>(form))).Body;
+            string list = Site.Post("/admin/apireturnmoneyOne.aspx", TestData.Postback(Site.Get("/admin/apireturnmoneyOne.aspx").Body, new Dictionary<string, string>(form))).Body;
             string box = m + "|50|6";   // fish: 2500 x 2%
             Assert.Contains("value=\"" + box + "\"", list);
 
             form["checkbox"] = box + "," + m + "|10|5"; form["btnOneReturn"] = "返水";
-            Assert.Contains("返水成功！", Site.Post("/admin/apireturnmoneyOne.aspx", Postback(list, form)).Body);
+            Assert.Contains("返水成功！", Site.Post("/admin/apireturnmoneyOne.aspx", TestData.Postback(list, form)).Body);
             Assert.Equal(60, TestData.Money(m));
             Assert.Equal(2, Convert.ToInt32(TestData.Scalar("select count(*) from moneydata where username=@u and moneytype=4 and moneystatus=1", "@u", m)));
             Assert.Equal(1, Convert.ToInt32(TestData.Scalar("select count(*) from getapidata where UserName=@u and ReFlag=0", "@u", m)));   // lottery bet not paid

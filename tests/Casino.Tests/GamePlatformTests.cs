@@ -79,9 +79,7 @@ namespace Casino.Tests
             Bet(name, name + "2", 40, -40);
 
             string page = InProcessSite.Run("/admin/betRecordCollect.aspx");
-            var form = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-                form[m.Groups[1].Value] = m.Groups[2].Value;
+            var form = TestData.Postback(page, new Dictionary<string, string>());
             form[Regex.Match(page, "name=\"([^\"]*btn_collect)\"").Groups[1].Value] = "获取游戏记录";
             form["starttime"] = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss");
             form["endtime"] = DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss");

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
 
@@ -45,6 +46,14 @@ namespace Casino.Tests
             var d = new Dictionary<string, string>();
             for (int i = 0; i + 1 < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
             return d;
+        }
+
+        // A postback of a server form: the hidden fields of the page as first served, plus the given fields.
+        public static Dictionary<string, string> Postback(string html, Dictionary<string, string> form)
+        {
+            foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"(__\\w+)\"[^>]*value=\"([^\"]*)\""))
+                form[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
+            return form;
         }
 
         public static string Today => DateTime.Now.ToString("yyyy-MM-dd");
