@@ -17,18 +17,6 @@ namespace Casino.Tests
     {
         public const string BaseUrl = "http://127.0.0.1:8080";
 
-        /// <summary>The web root 002_Casinoadmin/src/Casino, found beside Casino.slnx above this assembly.</summary>
-        public static string WebRoot
-        {
-            get
-            {
-                for (var d = new DirectoryInfo(Path.GetDirectoryName(new Uri(typeof(Site).Assembly.CodeBase).LocalPath)); d != null; d = d.Parent)
-                    if (File.Exists(Path.Combine(d.FullName, "Casino.slnx")))
-                        return Path.Combine(d.FullName, "002_Casinoadmin", "src", "Casino");
-                throw new DirectoryNotFoundException("Casino.slnx");
-            }
-        }
-
         public sealed class Reply
         {
             public int Status;

@@ -53,7 +53,7 @@ namespace Casino.Tests
         [Fact]
         public void Menu_links_pages_that_exist()
         {
-            string admin = Path.Combine(Site.WebRoot, "admin");
+            string admin = Path.Combine(InProcessSite.WebRoot, "admin");
             var links = Regex.Matches(File.ReadAllText(Path.Combine(admin, "left.aspx")), "(?:href|formaction|action)=\"([^\"]+\\.aspx)\"")
                 .Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
             Assert.True(links.Count > 50);
