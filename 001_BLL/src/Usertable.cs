@@ -275,7 +275,7 @@ namespace BLL
                 default:
                     break;
             }
-            return true;
+            return b;
         }
 
         /// <summary>

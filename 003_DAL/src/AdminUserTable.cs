@@ -230,7 +230,7 @@ namespace DAL
 
 		/// <summary>
 		/// Pages members with a preset filter in par. A positive parentid limits the list to
-		/// accounts whose agentid is that parent, except for "hyhy". The result is null when
+		/// accounts whose agentid is that parent. The result is null when
 		/// nothing matches.
 		/// </summary>
 		public Dictionary<string, object> UserList(int pagesize, int nowpagenum, string par, int parentid)
@@ -254,9 +254,8 @@ namespace DAL
 				else if (par == "hyhy")
 				{
 					// "hyhy" means the account has a completed moneytype 1 or 2 record in the last
-					// 10 days. This branch does not filter by parentid, so it gives the same set
-					// as the unscoped branch.
-					str = " where  username in (select username from moneydata where moneytype  in(1,2) and moneystatus=1  and inputtime>=dateadd(dd,-10,GETDATE()))";
+					// 10 days.
+					str = " where  username in (select username from moneydata where moneytype  in(1,2) and moneystatus=1  and inputtime>=dateadd(dd,-10,GETDATE())) and agentid=" + parentid;
 				}
 				else if (par == "tyhy")
 				{
@@ -528,11 +527,11 @@ namespace DAL
 			}
 			else if (type == "ip")
 			{
-				str = "regip like @par or loginip like @par";
+				str = "(regip like @par or loginip like @par)";
 			}
 			else if (type == "dq")
 			{
-				str = "regaddress like @par or loginaddress like @par";
+				str = "(regaddress like @par or loginaddress like @par)";
 			}
 			else
 			{
@@ -604,11 +603,11 @@ namespace DAL
 			}
 			else if (type == "ip")
 			{
-				str = "regip like @par or loginip like @par";
+				str = "(regip like @par or loginip like @par)";
 			}
 			else if (type == "dq")
 			{
-				str = "regaddress like @par or loginaddress like @par";
+				str = "(regaddress like @par or loginaddress like @par)";
 			}
 			else
 			{

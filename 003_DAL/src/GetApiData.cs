@@ -242,16 +242,16 @@ namespace DAL
             }
             else
             {
-                // The update changes only the result fields (NetAmount, ValidBetAmount, status).
-                // It matches on BillNo and Game without UserName, so every row with that bill
-                // number in that game is changed.
-                sqlstr = "update getapidata set NetAmount = @NetAmount,ValidBetAmount = @ValidBetAmount,status = @status where BillNo = @BillNo and Game = @Game";
+                // The update changes only the result fields (NetAmount, ValidBetAmount, status)
+                // of the row the existence check found.
+                sqlstr = "update getapidata set NetAmount = @NetAmount,ValidBetAmount = @ValidBetAmount,status = @status where UserName = @UserName and BillNo = @BillNo and Game = @Game";
                 a = Helper.Execute_Data(sqlstr,
                   new SqlParameter[]
                   {
                     new SqlParameter("@NetAmount",m.NetAmount),
                     new SqlParameter("@ValidBetAmount",m.ValidBetAmount),
                     new SqlParameter("@status",m.status),
+                    new SqlParameter("@UserName",m.UserName),
                     new SqlParameter("@BillNo",m.BillNo),
                     new SqlParameter("@Game",m.Game),
                   });

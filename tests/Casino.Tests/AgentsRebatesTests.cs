@@ -77,6 +77,13 @@ namespace Casino.Tests
 
             string row = Row(body, "<td>" + a + "</td>");
             Assert.Contains("<td>400</td><td>340</td><td>-30</td>", row);   // bets, valid bets, net of its members
+
+            // a search by login IP lists agents only, not a member who shares the address
+            TestData.Execute("update usertable set loginip=@ip where username in (@a, @m)", "@ip", a, "@a", a, "@m", m);
+            body = InProcessSite.Run("/admin/agentlist.aspx", "", new Dictionary<string, string>
+            { ["searchtype"] = "ip", ["searchstr"] = a, ["starttime"] = Today, ["endtime"] = Today });
+            Assert.Contains("<td>" + a + "</td>", body);
+            Assert.DoesNotContain("<td>" + m + "</td>", body);
         }
 
         [Fact]
@@ -107,6 +114,15 @@ namespace Casino.Tests
             string members = InProcessSite.Run("/admin/userlist.aspx", "parentid=" + aid + "&par=fdlhy");
             Assert.Contains("<td>" + a + "m</td>", members);
             Assert.DoesNotContain("<td>" + a + "g</td>", members);
+
+            // active members: those who deposited lately, under this agent only
+            string other = TestData.Unique("un");
+            Reg(other);
+            Money(other, 100, MODEL.Moneydata.MoneyType.线上存款);
+            Money(a + "m", 100, MODEL.Moneydata.MoneyType.线上存款);
+            string active = InProcessSite.Run("/admin/userlist.aspx", "parentid=" + aid + "&par=hyhy");
+            Assert.Contains("<td>" + a + "m</td>", active);
+            Assert.DoesNotContain("<td>" + other + "</td>", active);
         }
 
         [Fact]

@@ -16,10 +16,10 @@ namespace Casino.Tests
             TestData.Form("type", "ht", "username", name, "apitype", "ag", "inout", inout, "moneydata", money)).Body;
 
         // A tester's bet on the game platform's stand-in.
-        static void Bet(string name, string order, int amount, int winLoss)
+        static void Bet(string name, string order, int amount, int winLoss, string platform = "ag")
         {
             using (var wc = new WebClient { Encoding = System.Text.Encoding.UTF8 })
-                Assert.Contains("\"code\":10000", wc.DownloadString(GameApi + "/Test/PlaceBet?platformCode=ag&userName=" + name +
+                Assert.Contains("\"code\":10000", wc.DownloadString(GameApi + "/Test/PlaceBet?platformCode=" + platform + "&userName=" + name +
                     "&gameOrderId=" + order + "&betAmount=" + amount + "&winLoss=" + winLoss + "&gameType=3"));
         }
 
@@ -45,6 +45,9 @@ namespace Casino.Tests
             Assert.Equal(3, System.Convert.ToInt32(TestData.Scalar("select COUNT(*) from converrecord where UserName=@u and IsComplete=1", "@u", name)));
             Assert.Equal("ok", Site.Post("/admin/ajax/convertmoney.ashx", TestData.Form("username", name, "apitype", "ag", "inout", "in", "moneydata", "10")).Body);
             Assert.Equal(490, TestData.Money(name));
+            // into a platform the member has not joined yet: the handler registers it there first
+            Assert.Equal("ok", Site.Post("/admin/ajax/convertmoney.ashx", TestData.Form("username", name, "apitype", "mg", "inout", "in", "moneydata", "40")).Body);
+            Assert.Equal(450, TestData.Money(name));
         }
 
         [Fact]
@@ -77,6 +80,11 @@ namespace Casino.Tests
             Assert.Equal("ok", Convert(name, "in", "500"));
             Bet(name, name + "1", 100, 50);
             Bet(name, name + "2", 40, -40);
+            // another member's bet on another platform under the same order id
+            string other = TestData.Unique("br");
+            TestData.Member(other, 100);
+            Assert.Equal("ok", Site.Post("/member/ajax/convertmoney.ashx", TestData.Form("type", "ht", "username", other, "apitype", "bbin", "inout", "in", "moneydata", "100")).Body);
+            Bet(other, name + "1", 60, -30, "bbin");
 
             string page = InProcessSite.Run("/admin/betRecordCollect.aspx");
             var form = TestData.Postback(page, new Dictionary<string, string>());
@@ -84,6 +92,8 @@ namespace Casino.Tests
             form["starttime"] = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss");
             form["endtime"] = DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss");
             Assert.Contains("成功采集到", InProcessSite.Run("/admin/betRecordCollect.aspx", "", form));
+            Assert.Contains("成功采集到", InProcessSite.Run("/admin/betRecordCollect.aspx", "", form));   // collected again: each row keeps its own result
+            Assert.Equal(-30, System.Convert.ToInt32(TestData.Scalar("select NetAmount from getapidata where UserName=@u", "@u", other)));
 
             var period = TestData.Form("pageId", "AG", "susername", name, "starttime", TestData.Today, "endtime", TestData.Tomorrow);
             string list = InProcessSite.Run("/admin/apidatalist.aspx", "", period);
