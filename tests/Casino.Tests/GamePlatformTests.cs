@@ -12,8 +12,8 @@ namespace Casino.Tests
     {
         const string GameApi = "http://127.0.0.1:18080";
 
-        static string Convert(string name, string inout, string money) => Site.Post("/member/ajax/convertmoney.ashx",
-            TestData.Form("type", "ht", "username", name, "apitype", "ag", "inout", inout, "moneydata", money)).Body;
+        static string Convert(string name, string inout, string money, string platform = "ag") => Site.Post("/member/ajax/convertmoney.ashx",
+            TestData.Form("type", "ht", "username", name, "apitype", platform, "inout", inout, "moneydata", money)).Body;
 
         // A tester's bet on the game platform's stand-in.
         static void Bet(string name, string order, int amount, int winLoss, string platform = "ag")
@@ -83,7 +83,7 @@ namespace Casino.Tests
             // another member's bet on another platform under the same order id
             string other = TestData.Unique("br");
             TestData.Member(other, 100);
-            Assert.Equal("ok", Site.Post("/member/ajax/convertmoney.ashx", TestData.Form("type", "ht", "username", other, "apitype", "bbin", "inout", "in", "moneydata", "100")).Body);
+            Assert.Equal("ok", Convert(other, "in", "100", "bbin"));
             Bet(other, name + "1", 60, -30, "bbin");
 
             string page = InProcessSite.Run("/admin/betRecordCollect.aspx");
