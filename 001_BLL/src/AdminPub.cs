@@ -13,12 +13,33 @@ namespace BLL
         {
             if (HttpContext.Current.Session["admin"] == null && HttpContext.Current.Request.Cookies["admin"] != null)
             {
-                HttpContext.Current.Session["admin"] = HttpContext.Current.Request.Cookies["admin"].Value;
+                HttpContext.Current.Session["admin"] = ticket_name(HttpContext.Current.Request.Cookies["admin"].Value);
             }
 
             if (HttpContext.Current.Session["admin"] == null)
             {
                 HttpContext.Current.Response.Redirect("login.aspx");
+            }
+        }
+
+        /// <summary>
+        /// 登录cookie: 签名加密的票据(web.config machineKey), 无效或过期时为null
+        /// </summary>
+        public static string ticket(string name)
+        {
+            return FormsAuthentication.Encrypt(new FormsAuthenticationTicket(name, false, (int)FormsAuthentication.Timeout.TotalMinutes));
+        }
+
+        public static string ticket_name(string value)
+        {
+            try
+            {
+                FormsAuthenticationTicket t = FormsAuthentication.Decrypt(value);
+                return t == null || t.Expired ? null : t.Name;
+            }
+            catch (Exception)
+            {
+                return null;
             }
         }
 

@@ -18,7 +18,7 @@ namespace BLL
         {
             if (HttpContext.Current.Session["username"] == null && HttpContext.Current.Request.Cookies["username"] != null) //如果没登陆，而且还存在cookie.
             {
-                HttpContext.Current.Session["username"] = HttpContext.Current.Request.Cookies["username"].Value;
+                HttpContext.Current.Session["username"] = AdminPub.ticket_name(HttpContext.Current.Request.Cookies["username"].Value);
             }
         }
 

@@ -69,7 +69,7 @@ namespace Casino.admin
                                 Session["pageids"] = intRolePage;
                                 Session["btns"] = intRoleBtn;
                                 Session["admin"] = adminTable.Administrator;
-                                Response.Cookies["admin"].Value = adminTable.Administrator;
+                                Response.Cookies["admin"].Value = BLL.AdminPub.ticket(adminTable.Administrator);
                                 string GUID = "";
                                 GUID = Guid.NewGuid().ToString();
                                 Response.Cookies["GUIDadmin"].Value = GUID;

@@ -89,8 +89,7 @@ namespace Casino.Tests
         {
             string name = "adm" + PageForm.Id();
             Assert.True(new BLL.AdminTable().addadmin(name, "old1"));
-            var me = new CookieContainer();
-            me.Add(new Uri(Site.BaseUrl), new Cookie("admin", name, "/"));
+            var me = Site.Admin(name);
 
             Assert.Contains("您输入的旧密码错误！", Site.Post("/admin/adminupdatepwd.aspx", F("oldpassword", "nope", "password1", "new1", "password2", "new1"), me).Body);
             Assert.Contains("修改成功！", Site.Post("/admin/adminupdatepwd.aspx", F("oldpassword", "old1", "password1", "new1", "password2", "new1"), me).Body);

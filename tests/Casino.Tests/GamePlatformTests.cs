@@ -29,6 +29,9 @@ namespace Casino.Tests
             string name = TestData.Unique("wt");
             TestData.Member(name, 500);
             Assert.Contains("500", InProcessSite.Run("/admin/convertUserMoney.aspx", "username=" + name));
+            var forged = new CookieContainer();   // a member cookie that no login gave
+            forged.Add(new Uri(Site.BaseUrl), new Cookie("username", name, "/"));
+            Assert.Equal("", Site.Post("/member/ajax/convertmoney.ashx", TestData.Form("apitype", "ag", "inout", "in", "moneydata", "5"), forged).Body);
 
             Assert.Equal("ok", Convert(name, "in", "200"));
             Assert.Equal(300, TestData.Money(name));

@@ -9,8 +9,8 @@ namespace Casino.Tests
 {
     /// <summary>
     /// HTTP to the site started by scripts/start.sh (http://127.0.0.1:8080). Redirects are not followed: the reply
-    /// gives the status and the Location. Without a cookie container each call sends the cookie `admin=admin`
-    /// (what AdminPub.cookie_session accepts) in a new session; pass one container to several calls to keep a
+    /// gives the status and the Location. Without a cookie container each call sends the login cookie
+    /// of `admin` (what AdminPub.cookie_session accepts) in a new session; pass one container to several calls to keep a
     /// session (ASP.NET_SessionId), e.g. the captcha then the login form.
     /// </summary>
     public static class Site
@@ -28,11 +28,11 @@ namespace Casino.Tests
             public override string ToString() => Status + " " + Location + "\n" + Body;
         }
 
-        /// <summary>A cookie container holding admin=admin for the site.</summary>
-        public static CookieContainer Admin()
+        /// <summary>A cookie container holding the login cookie that login.aspx gives the administrator `name`.</summary>
+        public static CookieContainer Admin(string name = "admin")
         {
             var c = new CookieContainer();
-            c.Add(new Uri(BaseUrl), new Cookie("admin", "admin", "/"));
+            c.Add(new Uri(BaseUrl), new Cookie("admin", InProcessSite.Call(BLL.AdminPub.ticket, name), "/"));
             return c;
         }
 

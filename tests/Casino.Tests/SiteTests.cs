@@ -48,6 +48,9 @@ namespace Casino.Tests
             var anonymous = Site.Get("/admin/left.aspx", new CookieContainer());
             Assert.Equal(302, anonymous.Status);
             Assert.EndsWith("/admin/login.aspx", anonymous.Location);
+            var forged = new CookieContainer();
+            forged.Add(new System.Uri(Site.BaseUrl), new Cookie("admin", "admin", "/"));
+            Assert.EndsWith("/admin/login.aspx", Site.Get("/admin/left.aspx", forged).Location);
         }
 
         [Fact]
