@@ -210,7 +210,7 @@ isnull(sum(case when moneytype=5 then moneynum else 0 end),0)as zyh,
 isnull(sum(case when moneytype=7 then moneynum else 0 end),0)as zhb,
 count(case when moneytype=1 then a.id end)as ckcs,
 count(case when moneytype=2 then a.id end)as hkcs,
-count(case when (moneytype=3 or moneytype=99 or moneytype=100) then a.id end)as tkcs,
+count(case when (moneytype=3 or moneytype=99 or moneytype=100 or moneytype=101 or moneytype=102 or moneytype=103 or moneytype=104 or moneytype=105 or moneytype=106 or moneytype=107 or moneytype=108 or moneytype=109 or moneytype=110) then a.id end)as tkcs,
 count(case when moneytype=7 then a.id end)as hbcs
 from moneydata as a,usertable as b
 where moneystatus=1 and a.username=b.username and a.inputtime between @start and @end";

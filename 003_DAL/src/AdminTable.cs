@@ -69,7 +69,7 @@ namespace DAL
             if (dt != null)
             {
                 MODEL.AdminTable model = new MODEL.AdminTable();
-				model.ErrorTimes = dt.Rows[0]["errorTimes"] == null ? 0 : Convert.ToInt16(dt.Rows[0]["errorTimes"]);
+				model.ErrorTimes = dt.Rows[0]["errorTimes"] is DBNull ? 0 : Convert.ToInt16(dt.Rows[0]["errorTimes"]);
 				// When no failure time is stored, the current time is used in its place.
 				model.LastErrorDateTime = string.IsNullOrEmpty(dt.Rows[0]["lastErrorDateTime"].ToString()) ? DateTime.Now : Convert.ToDateTime(dt.Rows[0]["lastErrorDateTime"]);
                 return model;

@@ -338,11 +338,11 @@ namespace DAL
 			}
 			else if (type == "ip")
 			{
-				str = "regip like @par or loginip like @par";
+				str = "(regip like @par or loginip like @par)";
 			}
 			else if (type == "dq")
 			{
-				str = "regaddress like @par or loginaddress like @par";
+				str = "(regaddress like @par or loginaddress like @par)";
 			}
 			else
 			{
@@ -453,7 +453,7 @@ namespace DAL
 				case "lh":
 					// idList is used three times, and the same parameter set fills every
 					// placeholder in the batch. online=0 is set here in addition to the two flags.
-					text = "update usertable set is_stop=1,is_blacklist=1,online=0 where id in(" + idList + ");insert into ban_ip values((select regip from usertable where id in(" + idList + ")));insert into ban_ip values((select loginip from usertable where id in(" + idList + ")))";
+					text = "update usertable set is_stop=1,is_blacklist=1,online=0 where id in(" + idList + ");insert into ban_ip(ip) select regip from usertable where id in(" + idList + ");insert into ban_ip(ip) select loginip from usertable where id in(" + idList + ")";
 					break;
 				case "lhqx":
 					text = "update usertable set is_stop=0,is_blacklist=0 where id in(" + idList + ");delete ban_ip where ip in (select regip from usertable where id in(" + idList + "));delete ban_ip where ip in (select loginip from usertable where id in(" + idList + "))";

@@ -123,9 +123,9 @@ namespace DAL
                 wherestr += " and applicationtime >= @A and applicationtime <= @B ";
                 values.Add("@A", A);
                 values.Add("@B", B);
+                wherestr += " and hottype =@hottype ";
+                values.Add("@hottype", selecthottyep);
             }
-            wherestr += " and hottype =@hottype ";
-            values.Add("@hottype", (object)selecthottyep ?? DBNull.Value);
             string str = "select count(id) from applicationhot" + wherestr;
 
             DataTable dt = Helper.Read_All_Data(str, ToParams(values));
@@ -186,7 +186,7 @@ namespace DAL
             string sql = @"insert into applicationhot  values(@hotid,@hottype,@hottypename,@hotRem,@username,@myname,@myphone,@regip,
 @regdatetime,@loginip,@mybankaddress,@mymoney, @applicationmoney,@applicationtime,@applicationStatus,
  @applicationEXP1,@applicationEXP2,@applicationEXP3,@applicationEXP4,@applicationEXP5,@applicationEXP6,
- @applicationEXP7,@applicationEXP8,@applicationEXP9,@applicationEXP10) ";
+ @applicationEXP7,@applicationEXP8,@applicationEXP9,@applicationEXP10); select scope_identity() ";
             SqlParameter[] sp = new SqlParameter[] {
                        new SqlParameter("@hotid",model.Hotid),
                         new SqlParameter("@hottype",model.Hottype),
@@ -214,9 +214,7 @@ namespace DAL
                                            new SqlParameter("@applicationEXP9",model.ApplicationEXP9),
                                                new SqlParameter("@applicationEXP10",model.ApplicationEXP10)
             };
-            Helper.Execute_Data(sql, sp);
-            
-            DataTable data= Helper.Read_All_Data("select max(id) from applicationhot");
+            DataTable data= Helper.Read_All_Data(sql, sp);
             return data==null?"":data.Rows[0][0].ToString(); 
         }
 

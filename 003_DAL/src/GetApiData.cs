@@ -569,9 +569,6 @@ namespace DAL
         /// <returns></returns>
         public Dictionary<string, object> ReadDataList_User(int pagesize, int nowpagenum, string time1, string time2, string username, short t)
         {
-            // t is overwritten here, so the game value passed in has no effect on any of the
-            // queries below.
-            t = 99;
             // Both date strings must be date-only. The times are appended to make the range
             // inclusive of both whole days.
             string time1S = time1 + " 00:00:00";

@@ -97,7 +97,7 @@ namespace DAL
         {
             // Positional insert, so the values must follow the table's column order. status starts
             // at 1, and mobile and CSId start at "0".
-            string strsql = "insert into hot values(@type,@typeName,@mobileimg,@mobile,@pcimg,@pc,1,@title,@hottime,@ZCmoney,@CSId)";
+            string strsql = "insert into hot values(@type,@typeName,@mobileimg,@mobile,@pcimg,@pc,1,@title,@hottime,@ZCmoney,@CSId); select scope_identity()";
             SqlParameter[] parr = new SqlParameter[]{
                 new SqlParameter("@type",model.Type),
                 new SqlParameter("@typeName",model.TypeName),
@@ -110,10 +110,9 @@ namespace DAL
                   new SqlParameter("@ZCmoney",model.ZCmoney),
                   new SqlParameter("@CSId","0")
             };
-            Helper.Execute_Data(strsql, parr);
-            // The new id is taken as max(id) in a separate query, so a concurrent insert could
-            // return another row's id. Returns "" when the table is empty.
-            DataTable dt = Helper.Read_All_Data("select max(id) from dbo.hot");
+            // The new id is read with scope_identity() in the same batch as the insert, so a
+            // concurrent insert cannot change it.
+            DataTable dt = Helper.Read_All_Data(strsql, parr);
 
             return dt == null ? "": dt.Rows[0][0].ToString();
         }
@@ -229,18 +228,17 @@ namespace DAL
         #endregion
         #region 添加
         /// <summary>
-        /// Returns the new id the same way as InsertHot: by max(id), or "" when the table is empty.
+        /// Returns the new id the same way as InsertHot: by scope_identity() after the insert.
         /// </summary>
         public string InsertIndexHot(MODEL.Indexhot model)
         {
-            string strsql = "insert into indexhot values(@image,@show,@rem)";
+            string strsql = "insert into indexhot values(@image,@show,@rem); select scope_identity()";
             SqlParameter[] parr = new SqlParameter[]{
                 new SqlParameter("@image",model.Image),
                   new SqlParameter("@show",model.Show),
                   new SqlParameter("@rem",model.Rem)
             };
-            Helper.Execute_Data(strsql, parr);
-           DataTable dt= Helper.Read_All_Data("select max(id) from dbo.indexhot");
+           DataTable dt= Helper.Read_All_Data(strsql, parr);
            return dt == null ? "" : dt.Rows[0][0].ToString();
         }
         #endregion

@@ -29,7 +29,7 @@ namespace DAL
         public string Insert(MODEL.HotReturnMoney model)
         {
             string strsql = "	insert into hotreturnmoney(fatherid,stort,min,max,money,exp1,exp2,exp3) "+
-            "  values(@fatherid,@stort,@min,@max,@money,@exp1,@exp2,@exp3)";
+            "  values(@fatherid,@stort,@min,@max,@money,@exp1,@exp2,@exp3); select scope_identity()";
             SqlParameter[] parr = new SqlParameter[] { 
                 new SqlParameter("@fatherid",model.fatherid),
                 new SqlParameter("@stort",model.stort),
@@ -40,10 +40,8 @@ namespace DAL
                 new SqlParameter("@exp2",model.exp2),
                 new SqlParameter("@exp3",model.exp3),
             };
-            Helper.Execute_Data(strsql, parr);
-            DataTable dt = Helper.Read_All_Data(" select max(id) from hotreturnmoney ");
-                // The new id is read as max(id) after the insert, so concurrent inserts can return
-                // the wrong row's id.
+            DataTable dt = Helper.Read_All_Data(strsql, parr);
+                // The new id is read with scope_identity() in the same batch as the insert.
                 return dt == null ? "" : dt.Rows[0][0].ToString();
         }
         #endregion

@@ -70,6 +70,7 @@ namespace DAL
                 new SqlParameter("@roleid1",roleid)
             };
             Helper.Execute_Data(strsqldel, spmdel);
+            if (pages.Length == 0) return true;
             string strsql = "insert into roleJoinpage values ";
             string strvalues = "";
             SqlParameter[] spm = new SqlParameter[pages.Length + 1];
@@ -79,8 +80,7 @@ namespace DAL
                 strvalues += "(@roleid,@pageid" + i + "),";
                 spm[i + 1] = new SqlParameter("@pageid" + i, pages[i]);
             }
-            // Strips the trailing comma. An empty pages array makes this Substring throw, after
-            // the delete has already run.
+            // Strips the trailing comma.
             strsql += strvalues.Substring(0, strvalues.Length - 1);
             return Helper.Execute_Data(strsql, spm);
         }

@@ -149,8 +149,8 @@ namespace DAL
             {
                 return null;
             }
-            // The schema is built from T's property types, so a nullable property gives a column
-            // of Nullable<> type, which DataColumn does not accept.
+            // The schema is built from T's property types; a nullable property gives a column of
+            // its underlying type, because DataColumn does not accept Nullable<>.
             DataTable dt = CreateData(modelList[0]);
             // 将每个实体对象的各属性值写入DataTable的新行
             foreach (T model in modelList)
@@ -179,7 +179,7 @@ namespace DAL
             PropertyInfo[] propertys = typeof(T).GetProperties();
             foreach (PropertyInfo pi in propertys)
             {
-                dataTable.Columns.Add(new DataColumn(pi.Name, pi.PropertyType));
+                dataTable.Columns.Add(new DataColumn(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType));
             }
             return dataTable;
         }

@@ -49,8 +49,10 @@ namespace DAL
             strSql.Append(" BEGIN TRY  ");
 
             // This duplicate check counts rows of any status for the bill number, so an earlier
-            // failed or pending row also sends the order down the duplicate branch.
-            strSql.Append(" IF (select COUNT(*) from  moneydata where billno = @billno) > 0  ");
+            // failed or pending row also sends the order down the duplicate branch. Its locks are
+            // held to the end of the transaction, so a second callback for the same bill waits
+            // here and then takes the duplicate branch.
+            strSql.Append(" IF (select COUNT(*) from  moneydata with (updlock, holdlock) where billno = @billno) > 0  ");
             strSql.Append(" BEGIN ");
 
             strSql.Append(" INSERT INTO moneydata(username,moneynum,moneytype,billno,inputtime,beizhu,moneystatus) ");
@@ -96,7 +98,7 @@ namespace DAL
             strSql.Append(" IF(@tran_error > 0) ");
             strSql.Append(" BEGIN ");
             strSql.Append(" ROLLBACK TRAN; ");
-            strSql.Append(" PRINT '转账失败，取消交易!'; ");
+            strSql.Append(" RAISERROR('转账失败，取消交易!', 16, 1); ");
             strSql.Append(" END ");
             strSql.Append(" ELSE ");
             strSql.Append(" BEGIN ");
@@ -116,8 +118,9 @@ namespace DAL
             new SqlParameter("@songtype",songInt),
             new SqlParameter("@songbillno",songOrderNumber ?? "")
             };
-            // The batch handles duplicates and errors itself with PRINT, so the caller gets no
-            // result and cannot tell a credit from a skipped duplicate.
+            // The batch handles duplicates itself, so the caller gets no result and cannot tell a
+            // credit from a skipped duplicate. A failed batch is rolled back and raises an error,
+            // which reaches the caller as an exception.
             Helper.Execute_Data(strSql.ToString(), spm);
         }
 
@@ -249,7 +252,7 @@ namespace DAL
             strSql.Append(" DECLARE @tran_error int;"); //错误变量
             strSql.Append(" SET @tran_error = 0;");
             strSql.Append(" BEGIN TRY ");
-            strSql.Append(" if (select COUNT(*) from  moneydata where moneytype = 5 and beizhu = @beizhu and username =@username) > 0 ");
+            strSql.Append(" if (select COUNT(*) from  moneydata with (updlock, holdlock) where moneytype = 5 and beizhu = @beizhu and username =@username) > 0 ");
             strSql.Append(" BEGIN");
             strSql.Append(" insert into moneydata(username,moneynum,moneytype,billno,inputtime,beizhu,moneystatus)");
             strSql.Append(" values(@username,@money,5,@billno,GETDATE(),@remark,2)");
@@ -273,7 +276,7 @@ namespace DAL
             strSql.Append(" IF(@tran_error > 0) ");
             strSql.Append(" BEGIN ");
             strSql.Append(" ROLLBACK TRAN; ");
-            strSql.Append(" PRINT '转账失败，取消交易!'; ");
+            strSql.Append(" RAISERROR('转账失败，取消交易!', 16, 1); ");
             strSql.Append(" END ");
             strSql.Append(" ELSE ");
             strSql.Append(" BEGIN ");

@@ -86,9 +86,9 @@ namespace DAL
         public bool Add(paybankinfo pi)
         {
             // The insert has no column list, so the values must stay in the table's column order.
-            // The new bank takes sort value max plus one, but it gets NULL when the table is
-            // empty. It is always stored as enabled (the 1).
-            string sql = "insert into paybankinfo values(0,@bankName,@bankCode,(select MAX(bankSort)+1 from paybankinfo),1,@bankImg,@bankType)";
+            // The new bank takes sort value max plus one, or 1 when the table is empty. It is
+            // always stored as enabled (the 1).
+            string sql = "insert into paybankinfo values(0,@bankName,@bankCode,(select isnull(MAX(bankSort),0)+1 from paybankinfo),1,@bankImg,@bankType)";
             SqlParameter[] spm = new SqlParameter[] { 
             new SqlParameter("@bankName",pi.bankName),
             new SqlParameter("@bankCode",pi.bankCode),
@@ -126,10 +126,10 @@ namespace DAL
             if (sort == "up")
             {
                 // @a holds the neighbour's old sort value before the first update changes it. If
-                // there is no neighbour, @a is NULL and this bank's sort becomes NULL.
+                // there is no neighbour, @a is NULL and this bank keeps its sort value.
                 string str1 = "DECLARE @a int SET @a=(select top 1 bankSort from paybankinfo where bankSort<(select bankSort from paybankinfo where id=@id)  order by bankSort desc)  ";
                 string str2 = "  update paybankinfo set bankSort = (select bankSort from paybankinfo where id=@id) where bankSort =( select top 1 bankSort from paybankinfo where bankSort<(select bankSort from paybankinfo where id=@id) order by bankSort desc ) ";
-                string str3 = "  update paybankinfo set bankSort = @a where id = @id ";
+                string str3 = "  update paybankinfo set bankSort = isnull(@a, bankSort) where id = @id ";
                 sql = str1 + str2 + str3;
             }
             else
@@ -137,7 +137,7 @@ namespace DAL
                 {
                     string str1 = "DECLARE @a int SET @a=(select top 1 bankSort from paybankinfo where bankSort>(select bankSort from paybankinfo where id=@id)  order by bankSort asc)  ";
                     string str2 = "  update paybankinfo set bankSort = (select bankSort from paybankinfo where id=@id) where bankSort =( select top 1 bankSort from paybankinfo where bankSort>(select bankSort from paybankinfo where id=@id) order by bankSort asc ) ";
-                    string str3 = "  update paybankinfo set bankSort = @a where id = @id ";
+                    string str3 = "  update paybankinfo set bankSort = isnull(@a, bankSort) where id = @id ";
                     sql = str1 + str2 + str3;
                 }
                 else

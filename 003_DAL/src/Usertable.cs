@@ -637,7 +637,7 @@ namespace DAL
         {
             string sql = "exec  update_update_agent @agentid,@username";
             if (agentid == 0) {
-                sql = "update usertable set agentid =@agentid ,agentset = NULL where username = @username";
+                sql = "update usertable set agentid =@agentid ,agentset = NULL where username = @username; select id, username, agentid, agentset from usertable where username = @username";
             }
             SqlParameter[] spms = new SqlParameter[] {
                 new SqlParameter("@username",username),

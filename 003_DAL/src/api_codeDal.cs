@@ -119,14 +119,14 @@ namespace DAL
             {
                 string sql1 = "DECLARE @a int SET @a=(select top 1 api_reserve from api_code where api_reserve<(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve desc)  ";
                 string sql2 = "  update api_code set api_reserve = (select api_reserve from api_code where id=@id) where api_reserve =( select top 1 api_reserve from api_code where api_reserve<(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve desc ) ";
-                string sql3 = "  update api_code set api_reserve = @a where id = @id ";
+                string sql3 = "  update api_code set api_reserve = isnull(@a, api_reserve) where id = @id ";
                 sql = sql1 + sql2 + sql3;
             }
             else if(sort == "down")
             {
                 string sql1 = "DECLARE @a int SET @a=(select top 1 api_reserve from api_code where api_reserve>(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve asc)  ";
                 string sql2 = "  update api_code set api_reserve = (select api_reserve from api_code where id=@id) where api_reserve =( select top 1 api_reserve from api_code where api_reserve>(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve asc ) ";
-                string sql3 = "  update api_code set api_reserve = @a where id = @id ";
+                string sql3 = "  update api_code set api_reserve = isnull(@a, api_reserve) where id = @id ";
                 sql = sql1 + sql2 + sql3;
             }
             else

@@ -49,7 +49,7 @@ namespace DAL
         /// </summary>
         public string Insert(MODEL.payQRCode model)
         {
-            string sql = "insert into payqrcode(payname,img,rem,status,sorting,type,typeName) values(@payname,@img,@rem,@status,@sorting,@type,@typeName)";
+            string sql = "insert into payqrcode(payname,img,rem,status,sorting,type,typeName) values(@payname,@img,@rem,@status,@sorting,@type,@typeName); select scope_identity()";
             SqlParameter[] sp = new SqlParameter[] {
                 new SqlParameter("@payname",model.payname),
                 new SqlParameter("@img",model.img),
@@ -59,8 +59,7 @@ namespace DAL
                 new SqlParameter("@type",model.type),
                 new SqlParameter("@typeName",model.typeName)
             };
-            Helper.Execute_Data(sql, sp);
-            DataTable dt = Helper.Read_All_Data("select max(id) from payqrcode");
+            DataTable dt = Helper.Read_All_Data(sql, sp);
             return dt == null ? "" : dt.Rows[0][0].ToString();
         }
 
