@@ -74,16 +74,16 @@ namespace Casino.admin
                 {
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        ckcs += (dt.Rows[i]["ckcs"] != null ? int.Parse(dt.Rows[i]["ckcs"].ToString()) : 0);
-                        hkcs += (dt.Rows[i]["hkcs"] != null ? int.Parse(dt.Rows[i]["hkcs"].ToString()) : 0);
-                        tkcs += (dt.Rows[i]["tkcs"] != null ? int.Parse(dt.Rows[i]["tkcs"].ToString()) : 0);
-                        hbcs += (dt.Rows[i]["hbcs"] != null ? int.Parse(dt.Rows[i]["hbcs"].ToString()) : 0);
-                        zck += (dt.Rows[i]["zck"] != null ? int.Parse(dt.Rows[i]["zck"].ToString()) : 0);
-                        zhk += (dt.Rows[i]["zhk"] != null ? int.Parse(dt.Rows[i]["zhk"].ToString()) : 0);
-                        ztk += (dt.Rows[i]["ztk"] != null ? int.Parse(dt.Rows[i]["ztk"].ToString()) : 0);
-                        zfs += (dt.Rows[i]["zfs"] != null ? int.Parse(dt.Rows[i]["zfs"].ToString()) : 0);
-                        zyh += (dt.Rows[i]["zyh"] != null ? int.Parse(dt.Rows[i]["zyh"].ToString()) : 0);
-                        zhb += (dt.Rows[i]["zhb"] != null ? int.Parse(dt.Rows[i]["zhb"].ToString()) : 0);
+                        ckcs += (dt.Rows[i]["ckcs"] != DBNull.Value ? int.Parse(dt.Rows[i]["ckcs"].ToString()) : 0);
+                        hkcs += (dt.Rows[i]["hkcs"] != DBNull.Value ? int.Parse(dt.Rows[i]["hkcs"].ToString()) : 0);
+                        tkcs += (dt.Rows[i]["tkcs"] != DBNull.Value ? int.Parse(dt.Rows[i]["tkcs"].ToString()) : 0);
+                        hbcs += (dt.Rows[i]["hbcs"] != DBNull.Value ? int.Parse(dt.Rows[i]["hbcs"].ToString()) : 0);
+                        zck += (dt.Rows[i]["zck"] != DBNull.Value ? int.Parse(dt.Rows[i]["zck"].ToString()) : 0);
+                        zhk += (dt.Rows[i]["zhk"] != DBNull.Value ? int.Parse(dt.Rows[i]["zhk"].ToString()) : 0);
+                        ztk += (dt.Rows[i]["ztk"] != DBNull.Value ? int.Parse(dt.Rows[i]["ztk"].ToString()) : 0);
+                        zfs += (dt.Rows[i]["zfs"] != DBNull.Value ? int.Parse(dt.Rows[i]["zfs"].ToString()) : 0);
+                        zyh += (dt.Rows[i]["zyh"] != DBNull.Value ? int.Parse(dt.Rows[i]["zyh"].ToString()) : 0);
+                        zhb += (dt.Rows[i]["zhb"] != DBNull.Value ? int.Parse(dt.Rows[i]["zhb"].ToString()) : 0);
                     }
 
                     zyk_one = (zck + zhk - ztk);//总盈亏

@@ -38,12 +38,12 @@ namespace Casino.admin
         {
             try
             {
-                double m = Math.Round(Convert.ToSingle(str), 2);
+                double m = Math.Round(Convert.ToDouble(str), 2);
                 return m.ToString();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return ex.Message;
+                return "0";
             }
         }
         protected void Page_Load(object sender, EventArgs e)

@@ -136,7 +136,7 @@ namespace Casino.admin
                         }
                     }
 
-                    htmlstr += string.Format("<tr><td><strong class=\"green\">汇总数据</strong></td><td>{0}</td><td>{1}</td><td>{2}</td><td>{3}</td><td><strong class=\"orange\">{4}</strong></td><td><strong class=\"orange\">{5}</strong></td><td><strong class=\"orange\">{6}</strong></td><td><strong class=\"orange\">{7}</strong></td><td>{8}</td><td>{9}</td><td>{10}</td><td>{11}-{12}</td></tr>",
+                    htmlstr += string.Format("<tr><td><strong class=\"green\">汇总数据</strong></td><td></td><td></td><td>{0}</td><td>{1}</td><td>{2}</td><td>{3}</td><td><strong class=\"orange\">{4}</strong></td><td><strong class=\"orange\">{5}</strong></td><td><strong class=\"orange\">{6}</strong></td><td><strong class=\"orange\">{7}</strong></td><td>{8}</td><td>{9}</td><td>{10}</td><td>{11}-{12}</td></tr>",
                       dicckcs[i], dichkcs[i], dictkcs[i], dichbcs[i], dicckhz[i], dichkhz[i], dictkhz[i], p.zmaths2(dicykhz[i].ToString()), dicfshz[i], dicyhhz[i], dichbhz[i], HttpUtility.HtmlEncode(start), HttpUtility.HtmlEncode(end));
 
                     string yjstr = "佣金：";
@@ -171,7 +171,7 @@ namespace Casino.admin
                     {
                         yjstr += Convert.ToInt32(yongjin * 0.5).ToString();
                     }
-                    htmlstr += string.Format("<tr><td colspan=\"13\"><strong>{0}</strong></td></tr>", yjstr);
+                    htmlstr += string.Format("<tr><td colspan=\"15\"><strong>{0}</strong></td></tr>", yjstr);
                     htmlstr += "</table>";
                 }
 

@@ -64,7 +64,15 @@ namespace Casino.admin
                 separator = new char[] { '|' };
                 string[] strArray1 = str.Split(separator);
                 string name = strArray1[0].ToLower();
-                int num = Convert.ToInt32(strArray1[1]);
+                //金额按本次查询的有效投注计算，不取表单提交的值
+                int num = 0;
+                foreach (System.Data.DataRow row in this.dic["A"].Rows)
+                {
+                    if (row["username"].ToString().ToLower() == name)
+                    {
+                        num = this.pub.fslv(row["C"].ToString(), this.gametypeid);
+                    }
+                }
 
                 if (num > 0)
                 {
@@ -131,7 +139,6 @@ namespace Casino.admin
         protected void Page_Load(object sender, EventArgs e)
         {
             BLL.AdminPub.cookie_session();
-            Response.End();
             string str = this.Request.QueryString["id"];
             string str2 = this.Request.Form["txtReturnId"];
             if (!string.IsNullOrEmpty(str2))

@@ -53,6 +53,7 @@ namespace Casino.admin
             catch (Exception ex)
             {
                 BLL.Log.add_log(string.Format("手动获取全部平台游戏记录发生异常{0}", ex), MODEL.Log.LogType.后台真人相关);
+                message = "获取游戏记录时发生异常" + ex.Message;
             }
         }
         //获取数据并添加到数据库

@@ -40,8 +40,8 @@ namespace Casino.admin
         /// </summary>
         protected void AllDalete_Click(object sender, EventArgs e)
         {
-            // Update() returns 0 when the posted id is missing or not above 0. That happens on a
-            // stale or tampered form, and nothing is purged.
+            // Update() returns 0 when the posted id is missing or not above 0, or a posted day value
+            // is empty or not a number. Nothing is then saved or purged.
             if (Update() > 0)
             {
                 msg = ExecDataDelete("all", "");
@@ -372,6 +372,11 @@ namespace Casino.admin
             int id = Request.Form["id"] != null ? int.Parse(Request.Form["id"].ToString()) : 0;
 
             if (id <= 0) { return 0; } //不成功=0
+            foreach (string key in new string[] { "val1", "val2", "val3", "val4", "val5", "val6" })
+            {
+                int days;
+                if (Request.Form[key] != null && !int.TryParse(Request.Form[key], out days)) { return 0; } //天数为空或不是数字，不成功=0
+            }
             int v1 = Request.Form["val1"] != null ? int.Parse(Request.Form["val1"].ToString()) : 0; //活动申请表
             int v2 = Request.Form["val2"] != null ? int.Parse(Request.Form["val2"].ToString()) : 0; //投注记录表 
             int v3 = Request.Form["val3"] != null ? int.Parse(Request.Form["val3"].ToString()) : 0; //日志记录表

@@ -27,7 +27,7 @@ namespace Casino.admin
             {
                 MODEL.HotType model = new MODEL.HotType();
                 model.Name = hottypeName;
-                bool isInt = int.TryParse(hottypeId, out number);
+                bool isInt = hottypeId == "" || int.TryParse(hottypeId, out number); //ID留空同0，为新增
                 string tip = "";
                 string id = "";
                 if (isInt)
