@@ -19,7 +19,7 @@ namespace Casino.admin {
             var pageids = Session["pageids"] as int[];
             var path = Request.Path;
             if (path.IndexOf("moneylist.aspx") != -1) {
-                path += Request.Url.Query.Substring(0, 5);
+                path += Request.Url.Query.Substring(0, Math.Min(5, Request.Url.Query.Length));
             }
             if (pageli.Count(u => "/admin/" + u.pageurl == path) > 0) {
                 var pid = pageli.Where(u => "/admin/" + u.pageurl == path).FirstOrDefault().id;

@@ -13,7 +13,7 @@ namespace Casino.admin {
             roleli = new BLL.JurisRoleInfoBll().GetJurisRole("", new System.Data.SqlClient.SqlParameter[0]);
             var del = Request.QueryString["del"];
             if (del != null && del != "") {
-                if (!bll.deladmin(Convert.ToInt32(del))) {
+                if (Session["admin"].ToString() != "admin" || !bll.deladmin(Convert.ToInt32(del))) {
                     msg = "删除失败！";
                 }
                 else {

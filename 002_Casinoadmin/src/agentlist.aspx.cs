@@ -36,7 +36,7 @@ namespace Casino.admin
             var n = adminUserTable.Read_AgentToUsername(id);
             if (n != null)
             {
-                return string.Format("<br /><a href=\"userlist.aspx?parentid={0}\"><span class=\"green\">{1}</span></a>", id, n);   //代理商返回URL
+                return string.Format("<br /><a href=\"userlist.aspx?parentid={0}\"><span class=\"green\">{1}</span></a>", id, HttpUtility.HtmlEncode(n));   //代理商返回URL
             }
             return null;
         }

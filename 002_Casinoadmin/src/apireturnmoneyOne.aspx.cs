@@ -42,7 +42,7 @@ namespace Casino.admin
                     string _username = Returncheckbox[0].ToLower();
                     int moneyd = Convert.ToInt32(Returncheckbox[1]);
                     short type = Convert.ToInt16(Returncheckbox[2]);
-                    if (moneyd > 0)
+                    if (moneyd > 0 && moneyd == FsMoney(_username, type))
                     {
                         bllUser.update_user_money(_username, moneyd, MODEL.Usertable.Money_Jia_Jian.加);
                         bll.UpdateFsDataStatus(start, end, _username, type);
@@ -106,6 +106,20 @@ namespace Casino.admin
                 this.end = this.start = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
             }
             GetList();
+        }
+
+        //按列表同样的算法核对返水金额
+        private int FsMoney(string username, short type)
+        {
+            for (int i = 0; i < dic["A"].Rows.Count; i++)
+            {
+                DataRow row = dic["A"].Rows[i];
+                if (row["username"].ToString().ToLower() == username && row["ReGameType"].ToString() == type.ToString())
+                {
+                    return pub.fslv(row["C"].ToString(), row["ReGameType"].ToString());
+                }
+            }
+            return 0;
         }
 
         public void ReturnFlagID(string username, string gameType)

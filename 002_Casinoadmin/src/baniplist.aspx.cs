@@ -68,7 +68,7 @@ namespace Casino.admin
         protected void Page_Load(object sender, System.EventArgs e)
         {
             BLL.AdminPub.cookie_session();
-            if (Request.QueryString["d"] == "delall")
+            if (Request.Form["d"] == "delall")
             {
                 if (!ban_ip.delall())
                 {
@@ -77,6 +77,7 @@ namespace Casino.admin
                 else
                 {
                     this.msg = "删除成功";
+                    GetList();
                 }
             }
             if (!IsPostBack)

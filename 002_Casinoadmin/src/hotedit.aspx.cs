@@ -134,6 +134,13 @@ namespace Casino.admin
                     if (!String.IsNullOrEmpty(isHotId))
                     {
                         isSubmitState = true;
+                        if (hotappStr != "")
+                        {
+                            //新增时申请链接的id要插入后才有
+                            model.Id = int.Parse(isHotId);
+                            model.Pc = model.Pc.Replace("data-id=\"-1\"", "data-id=\"" + isHotId + "\"");
+                            isSubmitState = _hotBLL.UpdateHot(model);
+                        }
                     }
                 }
                 if (!isSubmitState)
@@ -212,9 +219,9 @@ namespace Casino.admin
         }
         protected void Page_Load(object sender, EventArgs e)
         {
+            AdminPub.cookie_session();
             if (!IsPostBack)
             {
-                AdminPub.cookie_session();
                 _hotBLL = new BLL.HotBLL();
                 string hotId = Request.QueryString["hotid"];
                 if (!String.IsNullOrEmpty(hotId))
@@ -285,11 +292,11 @@ namespace Casino.admin
                 string FileName = file.FileName;
                 string ContentType = System.IO.Path.GetFileName(file.FileName);
                 string laxing = System.IO.Path.GetExtension(ContentType);
-                string leixingknimg = @".bmp.dib.rle.emf.gif.jpg.jpeg.jpe.jif.pcx.dcx.pic.png.tga.tif.tiffxif.wmf.jfif";
+                string leixingknimg = @".bmp.dib.rle.emf.gif.jpg.jpeg.jpe.jif.pcx.dcx.pic.png.tga.tif.tiff.xif.wmf.jfif";
                 Random susiji = new Random();
                 mingzi = "hot" + type + DateTime.Now.ToString("yyyyMMddhhmmss") + susiji.Next(100, 999) + laxing;
                 string physicalPath = "";
-                if (leixingknimg.Contains(laxing))
+                if (laxing != "" && (leixingknimg + ".").Contains(laxing.ToLower() + "."))
                 {
                     string path1 = AppDomain.CurrentDomain.BaseDirectory + "hot/images/";
                     string path2 = ConfigurationManager.AppSettings["Gpath"];

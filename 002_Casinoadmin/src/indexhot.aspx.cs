@@ -78,7 +78,7 @@ namespace Casino.admin
                 Random susiji = new Random();
                 mingzi = "hot" + type + DateTime.Now.ToString("yyyyMMddhhmmss") + susiji.Next(100, 999) + laxing;
                 string physicalPath = "";
-                if (leixingknimg.Contains(laxing))
+                if (laxing != "" && (leixingknimg + ".").Contains(laxing.ToLower() + "."))
                 {
                     string path1 = AppDomain.CurrentDomain.BaseDirectory + "hot/images/";
                     string path2 = ConfigurationManager.AppSettings["Gpath"];
@@ -193,9 +193,9 @@ namespace Casino.admin
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            BLL.AdminPub.cookie_session();
             if (!IsPostBack)
             {
-                BLL.AdminPub.cookie_session();
                 _hotBLL = new BLL.HotBLL();
                 GetHotById(""); //查询最后一张图片
             }

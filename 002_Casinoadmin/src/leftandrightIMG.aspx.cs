@@ -72,6 +72,10 @@ namespace Casino.admin
                 {
                     image_left = result.message;
                 }
+                else
+                {
+                    messgae += result.message;
+                }
             }
             if (fileright.HasFile)
 
@@ -80,6 +84,10 @@ namespace Casino.admin
                 if (result.result)
                 {
                     image_right = result.message;
+                }
+                else
+                {
+                    messgae += result.message;
                 }
 
             }
@@ -112,9 +120,9 @@ namespace Casino.admin
         }
         protected void Page_Load(object sender, EventArgs e)
         {
+            AdminPub.cookie_session();
             if (!IsPostBack)
             {
-                AdminPub.cookie_session();
                 bind_adver = new BLL.LeftAndRightIMG();
                 Getdata();
             }
@@ -130,7 +138,7 @@ namespace Casino.admin
                 string FileName = System.IO.Path.GetFileName(file.FileName);//获取文件名 带后缀
                 string Extension = System.IO.Path.GetExtension(FileName);//获取扩展名 带.
                 string Extensions = ".png.jpg";
-                if (Extensions.Contains(Extension))
+                if (Extension != "" && (Extensions + ".").Contains(Extension.ToLower() + "."))
                 {
                     string path = AppDomain.CurrentDomain.BaseDirectory + "hot/images/";//获取根目录
                     if (!System.IO.File.Exists(path))//判断路径是否存在，不存在就创建

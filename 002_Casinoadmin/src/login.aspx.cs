@@ -26,6 +26,7 @@ namespace Casino.admin
             {
                 if (code.Equals(Session["ValidateCode"].ToString()))
                 {
+                    Session.Remove("ValidateCode");     //验证码只能用一次
                     string username = Request.Form["username"];
                     string password = Request.Form["password"];
                     if (username != null && username != "" && password != null && password != "")
@@ -39,7 +40,8 @@ namespace Casino.admin
 
                         if (!bll.read_login(adminTable))
                         {
-                            infoError = infoError + 1;
+                            infoError = Convert.ToInt32(Session["infoError"]) + 1;
+                            Session["infoError"] = infoError;
                             if (infoError > 5)
                             {
                                 message = "登录错误次数太多了！歇歇吧！";

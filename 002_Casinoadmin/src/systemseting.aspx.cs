@@ -13,9 +13,9 @@ namespace Casino.admin
         protected string msg = null;
         protected void Page_Load(object sender, EventArgs e)
         {
+            BLL.AdminPub.cookie_session();
             if (!IsPostBack)
             {
-                BLL.AdminPub.cookie_session();
                 systemSeting = new BLL.SystemSeting();
                 model = systemSeting.GetEntity();
             }
@@ -138,7 +138,7 @@ namespace Casino.admin
                 {
                     //新增
                     var temp = systemSeting.Insert(setmodel);
-                    if (string.IsNullOrEmpty(temp))
+                    if (string.IsNullOrEmpty(temp) || temp == "0")
                     {
                         msg = "更新失败";
                     }

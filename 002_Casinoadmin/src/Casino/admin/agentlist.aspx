@@ -7,7 +7,7 @@
 <table border="1">
 <tr><th>ID</th><th>帐号</th><th>姓名</th><th>状态</th><th>上级</th><th>等级</th><th>代理余额</th><th>下级代理</th><th>会员</th><th>总投注</th><th>有效投注</th><th>输赢</th><th>存款</th><th>汇款</th><th>提款</th><th>盈亏</th><th>返水</th><th>优惠</th><th>红包</th><th>流水</th><th>操作</th></tr>
 <asp:Repeater ID="rep" runat="server" EnableViewState="false"><ItemTemplate>
-<tr><td><%# Eval("id") %></td><td><%# Eval("username") %></td><td><%# Eval("myname") %></td><td><%# OnLineStatus(Convert.ToInt16(Eval("online"))) %></td>
+<tr><td><%# Eval("id") %></td><td><%# HttpUtility.HtmlEncode(Eval("username").ToString()) %></td><td><%# Eval("myname") %></td><td><%# OnLineStatus(Convert.ToInt16(Eval("online"))) %></td>
 <td><%# GetAgentName(Convert.ToInt32(Eval("agentid"))) %></td><td><%# Handler(Eval("agentgradeid").ToString()) %></td><td><%# Eval("agent_balance") %></td>
 <td><a href="agentlist.aspx?sjagentid=<%# Eval("id") %>&amp;sjagentname=<%# HttpUtility.UrlEncode(Eval("username").ToString()) %>"><%# Eval("ZDL") %></a></td>
 <td><a href="agentuserinoutinfo.aspx?id=<%# Eval("id") %>&amp;ts=<%= start %>&amp;te=<%= end %>"><%# Eval("ZHY") %></a></td>
@@ -15,9 +15,9 @@
 <td><%# TotalYK(Eval("ZCK"), Eval("ZHK"), Eval("ZTK")) %></td><td><%# Eval("ZFS") %></td><td><%# Eval("ZYH") %></td><td><%# Eval("ZHB") %></td><td><%# Eval("ZLS") %></td>
 <td><a href="agentflowreport.aspx?id=<%# HttpUtility.UrlEncode(Eval("username").ToString()) %>&amp;agent=<%# Eval("id") %>&amp;ts=<%= start %>&amp;te=<%= end %>">投注报表</a>
 <a href="agentflowpofitreport.aspx?id=<%# Eval("id") %>&amp;ts=<%= start %>&amp;te=<%= end %>">盈亏报表</a>
-<button type="button" onclick="upagent(<%# Eval("id") %>,'<%# Eval("username") %>',0)">取消代理</button>
-<button type="button" onclick="balance(<%# Eval("id") %>,'<%# Eval("username") %>',true)">加款</button>
-<button type="button" onclick="balance(<%# Eval("id") %>,'<%# Eval("username") %>',false)">扣款</button></td></tr>
+<button type="button" onclick="upagent(<%# Eval("id") %>,'<%# HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Eval("username").ToString())) %>',0)">取消代理</button>
+<button type="button" onclick="balance(<%# Eval("id") %>,'<%# HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Eval("username").ToString())) %>',true)">加款</button>
+<button type="button" onclick="balance(<%# Eval("id") %>,'<%# HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Eval("username").ToString())) %>',false)">扣款</button></td></tr>
 </ItemTemplate></asp:Repeater>
 </table>
 <div id="pagebox" runat="server" visible="false" EnableViewState="false">

@@ -12,7 +12,7 @@
 </ItemTemplate></asp:Repeater>
 </table>
 <p><asp:Button ID="btn_delete" runat="server" Text="删除选中" OnClick="btn_delete_Click" />
-<a href="baniplist.aspx?d=delall" onclick="return confirm('确定要全部删除吗？')">全部删除</a> <a href="addbanip.aspx">添加</a></p>
+<button type="submit" name="d" value="delall" onclick="return confirm('确定要全部删除吗？')">全部删除</button> <a href="addbanip.aspx">添加</a></p>
 <p>ID <input type="text" name="id_text" /> IP <input type="text" name="ip_text" />
 <asp:Button ID="btn_edit" runat="server" Text="修改" OnClick="btn_edit_Click" /></p>
 </form>
