@@ -32,7 +32,7 @@ namespace BLL
             {
                 for (int i = 0; i < toDt.Rows.Count; i++)
                 {
-                    if (ip.IndexOf(toDt.Rows[i]["ip"].ToString()) >= 0)
+                    if (ip == toDt.Rows[i]["ip"].ToString())
                     {
                         HttpContext.Current.Response.Write(redirectScript);
                         HttpContext.Current.Response.Cookies["ban"].Value = toDt.Rows[i]["ip"].ToString();
@@ -76,7 +76,7 @@ namespace BLL
                 string ip = BLL.Pub.GetIP();
                 for (int i = 0; i < toDt.Rows.Count; i++)
                 {
-                    if (ip.IndexOf(toDt.Rows[i]["ip"].ToString()) >= 0)
+                    if (ip == toDt.Rows[i]["ip"].ToString())
                     {
                         flag = true;
                         HttpContext.Current.Response.Cookies["ban"].Value = toDt.Rows[i]["ip"].ToString();

@@ -11,18 +11,23 @@ namespace BLL
         {
             string[] ids = id.Split(',');
             int reid = 0;
+            bool b = true;
             for (int i = 0; i < ids.Length; i++)
             {
                 if (!string.IsNullOrEmpty(ids[i]))
                 {
                     if (int.TryParse(ids[i], out reid))
                     {
-                        new DAL.Bankinfo().Delete(reid);
+                        b = new DAL.Bankinfo().Delete(reid) && b;
+                    }
+                    else
+                    {
+                        b = false;
                     }
                 }
             }
            
-            return true;
+            return b;
         }
 
         public Dictionary<string, object> GetbankList(int pagesize, int nowpagenum, string bank)
@@ -54,6 +59,7 @@ namespace BLL
         {
             string[] ids = id.Split(',');
             int reid = 0;
+            bool b = true;
             for (int i = 0; i < ids.Length; i++)
             {
                 if (!string.IsNullOrEmpty(ids[i]))
@@ -62,17 +68,21 @@ namespace BLL
                     {
                         if (make!="qy")
                         {
-                               new DAL.Bankinfo().UpdateStatusT(reid);
+                               b = new DAL.Bankinfo().UpdateStatusT(reid) && b;
                         }
                         else
                         {
-                            new DAL.Bankinfo().UpdateStatusQ(reid);
+                            b = new DAL.Bankinfo().UpdateStatusQ(reid) && b;
                         }
                      
                     }
+                    else
+                    {
+                        b = false;
+                    }
                 }
             }
-            return true;
+            return b;
         }
     }
 }

@@ -32,7 +32,7 @@ namespace BLL
         private static string secretKey = ConfigurationManager.AppSettings["secretKey"];
 
         private static string urlRecord = "/v1/user/record";
-        private static string ApiBetUrl = "ApiBetUrl";
+        private static string ApiBetUrl = ApiUrl;
 
         private static string desKey = secretKey;
 
@@ -178,7 +178,6 @@ namespace BLL
             //设置Json日期字符串格式
             settings.DateFormatString = "yyyy-MM-dd HH:mm:ss";
             string strJson = JsonConvert.SerializeObject(o, isformatting ? Formatting.Indented : Formatting.None, settings);
-            strJson = strJson.Replace("\"", "'");
             return strJson.Replace("\r", "").Replace("\n", "");
         }
 		

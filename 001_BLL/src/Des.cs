@@ -34,7 +34,7 @@ namespace BLL
                 return str;
             }
         }
-        public static string Encode(string decryptString, string encryptKey = "ABCDEFJH")
+        public static string Encode(string decryptString, string encryptKey)
         {
             StringBuilder ret = new StringBuilder();
             using (var aes = new DESCryptoServiceProvider())

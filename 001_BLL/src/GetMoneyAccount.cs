@@ -34,7 +34,10 @@ namespace BLL
         {
 
             int t = 1;
-            int.TryParse(type, out t);
+            if (!int.TryParse(type, out t))
+            {
+                t = 1;
+            }
             return new DAL.GetMoneyAccount().GetAccountByType(username, t);
         }
 

@@ -24,8 +24,9 @@ namespace BLL
             encoder.QRCodeVersion = 0;//版本(注意：设置为0主要是防止编码的字符串太长时发生错误)
             encoder.QRCodeErrorCorrect = QRCodeEncoder.ERROR_CORRECTION.M;//错误效验、错误更正(有4个等级)
             Bitmap bmp = encoder.Encode(link);
-            string filename = "/makecodeimages/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".png";
+            string filename = "/makecodeimages/" + DateTime.Now.ToString("yyyyMMddHHmmss") + Guid.NewGuid().ToString("N") + ".png";
             bmp.Save(HttpContext.Current.Server.MapPath(filename), ImageFormat.Png);
+            bmp.Dispose();
 
             return filename;
         }

@@ -64,12 +64,21 @@ namespace BLL
 
             try
             {
-                dal.DeleteBanksId(id);
                 string[] ids = payBanks.Split(',');
                 if (ids.Length < 1)
                 {
                     return false;
                 }
+                //每一项都合格后才删除原有的银行
+                foreach (string item in ids)
+                {
+                    string[] parts = item.Split('|');
+                    if (parts.Length != 2 || !int.TryParse(parts[0], out _) || parts[1].Split('!').Length != 2)
+                    {
+                        return false;
+                    }
+                }
+                dal.DeleteBanksId(id);
                 int num = 0;
                 for (int i = 0; i < ids.Length; i++)
                 {
