@@ -239,36 +239,43 @@ namespace Casino
             {
                 foreach (var item in jlist)
                 {
-                    string BigBillNo = ((item["gameOrderId"]).ToString());
-                    string Billno = ((item["gameOrderId"]).ToString());
-                    string playerName = ((item["playerId"]).ToString());
-                    string platType = ((item["platType"]).ToString());
-                    string gameType = ((item["gameType"]).ToString());
-                    string betAmount = ((item["betAmount"]).ToString());
-                    string validAmount = ((item["validAmount"]).ToString());
-                    string settleAmount = ((item["settledAmount"]).ToString());
-                    string gameName = ((item["gameName"]).ToString());
-                    string betTime = (item["betTime"]).ToString();
-                    string status = (item["status"]).ToString();
-                    string betContent = (item["betContent"]).ToString();
-
-                    datalist.Add(new MODEL.GetApiData()
+                    try
                     {
-                        BillNo = Billno,
-                        PlayerName = playerName,
-                        PlatformType = platType,
-                        GameType = gameName,
-                        BetAmount = float.Parse(betAmount),
-                        ValidBetAmount = float.Parse(validAmount),
-                        NetAmount = float.Parse(settleAmount),
-                        Game = short.Parse(gameType),
-                        ReGameType = short.Parse(gameType),
-                        BetContent = betContent,
-                        BetTime = DateTime.Parse(betTime),
-                        UserName = playerName,
-                        ReFlag = true,
-                        status = int.Parse(status)
-                    });
+                        string BigBillNo = ((item["gameOrderId"]).ToString());
+                        string Billno = ((item["gameOrderId"]).ToString());
+                        string playerName = ((item["playerId"]).ToString());
+                        string platType = ((item["platType"]).ToString());
+                        string gameType = ((item["gameType"]).ToString());
+                        string betAmount = ((item["betAmount"]).ToString());
+                        string validAmount = ((item["validAmount"]).ToString());
+                        string settleAmount = ((item["settledAmount"]).ToString());
+                        string gameName = ((item["gameName"]).ToString());
+                        string betTime = (item["betTime"]).ToString();
+                        string status = (item["status"]).ToString();
+                        string betContent = (item["betContent"]).ToString();
+
+                        datalist.Add(new MODEL.GetApiData()
+                        {
+                            BillNo = Billno,
+                            PlayerName = playerName,
+                            PlatformType = platType,
+                            GameType = gameName,
+                            BetAmount = float.Parse(betAmount),
+                            ValidBetAmount = float.Parse(validAmount),
+                            NetAmount = float.Parse(settleAmount),
+                            Game = short.Parse(gameType),
+                            ReGameType = short.Parse(gameType),
+                            BetContent = betContent,
+                            BetTime = DateTime.Parse(betTime),
+                            UserName = playerName,
+                            ReFlag = true,
+                            status = int.Parse(status)
+                        });
+                    }
+                    catch (Exception ex)
+                    {
+                        BLL.Log.add_log(string.Format("解析游戏记录{0}失败：{1}", item["gameOrderId"], ex.Message), MODEL.Log.LogType.系统定时任务);
+                    }
                 }
                 foreach (var api in datalist)
                 {
@@ -277,7 +284,7 @@ namespace Casino
             }
             catch (Exception ex)
             {
-                Response.Write("<script>插入数据到表时失败：" + ex.Message + "</script>");
+                BLL.Log.add_log("插入数据到表时失败：" + ex.Message, MODEL.Log.LogType.系统定时任务);
             }
 
         }
@@ -499,7 +506,7 @@ namespace Casino
                 return false;
             foreach (string i in word.Split('|'))
             {
-                if ((InText.ToLower().IndexOf(i + " ") > -1) || (InText.ToLower().IndexOf(" " + i) > -1))
+                if (System.Text.RegularExpressions.Regex.IsMatch(InText.ToLower(), "\\b" + i + " | " + i + "\\b"))
                 {
                     return true;
                 }

@@ -47,6 +47,11 @@ namespace Casino.admin.ajax
                     BLL.Log.add_log(string.Format("管理员【{0}】转换会员【{1}】额度{2}失败，原因：输入的金额不是数字", adminuserid, username, downorup), MODEL.Log.LogType.后台操作会员);
                     context.Response.End();
                 }
+                if (downorup < 0)
+                {
+                    context.Response.End();
+                    return;
+                }
                 if (inout == "in")
                 {
                     BLL.Usertable botbll = new BLL.Usertable();

@@ -22,6 +22,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             try
             {
                 int id = Convert.ToInt32(context.Request["id"]);

@@ -1,12 +1,13 @@
 using System;
 using System.Web;
+using System.Web.SessionState;
 
 namespace Casino.admin.ajax
 {
     /// <summary>
     /// deletebankinfo 的摘要说明
     /// </summary>
-    public class deletebankinfo : IHttpHandler
+    public class deletebankinfo : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -20,6 +21,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             int id = Convert.ToInt32(context.Request["id"]);
             if (id < 1)
             {

@@ -33,7 +33,7 @@ namespace Casino.admin.ajax
                 context.Response.Write(jobbalance);
                 return;
             }
-            else if (jobbalance["code"].ToString() == "9997")
+            else if (jobbalance != null && jobbalance["code"].ToString() == "9997")
             {
                 context.Response.Write("维护");
             }

@@ -1,11 +1,12 @@
 using System.Web;
+using System.Web.SessionState;
 
 namespace Casino.admin.ajax
 {
     /// <summary>
     /// getRechargeConfig 的摘要说明
     /// </summary>
-    public class getRechargeConfig : IHttpHandler
+    public class getRechargeConfig : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -19,6 +20,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
 
             string currency = context.Request["currency"];
             if (currency == "")

@@ -21,6 +21,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             string username = context.Request["username"];
             string type = context.Request["type"];
             if (!string.IsNullOrWhiteSpace(username))

@@ -20,6 +20,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             string querytype = context.Request["queryType"];
             string usertel = context.Request["name"];
             if (querytype != "xtye")

@@ -1,4 +1,5 @@
 using System.Web;
+using System.Web.SessionState;
 using Newtonsoft.Json.Linq;
 
 namespace Casino.admin.ajax
@@ -6,7 +7,7 @@ namespace Casino.admin.ajax
     /// <summary>
     /// getbulletin 的摘要说明
     /// </summary>
-    public class getbulletin : IHttpHandler
+    public class getbulletin : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -20,6 +21,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             string result = BLL.Boing.GetBulletinList();
             result = "{\"data\":" + result + "}";
             JObject json = JObject.Parse(result);

@@ -24,6 +24,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             StringBuilder sb = new StringBuilder();
             Dictionary<string, string> datadic = new Dictionary<string, string>();
             datadic = new BLL.Chart().GetMoneyInOur();

@@ -24,6 +24,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
 
             DataTable dt = new BLL.Chart().GetUserReg();
             int monthuser=0;

@@ -22,11 +22,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
-            string templatetype = context.Request["type"];
-            if (templatetype != "recode")
-            {
-                AdminPub.cookie_session();
-            }
+            AdminPub.cookie_session();
             List<MODEL.api_code> sitedomain = Api_CodeBll.GetAllApi();
             if (sitedomain != null && sitedomain.Count > 0)
             {

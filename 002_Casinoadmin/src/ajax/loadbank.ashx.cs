@@ -1,4 +1,5 @@
 using System.Web;
+using System.Web.SessionState;
 using System.Data.SqlClient;
 
 namespace Casino.admin.ajax
@@ -6,7 +7,7 @@ namespace Casino.admin.ajax
     /// <summary>
     /// loadbank 的摘要说明
     /// </summary>
-    public class loadbank : IHttpHandler
+    public class loadbank : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -20,6 +21,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             string strBankname = context.Request["bankname"];
             string wherestr = "";
             if (strBankname != "" && strBankname != null)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Web;
+using System.Web.SessionState;
 using System.Data.SqlClient;
 
 namespace Casino.admin.ajax
@@ -7,7 +8,7 @@ namespace Casino.admin.ajax
     /// <summary>
     /// loadpay 的摘要说明
     /// </summary>
-    public class loadpay : IHttpHandler
+    public class loadpay : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -21,6 +22,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             BLL.PayInfoBll pb = new BLL.PayInfoBll();
             List<MODEL.payinfo> payinfo = new List<MODEL.payinfo>();
             string payname = context.Request["payname"];

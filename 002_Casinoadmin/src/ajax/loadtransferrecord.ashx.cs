@@ -1,13 +1,14 @@
 using BLL;
 using System;
 using System.Web;
+using System.Web.SessionState;
 
 namespace Casino.admin.ajax
 {
     /// <summary>
     /// loadtransferrecord 的摘要说明
     /// </summary>
-    public class loadtransferrecord : IHttpHandler
+    public class loadtransferrecord : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -21,6 +22,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             DateTime start = new DateTime();
             DateTime end = new DateTime();
             string plant = "";

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Web;
+using System.Web.SessionState;
 using System.Web.Script.Serialization;
 
 namespace Casino.admin.ajax
@@ -7,7 +8,7 @@ namespace Casino.admin.ajax
     /// <summary>
     /// loadurl 的摘要说明
     /// </summary>
-    public class loadurl : IHttpHandler
+    public class loadurl : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -21,6 +22,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             List<MODEL.DefaultUrlInfo> list = new List<MODEL.DefaultUrlInfo>();
             BLL.DefaultUrlBll db = new BLL.DefaultUrlBll();
             list = db.GetAllDDefualtUrl();

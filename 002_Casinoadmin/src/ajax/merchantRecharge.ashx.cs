@@ -9,7 +9,7 @@ namespace Casino.admin.ajax
     /// <summary>
     /// merchantRecharge 的摘要说明
     /// </summary>
-    public class merchantRecharge : IHttpHandler
+    public class merchantRecharge : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -23,6 +23,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             string balance = context.Request["balance"];
             string platType = context.Request["platType"];
             string currency = context.Request["currency"];

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using System.Web.SessionState;
 using System.Text;
 
 namespace Casino.admin.ajax
@@ -8,7 +9,7 @@ namespace Casino.admin.ajax
     /// <summary>
     /// moneyInoutporportion 的摘要说明
     /// </summary>
-    public class moneyInoutporportion : IHttpHandler
+    public class moneyInoutporportion : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -22,6 +23,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             Dictionary<string, string> datadic = new BLL.Chart().GetMoneyInOur();
             StringBuilder s = new StringBuilder();
             s.Append(" { ");

@@ -33,7 +33,7 @@ namespace Casino.admin.ajax
             {
                 context.Response.Write(jobbalance);
             }
-            else if (jobbalance["statusCode"].ToString() == "9997")
+            else if (jobbalance != null && jobbalance["statusCode"].ToString() == "9997")
             {
                 context.Response.Write("维护");
             }

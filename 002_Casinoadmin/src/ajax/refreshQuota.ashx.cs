@@ -21,6 +21,7 @@ namespace Casino.admin.ajax
 
         public void ProcessRequest(HttpContext context)
         {
+            BLL.AdminPub.cookie_session();
             JObject jobpayType = new BI_API().refreshQuota();
             if (jobpayType != null && jobpayType["statusCode"].ToString() == "01")
             {

@@ -7,7 +7,7 @@ namespace Casino.admin.ajax
     /// <summary>
     /// updatebankinfo 的摘要说明
     /// </summary>
-    public class updatebankinfo : IHttpHandler
+    public class updatebankinfo : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -21,6 +21,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             int id = Convert.ToInt32(context.Request["id"]);
             string bankname = context.Request["bankname"];
             string bankcode = context.Request["bankcode"];

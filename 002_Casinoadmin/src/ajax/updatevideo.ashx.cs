@@ -1,5 +1,6 @@
 using System;
 using System.Web;
+using System.Web.SessionState;
 using System.Data.SqlClient;
 
 namespace Casino.admin.ajax
@@ -7,7 +8,7 @@ namespace Casino.admin.ajax
     /// <summary>
     /// updatevideo 的摘要说明
     /// </summary>
-    public class updatevideo : IHttpHandler
+    public class updatevideo : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -21,6 +22,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             int id = Convert.ToInt32(context.Request["id"]);
             int platformId = Convert.ToInt32(context.Request["platformId"]);
             int gameplayId = Convert.ToInt32(context.Request["gameplayId"]);

@@ -1,12 +1,13 @@
 using System;
 using System.Web;
+using System.Web.SessionState;
 
 namespace Casino.admin.ajax
 {
     /// <summary>
     /// upisenable 的摘要说明
     /// </summary>
-    public class upisenable : IHttpHandler
+    public class upisenable : IHttpHandler, IRequiresSessionState
     {
 
         public bool IsReusable
@@ -20,6 +21,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             int id = Convert.ToInt32(context.Request["id"]);
             int isenable = Convert.ToInt32(context.Request["isEnable"]);
             if (id < 1 || isenable > 1)

@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Web;
+using System.Web.SessionState;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 
@@ -12,7 +13,7 @@ namespace Casino.admin.ajax
     /// <summary>
     /// uploadexcel 的摘要说明
     /// </summary>
-    public class uploadexcel : IHttpHandler
+    public class uploadexcel : IHttpHandler, IRequiresSessionState
     {
 
         public List<MODEL.api_code> li1 = new List<MODEL.api_code>();
@@ -31,6 +32,7 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
+            BLL.AdminPub.cookie_session();
             try
             {
                 fulImport = context.Request.Files["file"];

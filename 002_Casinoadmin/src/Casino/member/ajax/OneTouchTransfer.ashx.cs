@@ -20,6 +20,7 @@ namespace Casino.member.ajax {
             bool a = p != null && p != "" && ass == "ht";
             if (a)
             {
+                BLL.AdminPub.cookie_session();
                 getUser = true;
                 username = p;
             }
@@ -99,7 +100,7 @@ namespace Casino.member.ajax {
                         {
                             string resultmoney = resultob["Data"].ToString();
                             decimal resultint = System.Convert.ToDecimal(resultmoney);
-                            int money = System.Convert.ToInt32(resultint);
+                            float money = (float)resultint;
                             bool l = bll.update_user_money(username, (float)money, MODEL.Usertable.Money_Jia_Jian.加);
                             bool m = l;
                             if (m)

@@ -38,6 +38,7 @@ namespace Casino.member.ajax
             bool ae = ass == "ht";
             if (ae)
             {
+                BLL.AdminPub.cookie_session();
                 username = p;
             }
             else
@@ -105,7 +106,7 @@ namespace Casino.member.ajax
                             }
                             else
                             {
-                                bool an = json["Code"].ToString() != "9997";
+                                bool an = json == null || json["Code"].ToString() != "9997";
                                 if (an)
                                 {
                                     context.Response.Write("重试");
@@ -136,6 +137,12 @@ namespace Casino.member.ajax
                 {
                     BLL.Log.add_log(string.Format("会员【{0}】转换{1}失败，原因：输入的金额不是数字", username, cash), MODEL.Log.LogType.会员真人相关);
                     context.Response.End();
+                }
+                bool ap = cash < 0;
+                if (ap)
+                {
+                    context.Response.End();
+                    return;
                 }
                 ConvertRecordBll convertrecordbll = new ConvertRecordBll();
                 ConvertRecord record = new ConvertRecord();

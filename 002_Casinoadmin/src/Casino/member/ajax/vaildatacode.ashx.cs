@@ -69,12 +69,14 @@ namespace Casino.member.ajax {
                     int x2 = random.Next(image.Width);
                     int y1 = random.Next(image.Height);
                     int y2 = random.Next(image.Height);
-                    g.DrawLine(new Pen(Color.Silver), x1, y1, x2, y2);
+                    using (Pen pen = new Pen(Color.Silver)) { g.DrawLine(pen, x1, y1, x2, y2); }
                 }
                 Font font = new System.Drawing.Font("Arial", 12, (FontStyle.Bold | FontStyle.Italic));
                 LinearGradientBrush brush = new LinearGradientBrush(new Rectangle(0, 0, image.Width, image.Height),
                 Color.Blue, Color.DarkRed, 1.2f, true);
                 g.DrawString(validateCode, font, brush, 3, 2);
+                font.Dispose();
+                brush.Dispose();
 
                 for (int i = 0; i < 100; i++) {
                     int x = random.Next(image.Width);
@@ -82,7 +84,7 @@ namespace Casino.member.ajax {
                     image.SetPixel(x, y, Color.FromArgb(random.Next()));
                 }
 
-                g.DrawRectangle(new Pen(Color.Silver), 0, 0, image.Width - 1, image.Height - 1);
+                using (Pen pen = new Pen(Color.Silver)) { g.DrawRectangle(pen, 0, 0, image.Width - 1, image.Height - 1); }
                 ms = new System.IO.MemoryStream();
                 image.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
                 arrayImg = ms.ToArray();
@@ -98,7 +100,7 @@ namespace Casino.member.ajax {
             context.Session["ValidateCode"] = checkCode;
             byte[] arrayImg = CreateValidateGraphic(checkCode);
             context.Response.ClearContent();
-            context.Response.ContentType = "image/Gif";
+            context.Response.ContentType = "image/jpeg";
             context.Response.BinaryWrite(arrayImg);
         }
     }
