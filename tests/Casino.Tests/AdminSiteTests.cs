@@ -79,6 +79,13 @@ namespace Casino.Tests
             Assert.Contains("修改成功！", InProcessSite.Run("/admin/adminlist.aspx", "", F("adminid", id.ToString(), "roleid", role.ToString())));
             Assert.Equal(role, new BLL.AdminTable().GetAdminRoleId(name));
 
+            string other = "adm" + PageForm.Id();   // an account with the same role may not delete it
+            Assert.True(new BLL.AdminTable().addadmin(other, "pw"));
+            int otherId = (int)PageForm.Rows("select id from admintable where administrator=@n", new SqlParameter("@n", other)).Rows[0][0];
+            Assert.True(new BLL.AdminTable().UpadminRole(otherId, role));
+            InProcessSite.Run("/admin/adminlist.aspx", "del=" + id, null, other);
+            Assert.False(new BLL.AdminTable().read_exists(name));   // true: the name is free
+
             string page = InProcessSite.Run("/admin/adminlist.aspx", "del=" + id);
             Assert.Contains("删除成功！", page);
             Assert.DoesNotContain("<td>" + name + "</td>", page);
@@ -112,6 +119,9 @@ namespace Casino.Tests
             string shown = InProcessSite.Run("/admin/jurisoperrate.aspx", "roleid=" + id);
             Assert.Contains("name=\"pageid\" value=\"" + adminlist + "\" checked", shown);
             Assert.Contains("name=\"btnid\" value=\"" + btn + "\" checked", shown);
+            Assert.True(InProcessSite.Call(r => new BLL.JurisRoleInfoBll().UpRolePage(new int[0], r), id));
+            Assert.DoesNotContain("name=\"pageid\" value=\"" + adminlist + "\" checked", InProcessSite.Run("/admin/jurisoperrate.aspx", "roleid=" + id));
+            Assert.True(InProcessSite.Call(r => new BLL.JurisRoleInfoBll().UpRolePage(new[] { ((int[])r)[0] }, ((int[])r)[1]), new[] { adminlist, id }));
 
             // an account given the role opens the granted page and is refused the others
             string name = "adm" + PageForm.Id();
@@ -152,6 +162,10 @@ namespace Casino.Tests
             Assert.Equal(name, model.webname);
             Assert.Equal(0.015M, model.fs_lv1);
             Assert.Equal("1.5", PageForm.Get("/admin/systemseting.aspx")["fs_lv1"]);
+
+            var anonymous = Site.Post("/admin/systemseting.aspx", PageForm.Get("/admin/systemseting.aspx", "webname", "anon" + name, "submit", "保存"), new CookieContainer());
+            Assert.Equal(302, anonymous.Status);
+            Assert.Equal(name, new BLL.SystemSeting().GetEntity().webname);
         }
 
         [Fact]
@@ -189,6 +203,37 @@ namespace Casino.Tests
             Assert.Contains(ip3, ips);
             Assert.DoesNotContain(ip1, ips);
             Assert.DoesNotContain(ip2, ips);
+
+            Site.Get("/admin/baniplist.aspx?d=delall");   // a link does not empty the list
+            Assert.Contains(ip3, new BLL.Ban_ip().read_all().Rows.Cast<DataRow>().Select(x => x["ip"].ToString()));
+
+            // blacklisting two members bans the addresses of both
+            int m1 = TestData.Member(TestData.Unique("bl"), 0), m2 = TestData.Member(TestData.Unique("bl"), 0);
+            string ipA = "10.4." + r.Next(256) + "." + r.Next(256), ipB = "10.5." + r.Next(256) + "." + r.Next(256);
+            TestData.Execute("update usertable set regip=@a, loginip=@a where id=@i", "@a", ipA, "@i", m1);
+            TestData.Execute("update usertable set regip=@a, loginip=@a where id=@i", "@a", ipB, "@i", m2);
+            Assert.True(InProcessSite.Call(s => new BLL.AdminUserTable().UpdateAllUser(s, "lh"), m1 + "," + m2));
+            var banned = new BLL.Ban_ip().read_all().Rows.Cast<DataRow>().Select(x => x["ip"].ToString()).ToList();
+            Assert.Contains(ipA, banned);
+            Assert.Contains(ipB, banned);
+
+            Assert.False(InProcessSite.Call(BannedWith, "27.0.0.1"));   // a part of the visitor's address 127.0.0.1
+        }
+
+        // Whether a request from 127.0.0.1 counts as banned while the list holds entry.
+        static bool BannedWith(string entry)
+        {
+            var bll = new BLL.Ban_ip();
+            bll.addip(entry);
+            var saved = System.Web.HttpContext.Current;
+            System.Web.HttpContext.Current = new System.Web.HttpContext(new System.Web.Hosting.SimpleWorkerRequest("", "", System.IO.TextWriter.Null));
+            try { return BLL.Ban_ip.IsBanip(); }
+            finally
+            {
+                System.Web.HttpContext.Current = saved;
+                foreach (DataRow row in bll.read_all().Rows)
+                    if (row["ip"].ToString() == entry) bll.delone(Convert.ToInt32(row["id"]));
+            }
         }
 
         [Fact]
@@ -202,6 +247,9 @@ namespace Casino.Tests
             var stale = PageForm.Get("/admin/deletedatabase.aspx", "btn_val5", "清理");
             stale.Remove("id");
             Assert.Contains("页面信息失效，请刷新后重试", Site.Post("/admin/deletedatabase.aspx", stale).Body);
+            var empty = Site.Post("/admin/deletedatabase.aspx", PageForm.Get("/admin/deletedatabase.aspx", "val5", "", "btn_val5", "清理"));
+            Assert.Contains("页面信息失效，请刷新后重试", empty.Body);
+            Assert.Equal(400, Convert.ToInt32(new BLL.DataBaseDelete().Query().Rows[0]["subagent_time"]));
         }
 
         [Fact]

@@ -99,6 +99,17 @@ namespace Casino.Tests
             var search = InProcessSite.Send("/admin/agentlist.aspx", q, TestData.Postback(page2, new Dictionary<string, string> { ["searchtype"] = "zh", ["searchstr"] = "none" + a }));
             Assert.Equal(200, search.Status);
             Assert.DoesNotContain(a + "s", search.Body);
+
+            // a member with an agent's login IP is no agent
+            string n = TestData.Unique("ipm");
+            Reg(n);
+            Assert.False(In(x => new BLL.AdminUserTable().SearchUserParAgent("127.0.0.1", "ip").Rows.Cast<System.Data.DataRow>().Any(r => r["username"].ToString() == (string)x[0]), n));
+
+            // the parent agent's name is shown as text
+            TestData.Execute("update usertable set username=@n where id=@id", "@n", "<i>" + a + "</i>", "@id", aid);
+            string named = InProcessSite.Run("/admin/agentlist.aspx", "sjagentid=" + aid);
+            Assert.Contains("&lt;i&gt;" + a, named);
+            Assert.DoesNotContain("<i>" + a, named);
         }
 
         [Fact]
@@ -164,6 +175,8 @@ namespace Casino.Tests
             Assert.Contains("更新代理成功！", body);
             Assert.Equal(aid + "|," + aid + ",", TestData.Scalar("select convert(nvarchar(20),agentid)+'|'+agentset from usertable where username=@u", "@u", m));
             Assert.Contains("帐号不存在！", InProcessSite.Run("/admin/updateuseragent.aspx", "username="));
+            Assert.True(In(x => new BLL.Usertable().UpdateMyAgentID((string)x[0], 0), m));
+            Assert.Equal("0", TestData.Scalar("select convert(nvarchar(20),agentid) from usertable where username=@u", "@u", m));
         }
 
         [Fact]
@@ -220,6 +233,7 @@ namespace Casino.Tests
             string body = InProcessSite.Run("/admin/agentreport.aspx", "", new Dictionary<string, string> { ["susername"] = a, ["starttime"] = Today, ["endtime"] = Today });
             Assert.Contains("<td>" + m + "</td>", body);
             Assert.Contains("佣金：210", body);   // (1000 - 300) x 30%
+            Assert.Contains("汇总数据</strong></td><td></td><td></td><td>1</td><td>0</td><td>1</td><td>0</td>", body);   // under the count headings
         }
 
         [Fact]
@@ -245,6 +259,14 @@ namespace Casino.Tests
             string body = InProcessSite.Run("/admin/agentflowreport.aspx", "id=" + a + "&agent=" + aid + "&ts=" + D + "&te=" + D);
             Assert.Contains("<td>" + m + "</td><td>" + m + "</td><td>2</td><td>300</td><td>-30</td><td>230</td>", body);
             Assert.Contains("<td id=\"yxtzzje\">230</td>", body);
+
+            string big = TestData.Unique("fm");
+            Reg(big, aid);
+            Bet(big, 1, 8388608, 8388608, 0, D);
+            Bet(big, 1, 8388609, 8388609, 0, D);
+            body = InProcessSite.Run("/admin/agentflowreport.aspx", "id=" + a + "&agent=" + aid + "&ts=" + D + "&te=" + D);
+            Assert.Contains("<td>" + big + "</td><td>" + big + "</td><td>2</td><td>16777217</td>", body);
+            Assert.True(In(x => new DAL.GetApiData().ReadDataList_User(10, 1, (string)x[0], (string)x[0], (string)x[1], (short)1) != null, D, m));   // the member's live bets
         }
 
         [Fact]
@@ -375,11 +397,26 @@ namespace Casino.Tests
             string box = m + "|50|6";   // fish: 2500 x 2%
             Assert.Contains("value=\"" + box + "\"", list);
 
+            var altered = new Dictionary<string, string>(form) { ["checkbox"] = m + "|5000|6", ["btnOneReturn"] = "返水" };
+            Site.Post("/admin/apireturnmoneyOne.aspx", TestData.Postback(list, altered));
+            Assert.Equal(0, TestData.Money(m));
+
             form["checkbox"] = box + "," + m + "|10|5"; form["btnOneReturn"] = "返水";
             Assert.Contains("返水成功！", Site.Post("/admin/apireturnmoneyOne.aspx", TestData.Postback(list, form)).Body);
             Assert.Equal(60, TestData.Money(m));
             Assert.Equal(2, Convert.ToInt32(TestData.Scalar("select count(*) from moneydata where username=@u and moneytype=4 and moneystatus=1", "@u", m)));
             Assert.Equal(1, Convert.ToInt32(TestData.Scalar("select count(*) from getapidata where UserName=@u and ReFlag=0", "@u", m)));   // lottery bet not paid
+
+            string g = TestData.Unique("rt");
+            Reg(g);
+            TestData.Execute("update systemseting set fs_lv4=0.01");
+            Bet(g, 4, 3000, 2000, 0, D);
+            var gform = new Dictionary<string, string> { ["txtReturnId"] = "4", ["susername"] = g, ["starttime"] = D, ["endtime"] = D };
+            string glist = InProcessSite.Run("/admin/apireturnmoney.aspx", "id=4", TestData.Postback(InProcessSite.Run("/admin/apireturnmoney.aspx", "id=4"), new Dictionary<string, string>(gform)));
+            Assert.Contains("value=\"" + g + "|20\"", glist);   // sport: 2000 x 1%
+            gform["checkbox"] = g + "|5000"; gform[Button(glist, "btn_reutrn")] = "返水";
+            Assert.Contains("返水成功！", InProcessSite.Run("/admin/apireturnmoney.aspx", "id=4", TestData.Postback(glist, gform)));
+            Assert.Equal(20, TestData.Money(g));
         }
 
         [Fact]

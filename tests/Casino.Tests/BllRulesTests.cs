@@ -18,6 +18,30 @@ namespace Casino.Tests
             Assert.Equal("platformCode=AG&userName=玩家01&userPassWord=pw&devices=0", BLL.Des.Decode(parameter, key));
         }
 
+        [Fact]
+        public void Two_qr_codes_made_together_get_their_own_files()
+        {
+            var files = InProcessSite.Call(TwoQr);
+            Assert.NotEqual(files[0], files[1]);
+        }
+
+        static string[] TwoQr()
+        {
+            HttpContext.Current = new HttpContext(new System.Web.Hosting.SimpleWorkerRequest("", "", System.IO.TextWriter.Null));
+            string dir = HttpContext.Current.Server.MapPath("/makecodeimages");
+            System.IO.Directory.CreateDirectory(dir);
+            try
+            {
+                var m = new BLL.MakeCodeImage();
+                return new[] { m.GetQRCodeBmp("http://a.example/"), m.GetQRCodeBmp("http://b.example/") };
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                System.IO.Directory.Delete(dir, true);
+            }
+        }
+
         // runs in the site's domain, with the site's settings
         static string[] LoginUrl()
         {

@@ -36,6 +36,7 @@ namespace Casino.Tests
             Assert.Equal("ok", Convert(name, "in", "200"));
             Assert.Equal(300, TestData.Money(name));
             Assert.Equal("转入失败！", Convert(name, "in", "301"));
+            Assert.Equal("", Convert(name, "in", "-50"));   // a negative amount is no transfer
             Assert.Contains("\"Data\": 200", Site.Post("/admin/ajax/ref_ed.ashx", TestData.Form("platformCode", "ag", "username", name)).Body);
             Assert.Contains("\"AG\": 200", Site.Post("/admin/ajax/getAllBalance.ashx", TestData.Form("username", name)).Body);
             Assert.Equal("ok", Site.Post("/admin/ajax/updateopen.ashx", TestData.Form("type", "3")).Body);
@@ -44,6 +45,10 @@ namespace Casino.Tests
             Assert.Equal("ok", Convert(name, "out", "50"));
             Assert.Equal(350, TestData.Money(name));
             Assert.Equal("ok", Site.Post("/member/ajax/OneTouchTransfer.ashx", TestData.Form("type", "ht", "username", name)).Body);
+            Assert.Equal(500, TestData.Money(name));
+            var anonymous = new CookieContainer();   // the back-office transfers want an admin
+            Assert.Equal(302, Site.Post("/member/ajax/convertmoney.ashx", TestData.Form("type", "ht", "username", name, "apitype", "ag", "inout", "in", "moneydata", "20"), anonymous).Status);
+            Assert.Equal(302, Site.Post("/member/ajax/OneTouchTransfer.ashx", TestData.Form("type", "ht", "username", name), anonymous).Status);
             Assert.Equal(500, TestData.Money(name));
             Assert.Equal(3, System.Convert.ToInt32(TestData.Scalar("select COUNT(*) from converrecord where UserName=@u and IsComplete=1", "@u", name)));
             Assert.Equal("ok", Site.Post("/admin/ajax/convertmoney.ashx", TestData.Form("username", name, "apitype", "ag", "inout", "in", "moneydata", "10")).Body);
@@ -122,6 +127,45 @@ namespace Casino.Tests
             Bet(name, name + "2", 30, -30);
             InProcessSite.Call(RunTimers, "myHistoryTimer_Elapsed");
             Assert.Equal(2, InProcessSite.Call(Collected, name));
+
+            // a record that does not parse is skipped and the rest of the batch is stored
+            string good = "{\"gameOrderId\":\"" + name + "3\",\"playerId\":\"" + name + "\",\"platType\":\"AG\",\"gameType\":\"3\",\"betAmount\":\"10\",\"validAmount\":\"10\","
+                + "\"settledAmount\":\"5\",\"gameName\":\"AG\",\"betTime\":\"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\",\"status\":\"1\",\"betContent\":\"\"}";
+            string bad = good.Replace(name + "3", name + "4").Replace("\"gameType\":\"3\"", "\"gameType\":\"slot\"");
+            InProcessSite.Call(InsertRecords, "[" + bad + "," + good + "]");
+            Assert.Equal(3, InProcessSite.Call(Collected, name));
+        }
+
+        static bool InsertRecords(string json)
+        {
+            var type = Type.GetType("Casino.Global, Casino", true);
+            type.GetMethod("Insert", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(type), new object[] { Newtonsoft.Json.Linq.JArray.Parse(json) });
+            return true;
+        }
+
+        [Fact]
+        public void Merchant_report_and_period_pull_read_the_platforms_bets()
+        {
+            string name = TestData.Unique("mr");
+            TestData.Member(name, 100);
+            Assert.Equal("ok", Convert(name, "in", "100"));
+            using (var wc = new WebClient { Encoding = System.Text.Encoding.UTF8 })
+                Assert.Contains("\"code\":10000", wc.DownloadString(GameApi + "/Test/PlaceBet?platformCode=ag&userName=" + name +
+                    "&gameOrderId=" + name + "1&betAmount=10&winLoss=5&gameName=" + Uri.EscapeDataString("Dragon's Tiger")));
+            Assert.Contains(name + "1", InProcessSite.Call(MerchantReport, "AG"));
+            string pulled = InProcessSite.Call(Pulled, DateTime.Now.AddHours(-1).ToString("yyyy-MM-ddTHH:mm:ss") + "|" + DateTime.Now.AddHours(1).ToString("yyyy-MM-ddTHH:mm:ss"));
+            Assert.StartsWith("Array|", pulled);   // the merged record list, a game name with an apostrophe included
+            Assert.Contains("Dragon's Tiger", pulled);
+        }
+
+        static string MerchantReport(string platform) => BLL.Boing.GetMerchantReport(platform,
+            BLL.Boing.ConvertDateTimeInt(DateTime.Now.AddDays(-1)), BLL.Boing.ConvertDateTimeInt(DateTime.Now.AddDays(1)), 1, "2000");
+
+        static string Pulled(string range)
+        {
+            var t = range.Split('|');
+            var data = BLL.Boing.getRecordAll(2, t[0], t[1], "1", "2000")["Data"];
+            return data.Type + "|" + data;
         }
 
         static int Collected(string name) => BLL.GetApiData.GetAdminDataCount(name, "AG", DateTime.Today, DateTime.Today.AddDays(1));

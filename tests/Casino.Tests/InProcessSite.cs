@@ -101,6 +101,7 @@ namespace Casino.Tests
                 typeof(HostingEnvironment).GetProperty("IsHosted", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
                     ?.SetValue(null, true);
                 Directory.CreateDirectory(HttpRuntime.CodegenDir);
+                System.Web.Security.FormsAuthentication.Initialize();   // else the first ticket is made with other keys than web.config's
             }
 
             public override object InitializeLifetimeService() => null;

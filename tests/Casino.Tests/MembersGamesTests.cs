@@ -117,6 +117,10 @@ namespace Casino.Tests
             Assert.Equal(60, TestData.Money(name));
 
             Assert.Contains("\"hk\":", Site.Get("/admin/ajax/moneynotmakecount.ashx").Body);
+
+            // a withdrawal of type 101 counts in the report as it sums
+            TestData.Execute("insert into moneydata(username,moneynum,moneytype,billno,moneystatus) values(@u,30,101,N'',1)", "@u", name);
+            Assert.Equal("1", InProcessSite.Call(u => new BLL.AdminMoneyData().ReadMoneyDataReportAll(u, TestData.Today, TestData.Tomorrow).Rows[0]["tkcs"].ToString(), name));
         }
 
         [Fact]
@@ -140,9 +144,12 @@ namespace Casino.Tests
             Func<int, string, object> read = (id, column) => TestData.Scalar("select " + column + " from api_code where Id=@id", "@id", id);
 
             Assert.Contains(a, Site.Get("/admin/ajax/loadapi.ashx").Body);
+            Assert.Equal(302, Site.Get("/admin/ajax/loadapi.ashx?type=recode", new System.Net.CookieContainer()).Status);
             Assert.Equal("ok", Site.Post("/admin/ajax/apisort.ashx", TestData.Form("id", ida.ToString(), "sort", "down")).Body);
             Assert.Equal(top + 1001, Convert.ToInt32(read(ida, "api_reserve")));
             Assert.Equal(top + 1000, Convert.ToInt32(read(idb, "api_reserve")));
+            Assert.Equal("ok", Site.Post("/admin/ajax/apisort.ashx", TestData.Form("id", ida.ToString(), "sort", "down")).Body);   // already last
+            Assert.Equal(top + 1001, Convert.ToInt32(read(ida, "api_reserve")));
 
             Assert.Equal("ok", Site.Post("/admin/ajax/updateopen.ashx", TestData.Form("type", "2", "id", ida.ToString())).Body);
             Assert.False(Convert.ToBoolean(read(ida, "is_open")));
@@ -179,6 +186,7 @@ namespace Casino.Tests
 
             Assert.Equal("1", Site.Post("/admin/ajax/updatevideo.ashx", TestData.Form("id", id.ToString(), "platformId", pid.ToString(), "gameplayId", "3",
                 "name", "改名", "gameName", g + "1", "gameType", "slot", "gameId", "1001", "gameport", "h5", "ifhot", "true", "ifnew", "false", "recom", "false", "onlyImg", "")).Body);
+            Assert.Equal(302, Site.Post("/admin/ajax/updatevideo.ashx", TestData.Form("id", id.ToString(), "platformId", pid.ToString(), "name", "匿名"), new System.Net.CookieContainer()).Status);
             Assert.Equal("1", Site.Post("/admin/ajax/updatevideosort.ashx", TestData.Form("id", id.ToString(), "hotsort", "5", "newsort", "6", "gameplaysort", "7", "allsort", "8", "recomsort", "9")).Body);
             Assert.Equal("-1", Site.Post("/admin/ajax/updatevideosort.ashx", TestData.Form("id", id.ToString(), "hotsort", "0", "newsort", "6", "gameplaysort", "7", "allsort", "8", "recomsort", "9")).Body);
             Assert.Equal("1", Site.Post("/admin/ajax/updateenable.ashx", TestData.Form("id", id.ToString(), "type", "0")).Body);

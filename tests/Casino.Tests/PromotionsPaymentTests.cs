@@ -82,6 +82,9 @@ namespace Casino.Tests
 
             var empty = Upload("/admin/hotedit.aspx", PageForm.Get("/admin/hotedit.aspx", "type", typeId, "typeName", "", "btn_submit", "提交"));
             Assert.Contains("类型名称不能为空！", empty.Body);
+            var anonymous = Site.Post("/admin/hotedit.aspx", PageForm.Get("/admin/hotedit.aspx", "type", typeId, "typeName", "anon" + type, "btn_submit", "提交"), new System.Net.CookieContainer());
+            Assert.Equal(302, anonymous.Status);
+            Assert.Equal(0, Convert.ToInt32(PageForm.Rows("select count(*) from hot where typeName=@n", new SqlParameter("@n", "anon" + type)).Rows[0][0]));
 
             var form = PageForm.Get("/admin/hotedit.aspx", "type", typeId, "typeName", type, "title", "title " + type, "hottime", "all year",
                 "pc", "<p>body <b>" + type + "</b></p>", "hotbtnvalues", "0", "hotZCmoney", "8", "btn_submit", "提交");
@@ -99,6 +102,12 @@ namespace Casino.Tests
                 Assert.StartsWith("http://127.0.0.1:8080/hot/images/hot", url);
                 Assert.True(File.Exists(Path.Combine(Images, url.Substring(url.LastIndexOf('/') + 1))), url);
             }
+
+            // with the apply button, the new promotion's link carries its own id
+            var applying = Upload("/admin/hotedit.aspx", PageForm.Get("/admin/hotedit.aspx", "type", typeId, "typeName", type, "title", "t", "hottime", "x",
+                "pc", "apply", "hotbtnvalues", "1", "btn_submit", "提交")).Body;
+            int id2 = int.Parse(PageForm.Of(applying)["hotId"]);
+            Assert.Contains("data-id=\"" + id2 + "\"", Hot(id2)["pc"].ToString());
         }
 
         [Fact]
@@ -113,6 +122,9 @@ namespace Casino.Tests
             Assert.Contains("<td>" + name + "x</td>", Site.Post("/admin/hottypelist.aspx", PageForm.Get("/admin/hottypelist.aspx", "txthottypeId", id, "txthottypeName", name + "x", "editButton", "保存")).Body);
             Assert.Contains("操作成功！", Site.Post("/admin/hottypelist.aspx", F("checkbox", id, "make", "sc")).Body);
             Assert.DoesNotContain(new BLL.HotBLL().GetHotTypeTable()?.Rows.Cast<DataRow>() ?? new DataRow[0], r => r["id"].ToString() == id);
+
+            Assert.Contains("操作成功！", Site.Post("/admin/hottypelist.aspx", PageForm.Get("/admin/hottypelist.aspx", "txthottypeId", "", "txthottypeName", name + "e", "editButton", "保存")).Body);
+            Assert.Contains(new BLL.HotBLL().GetHotTypeTable().Rows.Cast<DataRow>(), r => r["name"].ToString() == name + "e");
         }
 
         [Fact]
@@ -152,6 +164,11 @@ namespace Casino.Tests
             Assert.StartsWith("http://127.0.0.1:8080/hot/images/hoti", url);
             Assert.True(File.Exists(Path.Combine(Images, url.Substring(url.LastIndexOf('/') + 1))), url);
             Assert.Contains(url, Site.Get("/admin/indexhot.aspx").Body);
+
+            Assert.Contains("提交成功！", UploadAs(".PNG", "/admin/indexhot.aspx", PageForm.Get("/admin/indexhot.aspx", "mysumbilt", "提交"), "filemobile").Body);
+            Assert.Contains("手机页面图片上传失败！", UploadAs("", "/admin/indexhot.aspx", PageForm.Get("/admin/indexhot.aspx", "mysumbilt", "提交"), "filemobile").Body);
+            Assert.Equal(302, Site.Post("/admin/indexhot.aspx", PageForm.Get("/admin/indexhot.aspx", "set_rem", "anon" + rem, "mysumbilt", "提交"), new System.Net.CookieContainer()).Status);
+            Assert.DoesNotContain("anon" + rem, Site.Get("/admin/indexhot.aspx").Body);
         }
 
         [Fact]
@@ -165,6 +182,9 @@ namespace Casino.Tests
             Assert.Equal("/r.png", row["img_right"].ToString());
             Assert.Equal(1, Convert.ToInt32(row["status"]));
             Assert.Equal(Png, File.ReadAllBytes(Path.Combine(Images, "index_left.jpg")));
+
+            Assert.Equal(302, Site.Post("/admin/leftandrightIMG.aspx", PageForm.Get("/admin/leftandrightIMG.aspx", "image_right", "/anon.png", "mysumbilt", "提交"), new System.Net.CookieContainer()).Status);
+            Assert.Equal("/r.png", new BLL.LeftAndRightIMG().Query().Rows[0]["img_right"].ToString());
         }
 
         [Fact]
@@ -187,6 +207,7 @@ namespace Casino.Tests
             Assert.DoesNotContain("paid " + user, pending);
             search["searchtype"] = "0";
             Assert.Contains("paid " + user, InProcessSite.Run("/admin/applicationHot.aspx", "", search));
+            Assert.True(InProcessSite.Call(u => new BLL.ApplicationHotBLL().GetAppHotList(50, 1, "1", "", "", null, DateTime.Today, DateTime.Now, u) != null, user));   // no hot type chosen
 
             Func<string, int> id = rem => Convert.ToInt32(TestData.Scalar("select id from applicationhot where hotRem=@r", "@r", rem + " " + user));
             Func<string, string, string, string> audit = (ids, passtype, money) => InProcessSite.Run("/admin/applicationHot.aspx", "",
@@ -241,9 +262,14 @@ namespace Casino.Tests
             int c2 = before.Single(x => x.bankCode == "C2").id;
             Assert.Equal("ok", Site.Post("/admin/ajax/banksort.ashx", F("id", c2.ToString(), "sort", "up")).Body);
             Assert.Equal(new[] { "C2", "C1" }, mine().Select(x => x.bankCode).ToArray());
+            int first = Convert.ToInt32(TestData.Scalar("select top 1 id from paybankinfo order by bankSort"));
+            object sort = TestData.Scalar("select bankSort from paybankinfo where id=@i", "@i", first);
+            Assert.Equal("ok", Site.Post("/admin/ajax/banksort.ashx", F("id", first.ToString(), "sort", "up")).Body);   // already first
+            Assert.Equal(sort, TestData.Scalar("select bankSort from paybankinfo where id=@i", "@i", first));
 
             Assert.Equal("0", Site.Post("/admin/ajax/updatebankinfo.ashx", F("id", c2.ToString(), "bankname", "", "bankcode", "C2", "bankimg", "", "banktype", "1", "isenable", "1")).Body);
             Assert.Equal("1", Site.Post("/admin/ajax/updatebankinfo.ashx", F("id", c2.ToString(), "bankname", bank + "C2x", "bankcode", "C2X", "bankimg", "", "banktype", "2", "isenable", "0")).Body);
+            Assert.Equal(302, Site.Post("/admin/ajax/updatebankinfo.ashx", F("id", c2.ToString(), "bankname", "x", "bankcode", "X", "bankimg", "", "banktype", "1", "isenable", "1"), new System.Net.CookieContainer()).Status);
             var edited = mine().Single(x => x.id == c2);
             Assert.Equal(new object[] { bank + "C2x", "C2X", 2, 0 }, new object[] { edited.bankName, edited.bankCode, edited.bankType, edited.isEnable });
 
@@ -268,6 +294,9 @@ namespace Casino.Tests
             fields["key"] = "K2";
             Assert.Equal("1", Site.Post("/admin/ajax/updatepay.ashx", fields).Body);
             Assert.Equal("1", Site.Post("/admin/ajax/upisenable.ashx", F("id", id, "isEnable", "0")).Body);
+            var anonymous = new System.Net.CookieContainer();
+            Assert.Equal(302, Site.Post("/admin/ajax/updatepay.ashx", new Dictionary<string, string>(fields) { ["key"] = "K3" }, anonymous).Status);
+            Assert.Equal(302, Site.Post("/admin/ajax/upisenable.ashx", F("id", id, "isEnable", "1"), anonymous).Status);
             Assert.Contains("\"isEnable\":0,\"payName\":\"" + pay + "\",\"payCode\":\"M1\",\"payKey\":\"K2\"", Site.Post("/admin/ajax/loadpay.ashx", F("payname", pay)).Body);
 
             string bank = "PB" + PageForm.Id();
@@ -276,6 +305,8 @@ namespace Casino.Tests
             Assert.Equal("1", Site.Post("/admin/ajax/updatebanks.ashx", F("id", id, "banks", bankId + "|" + bank + "!ICBC-NET")).Body);
             Assert.Contains("\"bankCode\":\"ICBC-NET\"", Site.Post("/admin/ajax/loadbankinfoid.ashx", F("id", id)).Body);
             Assert.Contains("\"payBanks\":\"" + bank + "\"", Site.Post("/admin/ajax/loadpay.ashx", F("payname", pay)).Body);
+            Assert.Equal("0", Site.Post("/admin/ajax/updatebanks.ashx", F("id", id, "banks", bankId + "|" + bank + "!NEW|CODE")).Body);
+            Assert.Contains("\"bankCode\":\"ICBC-NET\"", Site.Post("/admin/ajax/loadbankinfoid.ashx", F("id", id)).Body);
 
             Assert.Equal("1", Site.Post("/admin/ajax/deletepay.ashx", F("id", id)).Body);
             Assert.DoesNotContain(pay, Site.Post("/admin/ajax/loadpay.ashx", F("payname", pay)).Body);

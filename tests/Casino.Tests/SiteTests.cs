@@ -73,6 +73,7 @@ namespace Casino.Tests
                 Assert.Equal(302, reply.Status);
                 Assert.Equal(200, Site.Get(new System.Uri(new System.Uri(Site.BaseUrl + path), reply.Location).AbsolutePath).Status);
             }
+            Assert.Equal(200, Site.Get("/admin/ajax/loadapi.ashx?q=" + System.Uri.EscapeDataString("free for all")).Status);   // words that merely end in a keyword
         }
     }
 }
