@@ -159,9 +159,9 @@ namespace DAL
                 PropertyInfo[] propertyInfo = typeof(T).GetProperties();//得到此数据类型或类类型的所有属性 
                 foreach (PropertyInfo pi in propertyInfo)
                 {
-                    // A null property value would be stored as null, not DBNull.Value; the column
-                    // set comes from typeof(T), so all rows share one schema.
-                    dataRow[pi.Name] = pi.GetValue(model, null);
+                    // A null property value is stored as DBNull.Value; the column set comes from
+                    // typeof(T), so all rows share one schema.
+                    dataRow[pi.Name] = pi.GetValue(model, null) ?? DBNull.Value;
                 }
                 dt.Rows.Add(dataRow);
             }

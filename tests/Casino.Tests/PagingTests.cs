@@ -19,5 +19,15 @@ namespace Casino.Tests
             var single = new DAL.PageObj().Get_Page_Num(10, 1, 10);
             Assert.Equal(1, single.PageLastNum);
         }
+
+        public class NullableRow { public int? N { get; set; } }
+
+        [Fact]
+        public void Model_list_with_a_nullable_property_fills_a_table()
+        {
+            var table = DAL.ModelHandler<NullableRow>.FillDataTable(new System.Collections.Generic.List<NullableRow> { new NullableRow { N = 1 }, new NullableRow() });
+            Assert.Equal(typeof(int), table.Columns["N"].DataType);
+            Assert.Equal(2, table.Rows.Count);
+        }
     }
 }
