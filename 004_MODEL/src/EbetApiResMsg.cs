@@ -5,7 +5,7 @@ namespace MODEL
     /// </summary>
     public class EbetApiResMsg : ResMsg
     {
-        public string Messebete { get; set; }
+        public string Message { get; set; }
         public object Data { get; set; }
 
 
