@@ -301,7 +301,7 @@ namespace DAL
                 {
                    new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
-                   new SqlParameter("@game",(short)gametype)
+                   new SqlParameter("@game",gametype)
             };
 
                 // The inner join with usertable drops bets whose UserName has no user row, both in
@@ -317,7 +317,7 @@ namespace DAL
                 {
                    new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
-                   new SqlParameter("@game",(short)gametype),
+                   new SqlParameter("@game",gametype),
                    new SqlParameter("@username",username)
                 };
                 dt = Helper.Read_All_Data("select count(a.id) from getapidata as a,usertable as b where a.username=b.username and bettime between @start and @end and game=@game and a.username=@username", parm2);
@@ -341,7 +341,7 @@ namespace DAL
                 {
                    new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
-                   new SqlParameter("@game",(short)gametype),
+                   new SqlParameter("@game",gametype),
                    new SqlParameter("@pagestart",(nowpagenum-1)*pagesize),
                    new SqlParameter("@pageend",nowpagenum*pagesize),
                 
@@ -356,7 +356,7 @@ namespace DAL
                 {
                    new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
-                   new SqlParameter("@game",(short)gametype),
+                   new SqlParameter("@game",gametype),
                    new SqlParameter("@pagestart",(nowpagenum-1)*pagesize),
                    new SqlParameter("@pageend",nowpagenum*pagesize),
                    new SqlParameter("@username",username)
@@ -438,7 +438,7 @@ namespace DAL
                     sql = "select id from getapidata where username in (select username from usertable where agentid = (select top 1 id from usertable where username=@username) and agentid <> 0 ) and Game=@game and bettime between @start and @end";
                     SqlParameter[] parm = new SqlParameter[]{
                            new SqlParameter("@username",username),
-                        new SqlParameter("@game", (short)t),
+                        new SqlParameter("@game", t),
                         new SqlParameter("@start",time1),
                         new SqlParameter("@end",time2),
                       };
@@ -451,7 +451,7 @@ namespace DAL
                         sql = @"select * from (select UserName,BetAmount,NetAmount,GameType,BetTime,Game,row_number() over(order by bettime DESC) row from getapidata where username in (select username from usertable where agentid in(select id from usertable where username=@username) and agentid <> 0 ) and game=@game and bettime between @start and @end) tab where tab.row>@pagestart and tab.row<=@pageend";
                         parm = new SqlParameter[]{
                            new SqlParameter("@username",username),
-                           new SqlParameter("@game", (short)t),
+                           new SqlParameter("@game", t),
                            new SqlParameter("@start",time1),
                            new SqlParameter("@end",time2),
                       new SqlParameter("@pagestart",(nowpagenum-1)*pagesize),
@@ -461,7 +461,7 @@ namespace DAL
                         sql = "select sum(ValidBetAmount),sum(netamount)  from getapidata where username in (select username from usertable where agentid in(select id from usertable where username=@username) and agentid <> 0 ) and Game=@game and bettime between @start and @end";
                         parm = new SqlParameter[]{
                            new SqlParameter("@username",username),
-                           new SqlParameter("@game", (short)t),
+                           new SqlParameter("@game", t),
                            new SqlParameter("@start",time1),
                            new SqlParameter("@end",time2)
                       };
@@ -517,7 +517,7 @@ namespace DAL
                     sql = "select id from getapidata where username=@user and Game=@game and bettime between @start and @end";
                     SqlParameter[] parm = new SqlParameter[]{
                            new SqlParameter("@user",user),
-                        new SqlParameter("@game", (short)t),
+                        new SqlParameter("@game", t),
                         new SqlParameter("@start",time1),
                         new SqlParameter("@end",time2),
                       };
@@ -532,7 +532,7 @@ namespace DAL
                         sql = @"select * from (select UserName,BetAmount,NetAmount,GameType,BetTime,Game,row_number() over(order by bettime DESC) row from getapidata where username=@user and game=@game and bettime between @start and @end) tab where tab.row>@pagestart and tab.row<=@pageend";
                         parm = new SqlParameter[]{
                            new SqlParameter("@user",user),
-                           new SqlParameter("@game", (short)t),
+                           new SqlParameter("@game", t),
                            new SqlParameter("@start",time1),
                            new SqlParameter("@end",time2),
                       new SqlParameter("@pagestart",(nowpagenum-1)*pagesize),
@@ -542,7 +542,7 @@ namespace DAL
                         sql = "select sum(ValidBetAmount),sum(netamount)  from getapidata where username=@user and Game=@game and bettime between @start and @end";
                         parm = new SqlParameter[]{
                            new SqlParameter("@user",user),
-                           new SqlParameter("@game", (short)t),
+                           new SqlParameter("@game", t),
                            new SqlParameter("@start",time1),
                            new SqlParameter("@end",time2)
                       };
@@ -592,7 +592,7 @@ namespace DAL
                 sql = @"select * from (select BetAmount,NetAmount,GameType,BetTime,BillNo,BetContent,row_number() over(order by bettime DESC) row from getapidata where username=@username and game=@game and bettime between @start and @end) tab where tab.row>@pagestart and tab.row<=@pageend";
                 parm = new SqlParameter[]{
                 new SqlParameter("@username",username),
-                new SqlParameter("@game", (short)t),
+                new SqlParameter("@game", t),
                 new SqlParameter("@start",time1S),
                 new SqlParameter("@end",time2S),
                 new SqlParameter("@pagestart",(nowpagenum-1)*pagesize),
@@ -645,7 +645,7 @@ namespace DAL
             {
                    new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
-                   new SqlParameter("@game",(short)gametype)
+                   new SqlParameter("@game",gametype)
             };
 
 
@@ -660,7 +660,7 @@ namespace DAL
                 {
                    new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
-                   new SqlParameter("@game",(short)gametype),
+                   new SqlParameter("@game",gametype),
                    new SqlParameter("@username",username)
                 };
                 dt = Helper.Read_All_Data(@"select a.username,b.myname,isnull(sum(betamount),0)as A,isnull(sum(netamount),0)as B,isnull(sum(ValidBetAmount),0)as C,count(a.id)as E from getapidata as a,usertable as b where a.username=b.username and bettime between @start and @end and game=@game and a.username=@username group by a.username,b.myname order by A DESC", parm);
@@ -796,7 +796,7 @@ namespace DAL
             {
                    new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
-                   new SqlParameter("@game",(short)gametype)
+                   new SqlParameter("@game",gametype)
             };
                 dt = Helper.Read_All_Data(sql, parm);
                 parm = new SqlParameter[]{
@@ -816,7 +816,7 @@ namespace DAL
           {
                    new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
-                   new SqlParameter("@game",(short)gametype),
+                   new SqlParameter("@game",gametype),
                    new SqlParameter("@username",username)
             };
                 dt = Helper.Read_All_Data(sql, parm);
@@ -1046,7 +1046,7 @@ namespace DAL
             SqlParameter[] parm = new SqlParameter[]{
                new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
-               new SqlParameter("@game",(short)gametype),
+               new SqlParameter("@game",gametype),
                new SqlParameter("@username",username)
             };
             // This is an update run through a read helper. Only rows with reflag = 0 are flipped,
