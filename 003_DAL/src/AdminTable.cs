@@ -90,7 +90,7 @@ namespace DAL
             DataTable dt = new AdminMoneyData().ReadMakeUserMoney(readmakeid, t);
             if (dt != null)
             {
-                var m = new MODEL.Moneydata()
+                return new MODEL.Moneydata()
                 {
                     Beizhu = dt.Rows[0]["beizhu"].ToString(),
                     Billno = dt.Rows[0]["billno"].ToString(),
@@ -101,7 +101,6 @@ namespace DAL
                     Moneynum = Convert.ToInt32(dt.Rows[0]["moneynum"]),
                     Username = dt.Rows[0]["username"].ToString()
                 };
-                return m;
             }
             return null;
         }

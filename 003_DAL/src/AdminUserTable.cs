@@ -161,8 +161,7 @@ namespace DAL
 					new SqlParameter("@pagestart", (nowpagenum - 1) * pagesize),
 					new SqlParameter("@pageend", nowpagenum * pagesize)
 				};
-				DataTable dataTable3 = Helper.Read_All_Data(cmdText, parameter2);
-				dictionary.Add("dt", dataTable3);
+				dictionary.Add("dt", Helper.Read_All_Data(cmdText, parameter2));
 			}
 			return dictionary;
 		}

@@ -102,9 +102,7 @@ namespace DAL
 
             // Count(*) always yields exactly one row, so Rows[0][0] is present whenever the read
             // returns a table.
-            int rcount = Convert.ToInt32(Helper.Read_All_Data(string.Format(sql, exptrn), parm).Rows[0][0]);
-
-           return rcount;
+            return Convert.ToInt32(Helper.Read_All_Data(string.Format(sql, exptrn), parm).Rows[0][0]);
         }
         /// <summary>
         /// 根据传递的用户名，平台，开始结束时间分页查询数据
@@ -159,9 +157,7 @@ namespace DAL
                 new SqlParameter("@begin",begin),
                 new SqlParameter("@end",end)
             };
-            int rcount = Convert.ToInt32(Helper.Read_All_Data(sqlstr, parm).Rows[0][0]);
-
-            return rcount;
+            return Convert.ToInt32(Helper.Read_All_Data(sqlstr, parm).Rows[0][0]);
         }
         /// <summary>
         /// 根据传递的用户名，平台，时间查询数据

@@ -97,8 +97,7 @@ namespace DAL
             SqlParameter[] pars = new SqlParameter[]{
                 new SqlParameter("@username",username)
             };
-            DataTable dt = Helper.Read_All_Data(sql, pars);
-            return dt;
+            return Helper.Read_All_Data(sql, pars);
         }
 
         /// <summary>
@@ -111,8 +110,7 @@ namespace DAL
                 new SqlParameter("@username",username),
                 new SqlParameter("@type",type)
             };
-            DataTable dt = Helper.Read_All_Data(sql, pars);
-            return dt;
+            return Helper.Read_All_Data(sql, pars);
         }
 
         #endregion

@@ -31,10 +31,7 @@ namespace DAL
             };
 
             // Returns false if row 1 is missing, because no insert is made in that case.
-            bool b = Helper.Execute_Data("update gonggao set ggcontent=@txt where id=1",pars);
-
-
-            return b;
+            return Helper.Execute_Data("update gonggao set ggcontent=@txt where id=1",pars);
         }
     }
 }

@@ -20,8 +20,7 @@ namespace DAL
             SqlParameter[] parr = new SqlParameter[] { 
                 new SqlParameter("@fatherid",fatherid),
             };
-            DataTable dt = Helper.Read_All_Data(strsql, parr);
-            return dt;
+            return Helper.Read_All_Data(strsql, parr);
         }
         #endregion
 
@@ -110,8 +109,7 @@ namespace DAL
                 new SqlParameter("@fatherid",fatherid),
                 new SqlParameter("@money",money),
             };
-            DataTable dt = Helper.Read_All_Data(strsql, parr);
-            return dt;
+            return Helper.Read_All_Data(strsql, parr);
 
         }
         #endregion

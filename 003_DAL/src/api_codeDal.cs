@@ -28,8 +28,7 @@ namespace DAL
             {
               new SqlParameter("@api_name",plat)
             };
-            var t = Helper.Read_All_Data("select * from api_code  where api_name=@api_name",sp) == null ? true : false;
-            return t;
+            return Helper.Read_All_Data("select * from api_code  where api_name=@api_name",sp) == null ? true : false;
         }
 
         public static DataTable GetApiStr(string str)
