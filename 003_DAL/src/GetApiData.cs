@@ -207,9 +207,9 @@ namespace DAL
             };
             // The count decides the branch: 0 inserts a full new row, and any other value updates
             // an existing one.
-            int dlstr = Convert.ToInt32(Helper.Read_All_Data(sqlstr, parm).Rows[0][0]);
-            bool a = false;
-            if (dlstr == 0)
+            int count = Convert.ToInt32(Helper.Read_All_Data(sqlstr, parm).Rows[0][0]);
+            bool result = false;
+            if (count == 0)
             {
                 sqlstr = " insert into getapidata(BillNo,PlayerName,NetAmount,BetTime,GameType," +
                     "BetAmount,ValidBetAmount,PlatformType,UserName,Game,ReGameType,BetContent,status)" +
@@ -234,14 +234,14 @@ namespace DAL
                       new SqlParameter("@status",m.status),
                 };
                
-                a = Helper.Execute_Data(sqlstr, parm);
+                result = Helper.Execute_Data(sqlstr, parm);
             }
             else
             {
                 // The update changes only the result fields (NetAmount, ValidBetAmount, status)
                 // of the row the existence check found.
                 sqlstr = "update getapidata set NetAmount = @NetAmount,ValidBetAmount = @ValidBetAmount,status = @status where UserName = @UserName and BillNo = @BillNo and Game = @Game";
-                a = Helper.Execute_Data(sqlstr,
+                result = Helper.Execute_Data(sqlstr,
                   new SqlParameter[]
                   {
                     new SqlParameter("@NetAmount",m.NetAmount),
@@ -253,7 +253,7 @@ namespace DAL
                   });
             }
             // Returns the Execute_Data result from whichever branch ran.
-            return a;
+            return result;
         }
        
         /// <summary>
