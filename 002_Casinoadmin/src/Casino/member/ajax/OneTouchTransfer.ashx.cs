@@ -17,24 +17,21 @@ namespace Casino.member.ajax {
             string ass = context.Request["type"];
             string username = "";
             bool getUser = false;
-            bool a = p != null && p != "" && ass == "ht";
-            if (a)
+            if (p != null && p != "" && ass == "ht")
             {
                 BLL.AdminPub.cookie_session();
                 getUser = true;
                 username = p;
             }
             else {
-                bool b = (ass == "ht");
-                if (b)
+                if (ass == "ht")
                 {
                     context.Response.Write("转出失败");
                     context.Response.End();
                 }
                 else {
                     BLL.Usertable.cookie_session();
-                    bool c = context.Session["username"] != null;
-                    if (c)
+                    if (context.Session["username"] != null)
                     {
                         getUser = true;
                         username = context.Session["username"].ToString();
@@ -45,8 +42,7 @@ namespace Casino.member.ajax {
                     }
                 }
             }
-            bool d = getUser;
-            if (d)
+            if (getUser)
             {
                 BLL.Usertable bll = new BLL.Usertable();
                 MODEL.Usertable user = bll.read_userinfo(username);
@@ -64,19 +60,16 @@ namespace Casino.member.ajax {
                 BI_API api2 = new BI_API();
                 DateTime tie = DateTime.Now;
                 JObject resultob = api2.OneTouchTransfer(username);
-                bool g = resultob == null;
-                if (g)
+                if (resultob == null)
                 {
                     convertbll.AddRecord(record);
                     BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，原因：超时或平台维护", username), MODEL.Log.LogType.会员真人相关);
                     context.Response.Write("超时，请重试！");
                 }
                 else {
-                    bool h = !System.Convert.ToBoolean(resultob["Success"]);
-                    if (h)
+                    if (!System.Convert.ToBoolean(resultob["Success"]))
                     {
-                        bool j = resultob["Code"].ToString() != "9997";
-                        if (j)
+                        if (resultob["Code"].ToString() != "9997")
                         {
                             convertbll.AddRecord(record);
                             BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，原因：未知", username), MODEL.Log.LogType.会员真人相关);
@@ -89,8 +82,7 @@ namespace Casino.member.ajax {
                         }
                     }
                     else {
-                        bool k = resultob["Code"].ToString() != "0";
-                        if (k)
+                        if (resultob["Code"].ToString() != "0")
                         {
                             convertbll.AddRecord(record);
                             BLL.Log.add_log(string.Format("会员【{0}】一键转出失败，返回Code:{1}，Message:{2}", username, resultob["Code"], resultob["Data"]), MODEL.Log.LogType.会员真人相关);
@@ -101,20 +93,14 @@ namespace Casino.member.ajax {
                             string resultmoney = resultob["Data"].ToString();
                             decimal resultint = System.Convert.ToDecimal(resultmoney);
                             float money = (float)resultint;
-                            bool l = bll.update_user_money(username, (float)money, MODEL.Usertable.Money_Jia_Jian.加);
-                            bool m = l;
-                            if (m)
+                            if (bll.update_user_money(username, (float)money, MODEL.Usertable.Money_Jia_Jian.加))
                             {
-                                bool n = l;
-                                if (n)
-                                {
-                                    record.IsComplete = true;
-                                    record.NewMoney = (float)(user.Mymoney + money);
-                                    record.ConvertText = string.Format("会员【{0}】一键转出【{1}】，账户增加【{2}】", user.Username, money, money);
-                                    convertbll.AddRecord(record);
-                                    BLL.Log.add_log(string.Format("会员【{0}】一键转出成功，加款：【{1}】", username, money), MODEL.Log.LogType.会员真人相关);
-                                    context.Response.Write("ok");
-                                }
+                                record.IsComplete = true;
+                                record.NewMoney = (float)(user.Mymoney + money);
+                                record.ConvertText = string.Format("会员【{0}】一键转出【{1}】，账户增加【{2}】", user.Username, money, money);
+                                convertbll.AddRecord(record);
+                                BLL.Log.add_log(string.Format("会员【{0}】一键转出成功，加款：【{1}】", username, money), MODEL.Log.LogType.会员真人相关);
+                                context.Response.Write("ok");
                             }
                             else
                             {

@@ -35,16 +35,14 @@ namespace Casino.member.ajax
             string p = context.Request.Form["username"];
             string username = "";
             #region 判斷session是否有超時
-            bool ae = ass == "ht";
-            if (ae)
+            if (ass == "ht")
             {
                 BLL.AdminPub.cookie_session();
                 username = p;
             }
             else
             {
-                bool ag = context.Session["username"] != null;
-                if (!ag)
+                if (context.Session["username"] == null)
                 {
                     context.Response.End();
                     return;
@@ -53,13 +51,11 @@ namespace Casino.member.ajax
             }
             #endregion
 
-            bool ah = username != "" && username != null;
-            if (ah)
+            if (username != "" && username != null)
             {
                 BLL.Usertable dal = new BLL.Usertable();
                 MODEL.Usertable user = dal.read_userinfo(username);
-                bool ai = user == null || user.Id < 1;
-                if (ai)
+                if (user == null || user.Id < 1)
                 {
                     context.Response.End();
                     return;
@@ -82,32 +78,27 @@ namespace Casino.member.ajax
                     gameCode = "pgs";
                 }
                 #region 判斷一键轉入/一键轉出來處理
-                bool aj = to != null && to != "";
-                if (aj)
+                if (to != null && to != "")
                 {
-                    bool ak = to == "in";
-                    if (ak)
+                    if (to == "in")
                     {
                         inout = "in";
                         amount = user.Mymoney.ToString();
                     }
                     else
                     {
-                        bool al = to == "out";
-                        if (al)
+                        if (to == "out")
                         {
                             BI_API api = new BI_API();
                             JObject json = api.balance(user.walletType, gameCode, user.Username);
-                            bool am = json != null && Convert.ToBoolean(json["Success"]);
-                            if (am)
+                            if (json != null && Convert.ToBoolean(json["Success"]))
                             {
                                 inout = "out";
                                 amount = json["Data"].ToString();
                             }
                             else
                             {
-                                bool an = json == null || json["Code"].ToString() != "9997";
-                                if (an)
+                                if (json == null || json["Code"].ToString() != "9997")
                                 {
                                     context.Response.Write("重试");
                                 }
@@ -122,8 +113,7 @@ namespace Casino.member.ajax
                 }
 
                 #endregion
-                bool ao = inout != "in" && inout != "out";
-                if (ao)
+                if (inout != "in" && inout != "out")
                 {
                     context.Response.End();
                     return;
@@ -138,8 +128,7 @@ namespace Casino.member.ajax
                     BLL.Log.add_log(string.Format("会员【{0}】转换{1}失败，原因：输入的金额不是数字", username, cash), MODEL.Log.LogType.会员真人相关);
                     context.Response.End();
                 }
-                bool ap = cash < 0;
-                if (ap)
+                if (cash < 0)
                 {
                     context.Response.End();
                     return;
@@ -154,28 +143,23 @@ namespace Casino.member.ajax
                 record.IsComplete = false;
                 record.OrderNumber = System.Guid.NewGuid().ToString("N");
                 record.GameCode = gameCode;
-                bool aq = inout == "in";
-                if (aq)
+                if (inout == "in")
                 {
                     record.ConvertType = "额度转入";
                     record.ConvertText = string.Format("会员【{0}】转入【{1}】，账户扣除【{2}】", user.Username, gameCode, cash);
-                    string ar = gameCode;
-                    bool el = ar != null;
-                    if (el)
+                    if (gameCode != null)
                     {
                         lock (In)
                         {
                             BI_API api2 = new BI_API();
-                            JObject result = api2.register(ar, username);
+                            JObject result = api2.register(gameCode, username);
                             BI_API api3 = new BI_API();
                             double myBalC = Convert.ToDouble(BLL.Usertable.read_money(username));
 
-                            bool bs = cash <= myBalC;
-                            if (bs)
+                            if (cash <= myBalC)
                             {
-                                JObject converResult = api3.ConvertIn(user.walletType, ar, username, cash, System.DateTime.Now.ToString("yyyyMMddHHmmss"));
-                                bool bt = converResult == null;
-                                if (bt)
+                                JObject converResult = api3.ConvertIn(user.walletType, gameCode, username, cash, System.DateTime.Now.ToString("yyyyMMddHHmmss"));
+                                if (converResult == null)
                                 {
                                     convertrecordbll.AddRecord(record);
                                     BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：超时或平台维护", username, cash), MODEL.Log.LogType.会员真人相关);
@@ -183,11 +167,9 @@ namespace Casino.member.ajax
                                 }
                                 else
                                 {
-                                    bool by = !Convert.ToBoolean(converResult["Success"]);
-                                    if (by)
+                                    if (!Convert.ToBoolean(converResult["Success"]))
                                     {
-                                        bool bz = converResult["Code"].ToString() != "9997";
-                                        if (bz)
+                                        if (converResult["Code"].ToString() != "9997")
                                         {
                                             convertrecordbll.AddRecord(record);
                                             BLL.Log.add_log(string.Format("会员【{0}】转入{1}失败，原因：未知", username, cash), MODEL.Log.LogType.会员真人相关);
@@ -202,8 +184,7 @@ namespace Casino.member.ajax
                                     }
                                     else
                                     {
-                                        bool ca = converResult["Code"].ToString() != "0";
-                                        if (ca)
+                                        if (converResult["Code"].ToString() != "0")
                                         {
                                             convertrecordbll.AddRecord(record);
                                             BLL.Log.add_log(string.Format("会员【{0}】转入{1}至{2}失败，返回Code:{3}，Message:{4}", new object[]
@@ -218,19 +199,13 @@ namespace Casino.member.ajax
                                         }
                                         else
                                         {
-                                            bool cb = dal.update_user_money(username, (float)cash, MODEL.Usertable.Money_Jia_Jian.减);
-                                            bool cc = cb;
-                                            if (cc)
+                                            if (dal.update_user_money(username, (float)cash, MODEL.Usertable.Money_Jia_Jian.减))
                                             {
-                                                bool cg = cb;
-                                                if (cg)
-                                                {
-                                                    record.NewMoney = (float)(user.Mymoney - cash);
-                                                    record.IsComplete = true;
-                                                    convertrecordbll.AddRecord(record);
-                                                    BLL.Log.add_log(string.Format("会员【{0}】转入{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员真人相关);
-                                                    context.Response.Write("ok");
-                                                }
+                                                record.NewMoney = (float)(user.Mymoney - cash);
+                                                record.IsComplete = true;
+                                                convertrecordbll.AddRecord(record);
+                                                BLL.Log.add_log(string.Format("会员【{0}】转入{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员真人相关);
+                                                context.Response.Write("ok");
                                             }
                                             else
                                             {
@@ -253,21 +228,17 @@ namespace Casino.member.ajax
                 }
                 else
                 {
-                    bool cd = inout == "out";
-                    if (cd)
+                    if (inout == "out")
                     {
                         record.ConvertType = "额度转出";
                         record.ConvertText = string.Format("会员【{0}】转出【{1}】，账户添加【{2}】", user.Username, gameCode, cash);
                         JObject result2 = null;
-                        string apiCode = gameCode;
-                        bool ce = apiCode != null;
-                        if (ce)
+                        if (gameCode != null)
                         {
                             BI_API api4 = new BI_API();
-                            result2 = api4.ConvertOut(user.walletType, apiCode, username, cash, System.DateTime.Now.ToString("yyyyMMddHHmmss"));
+                            result2 = api4.ConvertOut(user.walletType, gameCode, username, cash, System.DateTime.Now.ToString("yyyyMMddHHmmss"));
                         }
-                        bool cf = result2 == null;
-                        if (cf)
+                        if (result2 == null)
                         {
                             convertrecordbll.AddRecord(record);
                             BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：超时或平台维护", username, cash), MODEL.Log.LogType.会员真人相关);
@@ -275,11 +246,9 @@ namespace Casino.member.ajax
                         }
                         else
                         {
-                            bool ch = !Convert.ToBoolean(result2["Success"]);
-                            if (ch)
+                            if (!Convert.ToBoolean(result2["Success"]))
                             {
-                                bool ci = result2["Code"].ToString() != "9997";
-                                if (ci)
+                                if (result2["Code"].ToString() != "9997")
                                 {
                                     convertrecordbll.AddRecord(record);
                                     BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：有可能转出额度大于平台现有额度", username, cash), MODEL.Log.LogType.会员真人相关);
@@ -294,8 +263,7 @@ namespace Casino.member.ajax
                             }
                             else
                             {
-                                bool cj = result2["Code"].ToString() != "0";
-                                if (cj)
+                                if (result2["Code"].ToString() != "0")
                                 {
                                     convertrecordbll.AddRecord(record);
                                     BLL.Log.add_log(string.Format("会员【{0}】转出{1}至{2}失败，返回Code:{3}，Message:{4}", new object[]
@@ -311,19 +279,13 @@ namespace Casino.member.ajax
                                 else
                                 {
                                     dal = new BLL.Usertable();
-                                    bool ck = dal.update_user_money(username, (float)cash, MODEL.Usertable.Money_Jia_Jian.加);
-                                    bool cm = ck;
-                                    if (cm)
+                                    if (dal.update_user_money(username, (float)cash, MODEL.Usertable.Money_Jia_Jian.加))
                                     {
-                                        bool cn = ck;
-                                        if (cn)
-                                        {
-                                            record.NewMoney = (float)(user.Mymoney + cash);
-                                            record.IsComplete = true;
-                                            convertrecordbll.AddRecord(record);
-                                            BLL.Log.add_log(string.Format("会员【{0}】转出{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员真人相关);
-                                            context.Response.Write("ok");
-                                        }
+                                        record.NewMoney = (float)(user.Mymoney + cash);
+                                        record.IsComplete = true;
+                                        convertrecordbll.AddRecord(record);
+                                        BLL.Log.add_log(string.Format("会员【{0}】转出{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员真人相关);
+                                        context.Response.Write("ok");
                                     }
                                     else
                                     {
