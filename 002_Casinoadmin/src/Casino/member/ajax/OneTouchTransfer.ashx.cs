@@ -13,18 +13,18 @@ namespace Casino.member.ajax {
 
         public void ProcessRequest(HttpContext context) {
             context.Response.ContentType = "text/plain";
-            string p = context.Request["username"];
-            string ass = context.Request["type"];
+            string requestUsername = context.Request["username"];
+            string type = context.Request["type"];
             string username = "";
             bool getUser = false;
-            if (p != null && p != "" && ass == "ht")
+            if (requestUsername != null && requestUsername != "" && type == "ht")
             {
                 BLL.AdminPub.cookie_session();
                 getUser = true;
-                username = p;
+                username = requestUsername;
             }
             else {
-                if (ass == "ht")
+                if (type == "ht")
                 {
                     context.Response.Write("转出失败");
                     context.Response.End();

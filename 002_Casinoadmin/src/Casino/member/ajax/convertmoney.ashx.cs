@@ -31,14 +31,14 @@ namespace Casino.member.ajax
             string gameCode = context.Request.Form["apitype"];
             string inout = context.Request.Form["inout"];
             string to = context.Request.Form["to"];
-            string ass = context.Request.Form["type"];
-            string p = context.Request.Form["username"];
+            string type = context.Request.Form["type"];
+            string requestUsername = context.Request.Form["username"];
             string username = "";
             #region 判斷session是否有超時
-            if (ass == "ht")
+            if (type == "ht")
             {
                 BLL.AdminPub.cookie_session();
-                username = p;
+                username = requestUsername;
             }
             else
             {
