@@ -63,7 +63,7 @@ namespace Casino.admin.ajax
                         {
                             zsMoney = System.Convert.ToInt32(System.Convert.ToSingle(Pub.Get_AppSetting("hk_lv")) * upmoney);
                         }
-                        model.Moneynum = System.Convert.ToInt32(upmoney);
+                        model.Moneynum = upmoney;
                     }
                     else
                     {
@@ -72,7 +72,7 @@ namespace Casino.admin.ajax
                             context.Response.Write("扣款失败，扣款金额大于会员余额！");
                             return;
                         }
-                        model.Moneynum = -System.Convert.ToInt32(upmoney);//扣款为整数
+                        model.Moneynum = -upmoney;//扣款为整数
                     }
 
 

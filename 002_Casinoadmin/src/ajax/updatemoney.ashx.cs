@@ -59,7 +59,7 @@ namespace Casino.admin.ajax
                                 hklv = Convert.ToInt32(Convert.ToSingle(BLL.Pub.Get_AppSetting("hk_lv")) * money);
                             }
                          
-                            model.Moneynum = Convert.ToInt32(money);
+                            model.Moneynum = money;
                         }
                         else
                         {
@@ -68,7 +68,7 @@ namespace Casino.admin.ajax
                                 context.Response.Write("扣款失败，扣款金额大于会员余额！");
                                 return;
                             }
-                            model.Moneynum = -Convert.ToInt32(money);
+                            model.Moneynum = -money;
 
                         }
                         model.Billno = string.Format("{0}_{1}", name, DateTime.Now.ToString("yyyyMMddHHmmssfff"));

@@ -93,10 +93,10 @@ namespace Casino.member.ajax {
                             string resultmoney = resultob["Data"].ToString();
                             decimal resultint = System.Convert.ToDecimal(resultmoney);
                             float money = (float)resultint;
-                            if (bll.update_user_money(username, (float)money, MODEL.Usertable.Money_Jia_Jian.加))
+                            if (bll.update_user_money(username, money, MODEL.Usertable.Money_Jia_Jian.加))
                             {
                                 record.IsComplete = true;
-                                record.NewMoney = (float)(user.Mymoney + money);
+                                record.NewMoney = user.Mymoney + money;
                                 record.ConvertText = string.Format("会员【{0}】一键转出【{1}】，账户增加【{2}】", user.Username, money, money);
                                 convertbll.AddRecord(record);
                                 BLL.Log.add_log(string.Format("会员【{0}】一键转出成功，加款：【{1}】", username, money), MODEL.Log.LogType.会员真人相关);

@@ -199,9 +199,9 @@ namespace Casino.member.ajax
                                         }
                                         else
                                         {
-                                            if (dal.update_user_money(username, (float)cash, MODEL.Usertable.Money_Jia_Jian.减))
+                                            if (dal.update_user_money(username, cash, MODEL.Usertable.Money_Jia_Jian.减))
                                             {
-                                                record.NewMoney = (float)(user.Mymoney - cash);
+                                                record.NewMoney = user.Mymoney - cash;
                                                 record.IsComplete = true;
                                                 convertrecordbll.AddRecord(record);
                                                 BLL.Log.add_log(string.Format("会员【{0}】转入{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员真人相关);
@@ -279,9 +279,9 @@ namespace Casino.member.ajax
                                 else
                                 {
                                     dal = new BLL.Usertable();
-                                    if (dal.update_user_money(username, (float)cash, MODEL.Usertable.Money_Jia_Jian.加))
+                                    if (dal.update_user_money(username, cash, MODEL.Usertable.Money_Jia_Jian.加))
                                     {
-                                        record.NewMoney = (float)(user.Mymoney + cash);
+                                        record.NewMoney = user.Mymoney + cash;
                                         record.IsComplete = true;
                                         convertrecordbll.AddRecord(record);
                                         BLL.Log.add_log(string.Format("会员【{0}】转出{2}至{1}成功", username, gameCode, cash), MODEL.Log.LogType.会员真人相关);
