@@ -53,8 +53,7 @@ namespace Casino.admin.ajax
                         Beizhu = yuany
                     };
                     int Balance = BLL.Usertable.readAgentBalance(id);
-                    MODEL.Usertable.Money_Jia_Jian action_type = 0;
-                    action_type = MODEL.Usertable.Money_Jia_Jian.减;
+                    MODEL.Usertable.Money_Jia_Jian action_type = MODEL.Usertable.Money_Jia_Jian.减;
 
                     if (type == true)//增加
                     {

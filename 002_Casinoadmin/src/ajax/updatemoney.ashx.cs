@@ -49,7 +49,6 @@ namespace Casino.admin.ajax
                         model.Beizhu = yuany;
                         int m = BLL.Usertable.read_money(id);
                         MODEL.Usertable.Money_Jia_Jian jj = MODEL.Usertable.Money_Jia_Jian.减;
-                        jj = MODEL.Usertable.Money_Jia_Jian.减;
                         if (type)
                         {
 

@@ -166,7 +166,6 @@ namespace Casino.admin.ajax
                     ifnew = Convert.ToBoolean(dr[7].ToString().Trim());
                     ifhot = Convert.ToBoolean(dr[8].ToString().Trim());
                     ifrecom = Convert.ToBoolean(dr[9].ToString().Trim());
-                    ifrecom = Convert.ToBoolean(dr[9].ToString().Trim());
                     onlyImg = dr[10].ToString().Trim();
 
                 }
