@@ -59,10 +59,9 @@ namespace Casino.admin.ajax
                     if (!botbll.read_user_isapi(username, apitype))
                     {
                         JObject json = null;
-                        string type = apitype;
-                        if (type != null)
+                        if (apitype != null)
                         {
-                            json = new BLL.BI_API().register(type, username);
+                            json = new BLL.BI_API().register(apitype, username);
                             res = true;
 
                         }                                       
@@ -75,11 +74,10 @@ namespace Casino.admin.ajax
                     {
                         int usertype = botbll.read_userinfo(username).walletType;
                         JObject json = null;
-                        string type = apitype;
-                        if (type != null)
+                        if (apitype != null)
                         {
                              BLL.BI_API bi = new BLL.BI_API();
-                            json = bi.ConvertIn(usertype, type, username, downorup, DateTime.Now.ToString("yyyyMMddHHmmss"));
+                            json = bi.ConvertIn(usertype, apitype, username, downorup, DateTime.Now.ToString("yyyyMMddHHmmss"));
 
                         }
                         if (json != null)
@@ -123,11 +121,10 @@ namespace Casino.admin.ajax
                     JObject json = null;
                     BLL.Usertable botbll = new BLL.Usertable();
                     int usertype = botbll.read_userinfo(username).walletType;
-                    string type = apitype;
-                    if (type != null)
+                    if (apitype != null)
                     {
                         BLL.BI_API bi = new BLL.BI_API();
-                        json = bi.ConvertOut(usertype, type, username, downorup, DateTime.Now.ToString("yyyyMMddHHmmss"));
+                        json = bi.ConvertOut(usertype, apitype, username, downorup, DateTime.Now.ToString("yyyyMMddHHmmss"));
 
                     }
                     if (json != null)

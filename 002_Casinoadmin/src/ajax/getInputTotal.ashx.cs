@@ -37,8 +37,7 @@ namespace Casino.admin.ajax
             if (dt != null)
             {
 
-                string[] arr = { "AG", "BBIN", "MG", "PT", "棋牌", "欧博", "EBet", "OG", "BG", "IM", "投注总量" };
-                string[] legend_data = arr;
+                string[] legend_data = { "AG", "BBIN", "MG", "PT", "棋牌", "欧博", "EBet", "OG", "BG", "IM", "投注总量" };
                 sb.Append("{");
                 sb.Append("title: {");
                 sb.Append(" text: '投注总量',subtext: '刷新时间：" + DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "'");
