@@ -26,8 +26,8 @@ namespace Casino
 
 
             string weburl = HttpContext.Current.Request.Url.ToString();
-            bool issero = weburl.Contains("admin");
-            if (issero == true) {
+            bool isAdmin = weburl.Contains("admin");
+            if (isAdmin == true) {
                 Response.Redirect("admin/login.aspx");
             }
             //查询会员是否登录到此

@@ -43,20 +43,20 @@ namespace Casino.admin.ajax
             {
                 int indexId = 0;
                 int.TryParse(id, out indexId);
-                bool iselenter = false;
+                bool updated = false;
                 if (indexId > 0)
                 {
                     switch (type)
                     {
                         case "a":
-                            iselenter = SetHotTextA(indexId);
+                            updated = SetHotTextA(indexId);
                             break;
                         case "b":
-                            iselenter = SetHotTextB(indexId);
+                            updated = SetHotTextB(indexId);
                             break;
                     }
                 }
-                if (iselenter == false)
+                if (updated == false)
                 {
                     context.Response.Write("2");
                 }

@@ -37,8 +37,8 @@ namespace Casino.member.ajax {
             }
             for (int i = 0; i < length; i++) {
                 rand = new System.Random(seeks[i]);
-                int pwd = (int)Math.Pow(10.0, (double)length);
-                randMembers[i] = rand.Next(pwd, Int32.MaxValue);
+                int minValue = (int)Math.Pow(10.0, (double)length);
+                randMembers[i] = rand.Next(minValue, Int32.MaxValue);
             }
 
             for (int i = 0; i < length; i++) {
