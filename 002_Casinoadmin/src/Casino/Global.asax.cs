@@ -112,7 +112,6 @@ namespace Casino
                 MODEL.Moneydata udmd = new MODEL.Moneydata();
                 string[] strArr = usernames.Split(',');
 
-                int listcount = strArr.Length;
                 int r = 0;
 
                 foreach (var li in strArr)
@@ -342,7 +341,6 @@ namespace Casino
                 MODEL.Moneydata udmd = new MODEL.Moneydata();
                 string[] strArr = usernames.Split(',');
 
-                int listcount = strArr.Length;
                 int r = 0;
 
                 foreach (var lower in strArr)

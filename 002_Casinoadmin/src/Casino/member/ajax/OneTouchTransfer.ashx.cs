@@ -58,7 +58,6 @@ namespace Casino.member.ajax {
                 record.IsComplete = false;
                 record.ConvertText = string.Format("会员【{0}】一键转出【0】，账户增加【0】", user.Username);
                 BI_API api2 = new BI_API();
-                DateTime tie = DateTime.Now;
                 JObject resultob = api2.OneTouchTransfer(username);
                 if (resultob == null)
                 {
