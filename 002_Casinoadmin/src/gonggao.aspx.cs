@@ -1,6 +1,5 @@
 using BLL;
 using System;
-using BLL;
 
 namespace Casino.admin
 {
