@@ -15,7 +15,7 @@ namespace Casino.admin
     {
 
         /// <summary>
-        /// Filled by extracted() and written into the page; the form posts id and val1 to val6
+        /// Filled by LoadSettings() and written into the page; the form posts id and val1 to val6
         /// back, and Update() reads them.
         /// </summary>
         protected string id;
@@ -29,7 +29,7 @@ namespace Casino.admin
         protected string msg;
 
         /// <summary>
-        /// extracted() and Update() both replace this instance, so a handler always works on one
+        /// LoadSettings() and Update() both replace this instance, so a handler always works on one
         /// made during the current request.
         /// </summary>
         BLL.DataBaseDelete dataBaseDelete = null;
@@ -45,8 +45,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("all", "");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理全部数据", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理全部数据", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -60,8 +59,7 @@ namespace Casino.admin
                 // v1 purges by the saved day count. v1all passes -1 to the same delete call to
                 // clear the whole table.
                 msg = ExecDataDelete("v1", "applicationhot");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val1"].ToString() + "天，活动申请表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val1"].ToString() + "天，活动申请表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -73,8 +71,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v1all", "applicationhot");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，活动申请表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，活动申请表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -86,8 +83,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v2", "getapidata");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val2"].ToString() + "天，投注记录表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val2"].ToString() + "天，投注记录表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -99,8 +95,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v2all", "getapidata");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，投注记录表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，投注记录表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -112,8 +107,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v3", "log");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val3"].ToString() + "天，日志记录表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val3"].ToString() + "天，日志记录表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -125,8 +119,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v3all", "log");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，日志记录表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，日志记录表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -138,8 +131,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v4", "moneydata");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val4"].ToString() + "天，财务记录表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val4"].ToString() + "天，财务记录表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -151,8 +143,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v4all", "moneydata");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，财务记录表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，财务记录表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -164,8 +155,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v5", "subagent");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val5"].ToString() + "天，代理申请表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val5"].ToString() + "天，代理申请表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -177,8 +167,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v5all", "subagent");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，代理申请表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，代理申请表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -190,8 +179,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v6", "usertable");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val6"].ToString() + "天，会员信息表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作按规则删除" + Request.Form["val6"].ToString() + "天，会员信息表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -203,8 +191,7 @@ namespace Casino.admin
             if (Update() > 0)
             {
                 msg = ExecDataDelete("v6all", "usertable");
-                MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，会员信息表", log_);
+                BLL.Log.add_log("管理员【" + Session["admin"] + "】操作清理，会员信息表", MODEL.Log.LogType.后台手动操作);
             }
             else
             {
@@ -309,7 +296,7 @@ namespace Casino.admin
                         break;
                 }
                 // Reloads the fields so the page shows the stored settings after the purge.
-                extracted();
+                LoadSettings();
                 return msg;
             }
             return "与数据库通信失败，未查询到";
@@ -319,7 +306,7 @@ namespace Casino.admin
         /// Loads the settings row into the page fields. If the query returns null, a row is
         /// inserted first. An empty table leaves id and val1 to val6 null.
         /// </summary>
-        private void extracted()
+        private void LoadSettings()
         {
             dataBaseDelete = new DataBaseDelete();
             DataTable dt = dataBaseDelete.Query();
@@ -348,7 +335,7 @@ namespace Casino.admin
             AdminPub.cookie_session();
             // Page_Load runs before the button handlers, so the fields hold the stored values even
             // when no handler fires.
-            extracted();
+            LoadSettings();
         }
         /// <summary>
         /// 重置
@@ -357,10 +344,10 @@ namespace Casino.admin
         /// <param name="e"></param>
         protected void res_ttn_Click(object sender, EventArgs e)
         {
-            // Removes the stored settings. The following extracted() inserts a fresh row if the
+            // Removes the stored settings. The following LoadSettings() inserts a fresh row if the
             // query then returns null.
             new DataBaseDelete().Delete();
-            extracted();   
+            LoadSettings();   
         }
 
         /// <summary>
@@ -386,8 +373,7 @@ namespace Casino.admin
             dataBaseDelete = new DataBaseDelete();
             // The settings are written before any delete runs and before the log entry is made.
             dataBaseDelete.Update(id, v1, v2, v3, v4, v5, v6);
-            MODEL.Log.LogType log_ = MODEL.Log.LogType.后台手动操作;
-            BLL.Log.add_log("管理员【" + Session["admin"] + "】更新数据清理,活动申请表:" + v1 + "，投注记录表:" + v2 + "，日志记录表:" + v3 + "，资金流水表:" + v4 + "，代理申请表:" + v5 + "，会员信息表:" + v6, log_);
+            BLL.Log.add_log("管理员【" + Session["admin"] + "】更新数据清理,活动申请表:" + v1 + "，投注记录表:" + v2 + "，日志记录表:" + v3 + "，资金流水表:" + v4 + "，代理申请表:" + v5 + "，会员信息表:" + v6, MODEL.Log.LogType.后台手动操作);
             return id;
         }
     }
