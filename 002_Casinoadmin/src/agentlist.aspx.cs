@@ -45,11 +45,11 @@ namespace Casino.admin
             string strBack = "";
             switch (status)
             {
-                case (Int16)1:
+                case 1:
                     break;
-                case (Int16)2:
+                case 2:
                     return "<strong class='text-green'>在线</strong>";
-                case (Int16)3:
+                case 3:
                     return "<strong class='text-green'>在线</strong>";
                 default:
                     break;

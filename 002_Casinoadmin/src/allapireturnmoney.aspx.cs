@@ -54,16 +54,16 @@ namespace Casino.admin
                                     int mon = Convert.ToInt32(fd.zrvalisum * cu.fs_live + fd.dzvalisum * cu.fs_game + fd.tyvalisum * cu.fs_sport + fd.byvalisum * cu.fs_fish + fd.qpvalisum * cu.fs_chess + fd.cpvalisum * cu.fs_lottery + fd.lhcvalisum * cu.fs_sixlottery);
                                     if (mon > 0)
                                     {
-                                        if (user.update_user_money(name, (float)mon, MODEL.Usertable.Money_Jia_Jian.加))
+                                        if (user.update_user_money(name, mon, MODEL.Usertable.Money_Jia_Jian.加))
                                         {
                                             BLL.GetApiData gad = new BLL.GetApiData();
                                             
                                             if (gad.UpdateFsDataStatus1(start, end, name))
                                             {
-                                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2}", new object[] { Session["admin"], name, mon }), MODEL.Log.LogType.后台财务相关);
+                                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2}", Session["admin"], name, mon), MODEL.Log.LogType.后台财务相关);
                                                 model.Moneynum = mon;
                                                 DateTime now = DateTime.Now;
-                                                model.Billno = name + "_" + now.ToString("yyyyMMddHHmmss").ToString();
+                                                model.Billno = name + "_" + now.ToString("yyyyMMddHHmmss");
                                                 model.Username = name;
                                                 model.Beizhu = string.Format("{0}至{1}", start, end);
                                                 md.add_data(model, MODEL.Moneydata.MoneyType.游戏返水);
@@ -74,13 +74,13 @@ namespace Casino.admin
                                             }
                                             else
                                             {
-                                                user.update_user_money(name, (float)mon, MODEL.Usertable.Money_Jia_Jian.减);
-                                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2},失败，修改反水记录失败", new object[] { Session["admin"], name, mon }), MODEL.Log.LogType.后台财务相关);
+                                                user.update_user_money(name, mon, MODEL.Usertable.Money_Jia_Jian.减);
+                                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2},失败，修改反水记录失败", Session["admin"], name, mon), MODEL.Log.LogType.后台财务相关);
                                             }
                                         }
                                         else
                                         {
-                                            BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2},失败，加钱失败", new object[] { Session["admin"], name, mon }), MODEL.Log.LogType.后台财务相关);
+                                            BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2},失败，加钱失败", Session["admin"], name, mon), MODEL.Log.LogType.后台财务相关);
                                         }
                                     }
                                 }

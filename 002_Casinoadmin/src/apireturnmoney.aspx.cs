@@ -76,13 +76,13 @@ namespace Casino.admin
 
                 if (num > 0)
                 {
-                    user.update_user_money(name, (float)num, MODEL.Usertable.Money_Jia_Jian.加);
+                    user.update_user_money(name, num, MODEL.Usertable.Money_Jia_Jian.加);
                     this.bll.UpdateFsDataStatus(this.start, this.end, name, this.gametypeid);
 
 
                     model.Moneynum = num;
                     DateTime now = DateTime.Now;
-                    model.Billno = name + "_" + now.ToString("yyyyMMddHHmmss").ToString();
+                    model.Billno = name + "_" + now.ToString("yyyyMMddHHmmss");
                     model.Username = name;
                     string st = Convert.ToDateTime(start).ToString("yyyy.M.d");
                     model.Beizhu = string.Format("{0}-{1}-{2}", st, Convert.ToDateTime(end).ToString("yyyy.M.d"), this.gametypeid);
@@ -90,7 +90,7 @@ namespace Casino.admin
 
                     md.update_bill_status(model.Billno);
 
-                    BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】{2}返水{3}", new object[] { Session["admin"], name, gametypeidname, num }), MODEL.Log.LogType.后台财务相关);
+                    BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】{2}返水{3}", Session["admin"], name, gametypeidname, num), MODEL.Log.LogType.后台财务相关);
                     this.msg = "返水成功！";
                     this.ReturnFlagID(name);
                 }

@@ -58,7 +58,7 @@ namespace Casino.admin
                             qw.Billno = string.Format("{0}_{1}", username, DateTime.Now.ToString("yyyyMMddHHmmss"));
                             qw.Moneynum = System.Convert.ToInt32(jkmoney);
                             qw.Username = username;
-                            ek.update_user_money(qw.Username, (float)qw.Moneynum, MODEL.Usertable.Money_Jia_Jian.加);  //加款操作
+                            ek.update_user_money(qw.Username, qw.Moneynum, MODEL.Usertable.Money_Jia_Jian.加);  //加款操作
                             bc.add_data(qw, (MODEL.Moneydata.MoneyType)System.Convert.ToInt16(jktype));
                             bc.update_bill_status(qw.Billno);
                             BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], qw.Username, qw.Moneynum, beizhu), MODEL.Log.LogType.后台财务相关);
@@ -67,7 +67,7 @@ namespace Casino.admin
                             break;
                         case 2: //加款，不记录账单
                             int money_2 = System.Convert.ToInt32(jkmoney);
-                            ek.update_user_money(username, (float)money_2, MODEL.Usertable.Money_Jia_Jian.加);
+                            ek.update_user_money(username, money_2, MODEL.Usertable.Money_Jia_Jian.加);
                             BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], username, money_2, beizhu), MODEL.Log.LogType.后台财务相关);
                             this.msg = string.Format("加款成功!");
                             this.money = BLL.Usertable.read_money(username);
@@ -83,7 +83,7 @@ namespace Casino.admin
                                 kq.Billno = string.Format("{0}_{1}", username, DateTime.Now.ToString("yyyyMMddHHmmss"));
                                 kq.Moneynum = -System.Convert.ToInt32(jkmoney);
                                 kq.Username = username;
-                                ek.update_user_money(username, (float)money_t, MODEL.Usertable.Money_Jia_Jian.减);  //扣款操作
+                                ek.update_user_money(username, money_t, MODEL.Usertable.Money_Jia_Jian.减);  //扣款操作
                                 kc.add_data(kq, (MODEL.Moneydata.MoneyType)System.Convert.ToInt16(jktype));
                                 kc.update_bill_status(kq.Billno);
                                 BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】扣款{2}，原因：{3}", Session["admin"], username, money_t, beizhu), MODEL.Log.LogType.后台财务相关);
