@@ -90,8 +90,7 @@ namespace Casino.admin
                     decimal prvalue1 = 0;
                     decimal.TryParse(BLL.Pub.Get_AppSetting("yk_percentage"), out prvalue1);//公司盈亏比例
 
-                    int zyk2 = zyk_one;
-                    profit = (Convert.ToInt32(zyk2 * prvalue1)).ToString();
+                    profit = (Convert.ToInt32(zyk_one * prvalue1)).ToString();
                     profitText = "<strong class=\"text-fuchsia\">(存款" + zck
                         + "+汇款" + zhk
                         + "-提款" + ztk
@@ -109,7 +108,6 @@ namespace Casino.admin
         //总盈亏
         protected string TotalYK(object ck, object hk, object tk)
         {
-            string msg = "";
             try
             {
                 int ckv = (ck != null ? int.Parse(string.IsNullOrEmpty(ck.ToString()) ? "0" : ck.ToString()) : 0);

@@ -42,7 +42,6 @@ namespace Casino.admin
         }
         protected string OnLineStatus(Int16 status)
         {
-            string strBack = "";
             switch (status)
             {
                 case 1:
@@ -111,7 +110,6 @@ namespace Casino.admin
         //总盈亏
         protected string TotalYK(object ck, object hk, object tk)
         {
-            string msg = "";
             try
             {
                 int ckv = (ck != null ? int.Parse(string.IsNullOrEmpty(ck.ToString()) ? "0" : ck.ToString()) : 0);

@@ -41,9 +41,8 @@ namespace Casino.admin
                         string[] strArray = str.Split(',');
                         int length = strArray.Length;
                         int count = 0;
-                        foreach (string str2 in strArray)
+                        foreach (string name in strArray)
                         {
-                            string name = str2;
                             fsList fd = li.FirstOrDefault(u => u.username == name);
                             if (fd != null)
                             {
@@ -62,8 +61,7 @@ namespace Casino.admin
                                             {
                                                 BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】返水{2}", Session["admin"], name, mon), MODEL.Log.LogType.后台财务相关);
                                                 model.Moneynum = mon;
-                                                DateTime now = DateTime.Now;
-                                                model.Billno = name + "_" + now.ToString("yyyyMMddHHmmss");
+                                                model.Billno = name + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                                                 model.Username = name;
                                                 model.Beizhu = string.Format("{0}至{1}", start, end);
                                                 md.add_data(model, MODEL.Moneydata.MoneyType.游戏返水);
@@ -215,9 +213,6 @@ namespace Casino.admin
                 foreach (DataRow dr in dt.Rows)
                 {
                     fsList Fs = new fsList();
-                    decimal dzwinsum = ChangeDataToD(dr["dzwinsum"].ToString());
-
-                    string zrwinsum = dr["zrwinsum"].ToString();
                     Fs.username = dr["username"].ToString();
                     Fs.myname = dr["myname"].ToString();
 
@@ -230,10 +225,10 @@ namespace Casino.admin
                     Fs.qpbetsum = Convert.ToDecimal(dr["qpbetsum"].ToString());
                     Fs.lhcbetsum = Convert.ToDecimal(dr["lhcbetsum"].ToString());
 
-                    Fs.zrwinsum = Convert.ToDecimal(zrwinsum);
+                    Fs.zrwinsum = Convert.ToDecimal(dr["zrwinsum"].ToString());
                     Fs.cpwinsum = Convert.ToDecimal(dr["cpwinsum"].ToString());
                     Fs.bywinsum = Convert.ToDecimal(dr["bywinsum"].ToString());
-                    Fs.dzwinsum = dzwinsum;
+                    Fs.dzwinsum = ChangeDataToD(dr["dzwinsum"].ToString());
                     Fs.tywinsum = Convert.ToDecimal(dr["tywinsum"].ToString());
                     Fs.qpwinsum = Convert.ToDecimal(dr["qpwinsum"].ToString());
                     Fs.lhcwinsum = Convert.ToDecimal(dr["lhcwinsum"].ToString());

@@ -57,12 +57,10 @@ namespace Casino.admin
 
             MODEL.Moneydata model = new MODEL.Moneydata();
 
-            char[] separator = new char[] { ',' };
-            string[] strArray = str3.Split(separator);
+            string[] strArray = str3.Split(',');
             foreach (string str in strArray)
             {
-                separator = new char[] { '|' };
-                string[] strArray1 = str.Split(separator);
+                string[] strArray1 = str.Split('|');
                 string name = strArray1[0].ToLower();
                 //金额按本次查询的有效投注计算，不取表单提交的值
                 int num = 0;
@@ -81,11 +79,9 @@ namespace Casino.admin
 
 
                     model.Moneynum = num;
-                    DateTime now = DateTime.Now;
-                    model.Billno = name + "_" + now.ToString("yyyyMMddHHmmss");
+                    model.Billno = name + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                     model.Username = name;
-                    string st = Convert.ToDateTime(start).ToString("yyyy.M.d");
-                    model.Beizhu = string.Format("{0}-{1}-{2}", st, Convert.ToDateTime(end).ToString("yyyy.M.d"), this.gametypeid);
+                    model.Beizhu = string.Format("{0}-{1}-{2}", Convert.ToDateTime(start).ToString("yyyy.M.d"), Convert.ToDateTime(end).ToString("yyyy.M.d"), this.gametypeid);
                     md.add_data(model, MODEL.Moneydata.MoneyType.游戏返水);
 
                     md.update_bill_status(model.Billno);

@@ -66,7 +66,6 @@ namespace Casino.admin
             {
                 if (boing["Code"].ToString() != "-1")
                 {
-                    string Data = boing["Data"].ToString(Newtonsoft.Json.Formatting.None);
                     JArray boingJA = JArray.Parse(boing["Data"].ToString(Newtonsoft.Json.Formatting.None));
                     if (boingJA.Count > 0)
                     {

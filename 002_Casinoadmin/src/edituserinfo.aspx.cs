@@ -33,11 +33,8 @@ namespace Casino.admin
         /// </summary>
         protected List<MODEL.cutproportion> ShowGrate(bool agent)
         {
-            string agent_where = "";
-
-            agent_where = agent == false ? " usertype =1" : " usertype =2";
-            List<MODEL.cutproportion> propor = new List<MODEL.cutproportion>();
-            propor = new CutProportionBll().SelectAllWhere(agent_where);
+            string agent_where = agent == false ? " usertype =1" : " usertype =2";
+            List<MODEL.cutproportion> propor = new CutProportionBll().SelectAllWhere(agent_where);
             if (propor == null)
             {
                 return new List<MODEL.cutproportion>();
@@ -260,14 +257,12 @@ namespace Casino.admin
 
                         if (!new AdminUserTable().UpdateUserInfo(u))
                         {
-                            MODEL.Log.LogType log_1 = MODEL.Log.LogType.后台操作会员;
-                            BLL.Log.add_log("管理员【" + Session["admin"] + "】修改会员【" + u.Username + "】个人资料失败！原因：未知", log_1);
+                            BLL.Log.add_log("管理员【" + Session["admin"] + "】修改会员【" + u.Username + "】个人资料失败！原因：未知", MODEL.Log.LogType.后台操作会员);
                             msg = "修改失败！";
                         }
                         else
                         {
-                            MODEL.Log.LogType log_2 = MODEL.Log.LogType.后台操作会员;
-                            BLL.Log.add_log("管理员【" + Session["admin"] + "】修改了会员【" + u.Username + "】个人资料！", log_2);
+                            BLL.Log.add_log("管理员【" + Session["admin"] + "】修改了会员【" + u.Username + "】个人资料！", MODEL.Log.LogType.后台操作会员);
                             msg = "修改成功！";
                         }
 

@@ -45,7 +45,6 @@ namespace Casino.admin
         /// </summary>
         protected string OnLineStatus(Int16 status)
         {
-            string OnOffLine = "";
             switch (status)
             {
                 case 2:

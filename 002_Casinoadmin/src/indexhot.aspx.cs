@@ -24,7 +24,7 @@ namespace Casino.admin
             {
                 _hotBLL = new BLL.HotBLL();
             }
-            DataTable dt = new DataTable();
+            DataTable dt;
             if (!String.IsNullOrEmpty(hotId))
             {
                 dt = _hotBLL.GetIndexHotById(hotId);

@@ -30,8 +30,7 @@ namespace Casino.admin
             {
                 bind_adver = new BLL.LeftAndRightIMG();
             }
-            System.Data.DataTable dt = new System.Data.DataTable();
-            dt = bind_adver.Query();
+            System.Data.DataTable dt = bind_adver.Query();
             if (dt == null)
             {
                 bind_adver.Insert();

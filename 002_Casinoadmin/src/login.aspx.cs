@@ -72,8 +72,7 @@ namespace Casino.admin
                                 Session["btns"] = intRoleBtn;
                                 Session["admin"] = adminTable.Administrator;
                                 Response.Cookies["admin"].Value = BLL.AdminPub.ticket(adminTable.Administrator);
-                                string GUID = "";
-                                GUID = Guid.NewGuid().ToString();
+                                string GUID = Guid.NewGuid().ToString();
                                 Response.Cookies["GUIDadmin"].Value = GUID;
                                 Application[adminTable.Administrator + "_GUID"] = GUID;
                                 Session["Uid"] = adminTable.Administrator;

@@ -149,13 +149,11 @@ namespace Casino.admin
                     BLL.Log.add_log(string.Format("管理员【{0}】新增系统设置数据", Session["admin"]), MODEL.Log.LogType.后台手动操作);
                 }
 
-                this.model = new Systemseting();
                 this.model = systemSeting.GetEntity();
             } 
             else
             {
                 msg = "填写的参数有负数,请重新填写";
-                this.model = new Systemseting();
                 this.model = systemSeting.GetEntity();
             }
 
