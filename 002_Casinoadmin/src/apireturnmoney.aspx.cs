@@ -46,8 +46,8 @@ namespace Casino.admin
             {
                 return;
             }
-            string str3 = this.Request.Form["checkbox"];
-            if ((str3 == null) || !(str3 != ""))
+            string checkbox = this.Request.Form["checkbox"];
+            if (checkbox == null || checkbox == "")
             {
                 return;
             }
@@ -57,11 +57,11 @@ namespace Casino.admin
 
             MODEL.Moneydata model = new MODEL.Moneydata();
 
-            string[] strArray = str3.Split(',');
-            foreach (string str in strArray)
+            string[] items = checkbox.Split(',');
+            foreach (string item in items)
             {
-                string[] strArray1 = str.Split('|');
-                string name = strArray1[0].ToLower();
+                string[] fields = item.Split('|');
+                string name = fields[0].ToLower();
                 //金额按本次查询的有效投注计算，不取表单提交的值
                 int num = 0;
                 foreach (System.Data.DataRow row in this.dic["A"].Rows)
@@ -105,12 +105,12 @@ namespace Casino.admin
             {
                 return null;
             }
-            string[] strArray = this.blla.Read_AgentToUsername(username);
-            if (!string.IsNullOrEmpty(strArray[0]) || !string.IsNullOrEmpty(strArray[1]) || !string.IsNullOrEmpty(strArray[2]))
+            string[] agentInfo = this.blla.Read_AgentToUsername(username);
+            if (!string.IsNullOrEmpty(agentInfo[0]) || !string.IsNullOrEmpty(agentInfo[1]) || !string.IsNullOrEmpty(agentInfo[2]))
             {
-                if (username != strArray[0])
+                if (username != agentInfo[0])
                 {
-                    return string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", strArray[2], strArray[0] + "," + strArray[1]);
+                    return string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", agentInfo[2], agentInfo[0] + "," + agentInfo[1]);
                 }
                 return "代理";
             }
@@ -135,15 +135,15 @@ namespace Casino.admin
         protected void Page_Load(object sender, EventArgs e)
         {
             BLL.AdminPub.cookie_session();
-            string str = this.Request.QueryString["id"];
-            string str2 = this.Request.Form["txtReturnId"];
-            if (!string.IsNullOrEmpty(str2))
+            string id = this.Request.QueryString["id"];
+            string returnId = this.Request.Form["txtReturnId"];
+            if (!string.IsNullOrEmpty(returnId))
             {
-                str = str2;
+                id = returnId;
             }
-            if (((str == "1") || (str == "2")) || (((str == "3") || (str == "4")) || (str == "5")) || ((str == "6") || (str == "7")))
+            if (id == "1" || id == "2" || id == "3" || id == "4" || id == "5" || id == "6" || id == "7")
             {
-                this.gametypeid = Convert.ToInt16(str);
+                this.gametypeid = Convert.ToInt16(id);
                 switch (this.gametypeid)
                 {
                     case 1:
@@ -181,7 +181,7 @@ namespace Casino.admin
                 this.username = this.Request.Form["susername"];
                 this.start = this.Request.Form["starttime"];
                 this.end = this.Request.Form["endtime"];
-                if ((((this.start == null) || !(this.start != "")) || (this.end == null)) || (this.end == ""))
+                if (this.start == null || this.start == "" || this.end == null || this.end == "")
                 {
                     this.end = this.start = DateTime.Now.AddDays(-1.0).ToString("yyyy-MM-dd");
                 }
@@ -194,15 +194,15 @@ namespace Casino.admin
         }
         public void ReturnFlagID(string username)
         {
-            string str = "";
+            string ids = "";
             for (int i = 0; i < this.dic["B"].Rows.Count; i++)
             {
                 if (this.dic["B"].Rows[i]["UserName"].ToString() == username)
                 {
-                    str = str + this.dic["B"].Rows[i]["id"].ToString() + ",";
+                    ids = ids + this.dic["B"].Rows[i]["id"].ToString() + ",";
                 }
             }
-            this.bll.UpdateGetApiDataFlag(str);
+            this.bll.UpdateGetApiDataFlag(ids);
         }
     }
 }
