@@ -26,10 +26,10 @@ namespace Casino.admin
         {
             if (this.IsPostBack)
             {
-                string str = this.Request.Form["checkbox"];
+                string checks = this.Request.Form["checkbox"];
                 try
                 {
-                    if (str != null && str != "")
+                    if (checks != null && checks != "")
                     {
 
                         BLL.Usertable user = new BLL.Usertable();
@@ -38,10 +38,10 @@ namespace Casino.admin
 
                         MODEL.Moneydata model = new MODEL.Moneydata();
 
-                        string[] strArray = str.Split(',');
-                        int length = strArray.Length;
+                        string[] names = checks.Split(',');
+                        int length = names.Length;
                         int count = 0;
-                        foreach (string name in strArray)
+                        foreach (string name in names)
                         {
                             fsList fd = li.FirstOrDefault(u => u.username == name);
                             if (fd != null)
@@ -185,7 +185,6 @@ namespace Casino.admin
         public string Comfs(fsList ui)
         {
             MODEL.cutproportion cu = ui.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == ui.ptgradeid) : li1.FirstOrDefault(u => u.Is_default == true);
-            string str = "";
             if (cu == null)
             {
                 return "<td>无会员等级</td><td>无会员等级</td><td>无会员等级</td><td>无会员等级</td><td>无会员等级</td><td>无会员等级</td><td>无会员等级</td><td>无会员等级</td>";

@@ -226,7 +226,7 @@ namespace Casino.admin
                     // The trays are kept as JSON in ig_tray, the same keys that are read with
                     // JObject above.
                     System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
-                    string tays = serializer.Serialize(t);
+                    string trayJson = serializer.Serialize(t);
 
                     // Convert.ToInt32 of a missing field gives 0.
                     int grate_sport = Convert.ToInt32(Request.Form["grate1"]);//更新用户的盘口
@@ -247,7 +247,7 @@ namespace Casino.admin
                         u.Mybankaddress = Request.Form["mybankaddress"];
                         u.agentgradeid = grate_agent;
                         u.ptgradeid = grate_sport;
-                        u.ig_tray = tays;
+                        u.ig_tray = trayJson;
                         u.addagent = addagent;
                         u.usdtAddress = usdtAddress;
                         u.gbWalletAddress = gbWalletAddress;

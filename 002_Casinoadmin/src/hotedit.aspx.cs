@@ -289,9 +289,8 @@ namespace Casino.admin
             try
             {
 
-                string FileName = file.FileName;
-                string ContentType = System.IO.Path.GetFileName(file.FileName);
-                string laxing = System.IO.Path.GetExtension(ContentType);
+                string fileName = System.IO.Path.GetFileName(file.FileName);
+                string laxing = System.IO.Path.GetExtension(fileName);
                 string leixingknimg = @".bmp.dib.rle.emf.gif.jpg.jpeg.jpe.jif.pcx.dcx.pic.png.tga.tif.tiff.xif.wmf.jfif";
                 Random susiji = new Random();
                 mingzi = "hot" + type + DateTime.Now.ToString("yyyyMMddhhmmss") + susiji.Next(100, 999) + laxing;

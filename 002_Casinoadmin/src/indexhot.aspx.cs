@@ -72,8 +72,8 @@ namespace Casino.admin
             try
             {
 
-                string ContentType = System.IO.Path.GetFileName(file.FileName);
-                string laxing = System.IO.Path.GetExtension(ContentType);
+                string fileName = System.IO.Path.GetFileName(file.FileName);
+                string laxing = System.IO.Path.GetExtension(fileName);
                 string leixingknimg = @".png.jpg";
                 Random susiji = new Random();
                 mingzi = "hot" + type + DateTime.Now.ToString("yyyyMMddhhmmss") + susiji.Next(100, 999) + laxing;

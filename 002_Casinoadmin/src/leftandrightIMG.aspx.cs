@@ -59,7 +59,7 @@ namespace Casino.admin
             }
             string image_left = string.Empty;
             string image_right = string.Empty;
-            string messgae = string.Empty;
+            string message = string.Empty;
             string show = Request.Form["show"];
             image_left = Request.Form["image_left"];
             image_right = Request.Form["image_right"];
@@ -73,7 +73,7 @@ namespace Casino.admin
                 }
                 else
                 {
-                    messgae += result.message;
+                    message += result.message;
                 }
             }
             if (fileright.HasFile)
@@ -86,7 +86,7 @@ namespace Casino.admin
                 }
                 else
                 {
-                    messgae += result.message;
+                    message += result.message;
                 }
 
             }
@@ -95,20 +95,20 @@ namespace Casino.admin
                 show = "0";
             }
 
-            int int_id = int.Parse(show);
+            int status = int.Parse(show);
 
-            if (!bind_adver.Update(image_left, image_right, "", int_id))
+            if (!bind_adver.Update(image_left, image_right, "", status))
             {
-                messgae += "提交失败！";
+                message += "提交失败！";
             }
             else
             {
-                messgae += "提交成功！";
+                message += "提交成功！";
             }
             Getdata();
-            if (!string.IsNullOrEmpty(messgae))
+            if (!string.IsNullOrEmpty(message))
             {
-                msg = messgae;
+                msg = message;
             }
 
         }

@@ -19,7 +19,7 @@ namespace Casino.admin
         protected int pagesize = 20;
         protected Repeater rep;
         protected System.Web.UI.HtmlControls.HtmlGenericControl pagebox;
-        private string str_1(string a, string b)
+        private string Selected(string a, string b)
         {
             return a != b ? "" : " selected=\"selected\"";
         }
@@ -33,14 +33,14 @@ namespace Casino.admin
                 type = "0";
             }
             objtype = "<select name=\"type\"  class=\"form-control\">";
-            objtype += string.Format("<option value=\"0\"{0}>全部</option>", str_1("0", type));
-            objtype += string.Format("<option value=\"1\"{0}>会员帐号操作</option>", str_1("1", type));
-            objtype += string.Format("<option value=\"2\"{0}>会员真人相关</option>", str_1("2", type));
-            objtype += string.Format("<option value=\"3\"{0}>会员财务相关</option>", str_1("3", type));
-            objtype += string.Format("<option value=\"4\"{0}>后台财务相关</option>", str_1("4", type));
-            objtype += string.Format("<option value=\"5\"{0}>后台操作会员</option>", str_1("5", type));
-            objtype += string.Format("<option value=\"6\"{0}>后台真人相关</option>", str_1("6", type));
-            objtype += string.Format("<option value=\"7\"{0}>后台登陆退出</option>", str_1("7", type));
+            objtype += string.Format("<option value=\"0\"{0}>全部</option>", Selected("0", type));
+            objtype += string.Format("<option value=\"1\"{0}>会员帐号操作</option>", Selected("1", type));
+            objtype += string.Format("<option value=\"2\"{0}>会员真人相关</option>", Selected("2", type));
+            objtype += string.Format("<option value=\"3\"{0}>会员财务相关</option>", Selected("3", type));
+            objtype += string.Format("<option value=\"4\"{0}>后台财务相关</option>", Selected("4", type));
+            objtype += string.Format("<option value=\"5\"{0}>后台操作会员</option>", Selected("5", type));
+            objtype += string.Format("<option value=\"6\"{0}>后台真人相关</option>", Selected("6", type));
+            objtype += string.Format("<option value=\"7\"{0}>后台登陆退出</option>", Selected("7", type));
             objtype += "</select>";
 
             page = Request.QueryString["page"];
