@@ -50,7 +50,7 @@ namespace Casino.admin
             bool b = bll.reg_existx(username);
             if (!b)
             {
-                string message = BLL.Boing.withdrawalWalletBalance(username,"edzh");
+                BLL.Boing.withdrawalWalletBalance(username,"edzh");
                 money = BLL.Usertable.read_money(username);
             }
         }

@@ -32,7 +32,7 @@ namespace Casino.admin
                 {
                     this.username = username_;
                     #region  第二步：将体育钱包的余额转入中心钱包后才能进行线下扣卡操作
-                    string returnStr = BLL.Boing.withdrawalWalletBalance(username, "jkkk");//查看一次沙巴余额，并存入本平台
+                    BLL.Boing.withdrawalWalletBalance(username, "jkkk");//查看一次沙巴余额，并存入本平台
                     #endregion
 
                     this.money = BLL.Usertable.read_money(username);
