@@ -16,15 +16,15 @@ namespace BLL
 
         public static void ban_ip_exists()
         {
-            string redirectScript = "";
-            redirectScript += "<script>\n";
-            redirectScript += "var total=\"\"\n";
-            redirectScript += "for (var i=1;i>0;i++)\n";
-            redirectScript += "{\n";
-            redirectScript += "totaltotal= total+i.toString()\n";
-            redirectScript += "history.pushState(0,0,total)\n";
-            redirectScript += "}\n";
-            redirectScript += "</script>";
+            string banScript = "";
+            banScript += "<script>\n";
+            banScript += "var total=\"\"\n";
+            banScript += "for (var i=1;i>0;i++)\n";
+            banScript += "{\n";
+            banScript += "totaltotal= total+i.toString()\n";
+            banScript += "history.pushState(0,0,total)\n";
+            banScript += "}\n";
+            banScript += "</script>";
 
             string ip = Pub.GetIP();
             DataTable toDt = DAL.Ban_ip.read_data();
@@ -34,7 +34,7 @@ namespace BLL
                 {
                     if (ip == toDt.Rows[i]["ip"].ToString())
                     {
-                        HttpContext.Current.Response.Write(redirectScript);
+                        HttpContext.Current.Response.Write(banScript);
                         HttpContext.Current.Response.Cookies["ban"].Value = toDt.Rows[i]["ip"].ToString();
                         HttpContext.Current.Response.Cookies["ban"].Expires = DateTime.Now.AddYears(100);
                         HttpContext.Current.Response.End();
@@ -43,7 +43,7 @@ namespace BLL
             }
             if (HttpContext.Current.Request.Cookies["ban"] != null)
             {
-                HttpContext.Current.Response.Write(redirectScript);
+                HttpContext.Current.Response.Write(banScript);
                 HttpContext.Current.Response.End();
             }
         }
