@@ -73,7 +73,7 @@ namespace BLL
             DateTime sDateTime = ConvertIntDateTime(double.Parse(startTime));
             DateTime eDateTime = ConvertIntDateTime(double.Parse(endTime));
             string data = BoingService.GetMerchantReport(platformCode, sDateTime, eDateTime, pageIndex, Convert.ToInt32(pageSize));
-            return UtilsHelper.HttpWebRequestAsync(paramRecordStr);
+            return UtilsHelper.HttpGet(paramRecordStr);
         }
 
         /// <summary>
@@ -349,7 +349,7 @@ namespace BLL
                 platformCode, ConvertDateTimeInt(start), ConvertDateTimeInt(end), ConvertDateTimeInt()), desKey)), sn);
 
 
-            string result = UtilsHelper.HttpWebRequestAsync(paramCreditChange);
+            string result = UtilsHelper.HttpGet(paramCreditChange);
             return StringToJson(result);
         }
 
@@ -558,7 +558,7 @@ namespace BLL
         public static string GetBulletinList()
         {
             string urlUnloadForwordstate = string.Format("{0}/Api/GetBulletinList?sn={1}", ApiUrl, sn);
-            return UtilsHelper.HttpWebRequestAsync(urlUnloadForwordstate);
+            return UtilsHelper.HttpGet(urlUnloadForwordstate);
         }
 
         /// <summary>
@@ -574,7 +574,7 @@ namespace BLL
             string paramLoginOut = string.Format("{0}?parameter={1}&sn={2}", urlLoginOut,
                 HttpUtility.UrlEncode(Des.Encode(string.Format("platformCode={0}&userName={1}&userPassWord={2}&timeStamp ={3}",
                 pfc, name, pwd, ConvertDateTimeInt()), desKey)), sn);
-            string result = UtilsHelper.HttpWebRequestAsync(paramLoginOut);
+            string result = UtilsHelper.HttpGet(paramLoginOut);
             return StringToJson(result);
         }
 

@@ -5,7 +5,7 @@ namespace BLL
     public class UtilsHelper
     {
 
-        public static string HttpWebRequestAsync(string url)
+        public static string HttpGet(string url)
         {
             using (System.Net.WebClient web = new System.Net.WebClient())
             {
