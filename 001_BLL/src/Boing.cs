@@ -557,8 +557,8 @@ namespace BLL
         /// <returns></returns>
         public static string GetBulletinList()
         {
-            string urlUnloadForwordstate = string.Format("{0}/Api/GetBulletinList?sn={1}", ApiUrl, sn);
-            return UtilsHelper.HttpGet(urlUnloadForwordstate);
+            string urlBulletinList = string.Format("{0}/Api/GetBulletinList?sn={1}", ApiUrl, sn);
+            return UtilsHelper.HttpGet(urlBulletinList);
         }
 
         /// <summary>
