@@ -37,20 +37,20 @@ namespace BLL
         public static string Encode(string decryptString, string encryptKey)
         {
             StringBuilder ret = new StringBuilder();
-            using (var aes = new DESCryptoServiceProvider())
+            using (var des = new DESCryptoServiceProvider())
             {
                 try
                 {
                     byte[] key = System.Text.Encoding.ASCII.GetBytes(encryptKey);
                     byte[] iv = System.Text.Encoding.ASCII.GetBytes(encryptKey);
                     byte[] source = System.Text.Encoding.UTF8.GetBytes(decryptString);
-                    aes.Mode = System.Security.Cryptography.CipherMode.CBC;
-                    aes.Key = key;
-                    aes.IV = iv;
+                    des.Mode = System.Security.Cryptography.CipherMode.CBC;
+                    des.Key = key;
+                    des.IV = iv;
                     string encryptString = "";
                     using (MemoryStream ms = new MemoryStream())
                     {
-                        using (var cs = new CryptoStream(ms, aes.CreateEncryptor(), CryptoStreamMode.Write))
+                        using (var cs = new CryptoStream(ms, des.CreateEncryptor(), CryptoStreamMode.Write))
                         {
                             cs.Write(source, 0, source.Length);
                             cs.FlushFinalBlock();
