@@ -85,13 +85,13 @@ namespace BLL
         public int GetMoney(string fatherid_str, string money_str)
         {
             int t = 0;
-            int game_type = 0;
+            int money = 0;
             int fatherid = 0;
             int.TryParse(fatherid_str, out fatherid);
-            int.TryParse(money_str, out game_type);
+            int.TryParse(money_str, out money);
 
             DAL.HotReturnMoney dal = new DAL.HotReturnMoney();
-            DataTable dt = dal.GetMoney(fatherid, game_type);
+            DataTable dt = dal.GetMoney(fatherid, money);
             if (dt != null)
             {
                 t = dt.Rows[0][0] != null ? int.Parse(dt.Rows[0][0].ToString().Trim()) : 0;
