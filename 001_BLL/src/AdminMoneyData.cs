@@ -17,8 +17,7 @@ namespace BLL
         /// <returns></returns>
         public static DataTable MoneyNotMakeCount()
         {
-            DataTable dt = DAL.AdminMoneyData.MoneyNotMakeCount();
-            return dt;
+            return DAL.AdminMoneyData.MoneyNotMakeCount();
         }
 
         /// <summary>

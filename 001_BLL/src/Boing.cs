@@ -160,8 +160,7 @@ namespace BLL
         /// <returns></returns>
         public static string GetMerchantReportAll(int syncType, string startTime, string endTime, int pageIndex = 1, string pageSize = "50")
         {
-            string data = BoingService.GetMerchantReportAll(syncType, startTime, endTime, pageIndex, Convert.ToInt32(pageSize));
-            return data;
+            return BoingService.GetMerchantReportAll(syncType, startTime, endTime, pageIndex, Convert.ToInt32(pageSize));
         }
 
 
@@ -302,8 +301,7 @@ namespace BLL
         /// <returns></returns>
         public static JObject GetBalanceAll(string userName)
         {
-            JObject jsonRet = JObject.Parse(BoingService.GetBalanceAll(userName));
-            return jsonRet;
+            return JObject.Parse(BoingService.GetBalanceAll(userName));
         }
 
         
@@ -723,8 +721,7 @@ namespace BLL
         {
             DateTime d1 = DateTime.Now;
             DateTime d2 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            int today_dateTime = (int)(d1 - d2).TotalSeconds;
-            return today_dateTime;
+            return (int)(d1 - d2).TotalSeconds;
         }
 
         /// <summary>

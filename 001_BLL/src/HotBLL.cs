@@ -79,8 +79,7 @@ namespace BLL
         public DataTable GetHotTypeTable()
         {
             DAL.HotDAL dal = new DAL.HotDAL();
-            DataTable dt = dal.GetHotTypeTable();
-            return dt;
+            return dal.GetHotTypeTable();
         }
         public bool UpdateHotType(HotType model)
         {
@@ -119,8 +118,7 @@ namespace BLL
         public Dictionary<string, object> GetHotList(int pagesize, int nowpagenum, string type, string name)
         {
             DAL.HotDAL dal = new DAL.HotDAL();
-            Dictionary<string, object> pub_dic = dal.GetHotList(pagesize, nowpagenum, type, name);
-            return pub_dic;
+            return dal.GetHotList(pagesize, nowpagenum, type, name);
         }
         /// <summary>
         /// 首页活动管理
@@ -129,8 +127,7 @@ namespace BLL
         public DataTable GetIndexHotShow()
         {
             DAL.HotDAL dal = new DAL.HotDAL();
-            DataTable dt = dal.GetIndexHotShow();
-            return dt;
+            return dal.GetIndexHotShow();
         }
         /// <summary>
         /// 首页活动管理全部
@@ -139,14 +136,12 @@ namespace BLL
         public DataTable GetIndexHotAll()
         {
             DAL.HotDAL dal = new DAL.HotDAL();
-            DataTable dt = dal.GetIndexHotAll();
-            return dt;
+            return dal.GetIndexHotAll();
         }
         public DataTable GetIndexHotById(string id)
         {
             DAL.HotDAL dal = new DAL.HotDAL();
-            DataTable dt = dal.GetIndexHotById(id);
-            return dt;
+            return dal.GetIndexHotById(id);
         }
         /// <summary>
         /// 活动类型
@@ -155,8 +150,7 @@ namespace BLL
         public DataTable GetHotType()
         {
             DAL.HotDAL dal = new DAL.HotDAL();
-            DataTable dt = dal.GetHotType();
-            return dt;
+            return dal.GetHotType();
         }
 
         /// <summary>
@@ -182,8 +176,7 @@ namespace BLL
         public Dictionary<string, object> GetHotTypeList(int pagesize, int nowpagenum, string name)
         {
             DAL.HotDAL dal = new DAL.HotDAL();
-            Dictionary<string, object> pub_dic = dal.GetHotTypeList(pagesize, nowpagenum, name);
-            return pub_dic;
+            return dal.GetHotTypeList(pagesize, nowpagenum, name);
         }
         public string GetApplicationHotType(string name)
         {

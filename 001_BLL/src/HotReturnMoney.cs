@@ -72,8 +72,7 @@ namespace BLL
         public DataTable GetHotSetMoneyById(string fatherid)
         {
             DAL.HotReturnMoney dal = new DAL.HotReturnMoney();
-            DataTable dt = dal.GetHotSetMoneyById(fatherid);
-            return dt;
+            return dal.GetHotSetMoneyById(fatherid);
         }
 
         /// <summary>

@@ -12,8 +12,7 @@ namespace BLL
         public Dictionary<string, object> ReadAll(int pagesize, int nowpagenum, string username, int type, string starttime, string endtime)
         {
             DAL.Log dal = new DAL.Log();
-            Dictionary<string, object> pub_dic = dal.ReadAll(pagesize, nowpagenum, username, type, starttime, endtime);
-            return pub_dic;
+            return dal.ReadAll(pagesize, nowpagenum, username, type, starttime, endtime);
         }
     }
 }

@@ -131,15 +131,13 @@ namespace BLL
         {
             DAL.Moneydata dal = new DAL.Moneydata();
             Pub pub = new Pub();
-            Dictionary<string, object> pub_dic = dal.user_read_moneydata(pagesize, nowpagenum, pub.Repstr(time1),pub.Repstr(time2), type, username);
-            return pub_dic;
+            return dal.user_read_moneydata(pagesize, nowpagenum, pub.Repstr(time1),pub.Repstr(time2), type, username);
         }
         public Dictionary<string, object> user_read_moneydata(int pagesize, int nowpagenum, string time,short type, string username)
         {
             DAL.Moneydata dal = new DAL.Moneydata();
             Pub pub = new Pub();
-            Dictionary<string, object> pub_dic = dal.user_read_moneydata(pagesize, nowpagenum, pub.Repstr(time), type, username);
-            return pub_dic;
+            return dal.user_read_moneydata(pagesize, nowpagenum, pub.Repstr(time), type, username);
         }
 
         /// <summary>
@@ -189,8 +187,7 @@ namespace BLL
         {
             start += " 00:00:00";
             end += " 23:59:59";
-            string allmoney = new DAL.Moneydata().GetTotalMon(name,start,end);
-            return allmoney;
+            return new DAL.Moneydata().GetTotalMon(name,start,end);
         }
     }
 }

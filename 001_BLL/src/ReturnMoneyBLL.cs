@@ -38,15 +38,13 @@ namespace BLL
         public DataTable GetAll()
         {
             ReturnMoneyDAL dal = new ReturnMoneyDAL();
-            DataTable dt = dal.GetAll();
-            return dt;
+            return dal.GetAll();
         }
 
         public DataTable GetAllByType(int type)
         {
             ReturnMoneyDAL dal = new ReturnMoneyDAL();
-            DataTable dt = dal.GetAllByType(type);
-            return dt;
+            return dal.GetAllByType(type);
         }
         /// <summary>
         /// 返点报表

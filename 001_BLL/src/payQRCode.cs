@@ -45,8 +45,7 @@ namespace BLL
         public Dictionary<string, object> GetQRList(int pagesize, int nowpagenum, string payname)
         {
             DAL.payQRCode dal = new DAL.payQRCode();
-            Dictionary<string, object> pub_dic = dal.GetQRList(pagesize, nowpagenum, payname);
-            return pub_dic;
+            return dal.GetQRList(pagesize, nowpagenum, payname);
         }
         /// <summary>
         /// 获取二维码根据状态
@@ -56,8 +55,7 @@ namespace BLL
         public DataTable GetQRList(int status)
         {
             DAL.payQRCode dal = new DAL.payQRCode();
-            DataTable dt = dal.GetQRList(status);
-            return dt;
+            return dal.GetQRList(status);
         }
         /// <summary>
         /// 获取二维码根据状态和类型
