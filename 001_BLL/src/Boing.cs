@@ -358,7 +358,6 @@ namespace BLL
         {
             SetParameter();
             string data = BoingService.BusinessBalance();
-            JObject json = StringToJson(data);
             return ParseObject("BusinessBalance", data);
         }
 

@@ -12,7 +12,6 @@ namespace BLL
         public List<JurisRoleInfo> GetJurisRole(string where, params SqlParameter[] spm)
         {
             DataTable dt = new JurisRoleInfoDal().GetJurisRole(where, spm);
-            List<JurisRoleInfo> ls = new List<JurisRoleInfo>();
             if (dt == null) return null;
             List<JurisRoleInfo> list = new List<JurisRoleInfo>();
             foreach (DataRow dr in dt.Rows)
@@ -27,7 +26,6 @@ namespace BLL
         public List<JurisPageInfo> GetJurisPage(string where, params SqlParameter[] spm)
         {
             DataTable dt = new JurisRoleInfoDal().GetJurisPage(where, spm);
-            List<JurisPageInfo> ls = new List<JurisPageInfo>();
             if (dt == null) return null;
             List<JurisPageInfo> list = new List<JurisPageInfo>();
             foreach (DataRow dr in dt.Rows)
