@@ -15,9 +15,9 @@ namespace BLL
         }
 
         // 用户登录    username 用户名    platformCode 平台代码
-        public JObject Login(string username, string platformCode,string GameType,string gameId,string gameName,int isFree,int money,int m) 
+        public JObject Login(string username, string platformCode,string GameType,string gameId,string gameName,int isFree,int money,int isMobile) 
         {
-           return Boing.B_Login1(GameType,gameName,gameId,isFree,money,platformCode, username, m, "GAME_PASSWORD_PLACEHOLDER");
+           return Boing.B_Login1(GameType,gameName,gameId,isFree,money,platformCode, username, isMobile, "GAME_PASSWORD_PLACEHOLDER");
         }
     }
 }

@@ -524,14 +524,14 @@ namespace BLL
 
 
 
-        public static JObject B_Login_BBother( string userName = "demo123",string GameType = "6",int m = 0,
+        public static JObject B_Login_BBother( string userName = "demo123",string GameType = "6",int isMobile = 0,
        string userPassWord = "a123456")
         {
             string platformCode = "BB";
             string urlLoginPost = string.Format("{0}/Api/Login", ApiUrl);
             string  paramLoginStr = string.Format("{0}?parameter={1}&sn={2}", urlLoginPost,
                 HttpUtility.UrlEncode(BoingService.Encode(string.Format("platformCode={0}&userName={1}&gameType=game&gameName={2}&devices={3}&userPassWord={4}",
-                platformCode, userName, GameType, m, userPassWord), desKey)), sn);
+                platformCode, userName, GameType, isMobile, userPassWord), desKey)), sn);
 
             if (paramLoginStr != null)
             {
