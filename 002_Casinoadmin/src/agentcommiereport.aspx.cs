@@ -59,10 +59,10 @@ namespace Casino.admin
             {
                 return null;
             }
-            string[] o = blla.Read_AgentToUsername(username);
-            if (!(string.IsNullOrEmpty(o[0]) && string.IsNullOrEmpty(o[1])) || !string.IsNullOrEmpty(o[2]))
+            string[] agentInfo = blla.Read_AgentToUsername(username);
+            if (!(string.IsNullOrEmpty(agentInfo[0]) && string.IsNullOrEmpty(agentInfo[1])) || !string.IsNullOrEmpty(agentInfo[2]))
             {
-                return username != o[0] ? string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", o[2], o[0]) : "一级代理";
+                return username != agentInfo[0] ? string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", agentInfo[2], agentInfo[0]) : "一级代理";
             }
             return "-";
         }

@@ -38,11 +38,11 @@ namespace Casino.admin
                 return null;
             }
 
-            string[] zaId = blla.Read_AgentToUsername(username);
+            string[] agentInfo = blla.Read_AgentToUsername(username);
 
-            if (!string.IsNullOrEmpty(zaId[0]) || !string.IsNullOrEmpty(zaId[1]) || !string.IsNullOrEmpty(zaId[2]))
+            if (!string.IsNullOrEmpty(agentInfo[0]) || !string.IsNullOrEmpty(agentInfo[1]) || !string.IsNullOrEmpty(agentInfo[2]))
             {
-                return username != zaId[0] ? string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", HttpUtility.HtmlEncode(zaId[2]), HttpUtility.HtmlEncode(zaId[0] + "," + zaId[1])) : "代理";
+                return username != agentInfo[0] ? string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", HttpUtility.HtmlEncode(agentInfo[2]), HttpUtility.HtmlEncode(agentInfo[0] + "," + agentInfo[1])) : "代理";
             }
 
             return "无代理";

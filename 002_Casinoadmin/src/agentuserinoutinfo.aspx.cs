@@ -36,11 +36,11 @@ namespace Casino.admin
                 return null;
             }
 
-            string zaId = adminUserTable.Read_AgentToUsername(id);
+            string agentName = adminUserTable.Read_AgentToUsername(id);
 
-            if (zaId != null)
+            if (agentName != null)
             {
-                return string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", id, HttpUtility.HtmlEncode(zaId));
+                return string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", id, HttpUtility.HtmlEncode(agentName));
             }
 
             return null;

@@ -155,11 +155,11 @@ namespace Casino.admin
 
             AdminUserTable auTable = new AdminUserTable();
 
-            string[] zaId = auTable.Read_AgentToUsername(username);
+            string[] agentInfo = auTable.Read_AgentToUsername(username);
 
-            if (!string.IsNullOrEmpty(zaId[0]) || !string.IsNullOrEmpty(zaId[1]) || !string.IsNullOrEmpty(zaId[2]))
+            if (!string.IsNullOrEmpty(agentInfo[0]) || !string.IsNullOrEmpty(agentInfo[1]) || !string.IsNullOrEmpty(agentInfo[2]))
             {
-                return username != zaId[0] ? string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", HttpUtility.HtmlEncode(zaId[2]), HttpUtility.HtmlEncode(zaId[0])) : "代理";
+                return username != agentInfo[0] ? string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", HttpUtility.HtmlEncode(agentInfo[2]), HttpUtility.HtmlEncode(agentInfo[0])) : "代理";
             }
 
             return "-";

@@ -163,12 +163,12 @@ namespace Casino.admin
             if (string.IsNullOrEmpty(username))
                 return null;
             BLL.AdminUserTable blla = new BLL.AdminUserTable();
-            string[] AgentInfo =blla.Read_AgentToUsername(username);
-            if (!string.IsNullOrEmpty(AgentInfo[0]) || !string.IsNullOrEmpty(AgentInfo[1])||!string.IsNullOrEmpty(AgentInfo[2]))
+            string[] agentInfo =blla.Read_AgentToUsername(username);
+            if (!string.IsNullOrEmpty(agentInfo[0]) || !string.IsNullOrEmpty(agentInfo[1])||!string.IsNullOrEmpty(agentInfo[2]))
             {
-                if (username != AgentInfo[0])
+                if (username != agentInfo[0])
                 {
-                    return string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", AgentInfo[2], AgentInfo[0]);
+                    return string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", agentInfo[2], agentInfo[0]);
                 }
                 else
                 {

@@ -36,13 +36,13 @@ namespace Casino.admin
                 return null; //数据为空｜nul 
 
             //读取的值
-            string[] reslut = bllt.Read_AgentToUsername(username);
-            if (!(string.IsNullOrEmpty(reslut[0])
-                  && string.IsNullOrEmpty(reslut[1])
-                  && string.IsNullOrEmpty(reslut[2])))
+            string[] agentInfo = bllt.Read_AgentToUsername(username);
+            if (!(string.IsNullOrEmpty(agentInfo[0])
+                  && string.IsNullOrEmpty(agentInfo[1])
+                  && string.IsNullOrEmpty(agentInfo[2])))
             {
-                if (username != reslut[0])
-                    return string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", reslut[2], reslut[0] + "," + reslut[1]);
+                if (username != agentInfo[0])
+                    return string.Format("<a href=\"userlist.aspx?parentid={0}\">{1}</a>", agentInfo[2], agentInfo[0] + "," + agentInfo[1]);
                 else
                     return "代理";
             }
