@@ -32,7 +32,7 @@ namespace Casino.admin
             }
             else
             {
-                returnUrl = Request.Form["returnUrl"].ToString();
+                returnUrl = Request.Form["returnUrl"];
             }
             if (string.IsNullOrEmpty(id))
             {

@@ -356,7 +356,7 @@ namespace Casino.admin
         /// <returns></returns>
         public int Update()
         {
-            int id = Request.Form["id"] != null ? int.Parse(Request.Form["id"].ToString()) : 0;
+            int id = Request.Form["id"] != null ? int.Parse(Request.Form["id"]) : 0;
 
             if (id <= 0) { return 0; } //不成功=0
             foreach (string key in new string[] { "val1", "val2", "val3", "val4", "val5", "val6" })
@@ -364,12 +364,12 @@ namespace Casino.admin
                 int days;
                 if (Request.Form[key] != null && !int.TryParse(Request.Form[key], out days)) { return 0; } //天数为空或不是数字，不成功=0
             }
-            int v1 = Request.Form["val1"] != null ? int.Parse(Request.Form["val1"].ToString()) : 0; //活动申请表
-            int v2 = Request.Form["val2"] != null ? int.Parse(Request.Form["val2"].ToString()) : 0; //投注记录表 
-            int v3 = Request.Form["val3"] != null ? int.Parse(Request.Form["val3"].ToString()) : 0; //日志记录表
-            int v4 = Request.Form["val4"] != null ? int.Parse(Request.Form["val4"].ToString()) : 0; //财务记录表
-            int v5 = Request.Form["val5"] != null ? int.Parse(Request.Form["val5"].ToString()) : 0; //代理申请表
-            int v6 = Request.Form["val6"] != null ? int.Parse(Request.Form["val6"].ToString()) : 0; //会员信息表
+            int v1 = Request.Form["val1"] != null ? int.Parse(Request.Form["val1"]) : 0; //活动申请表
+            int v2 = Request.Form["val2"] != null ? int.Parse(Request.Form["val2"]) : 0; //投注记录表 
+            int v3 = Request.Form["val3"] != null ? int.Parse(Request.Form["val3"]) : 0; //日志记录表
+            int v4 = Request.Form["val4"] != null ? int.Parse(Request.Form["val4"]) : 0; //财务记录表
+            int v5 = Request.Form["val5"] != null ? int.Parse(Request.Form["val5"]) : 0; //代理申请表
+            int v6 = Request.Form["val6"] != null ? int.Parse(Request.Form["val6"]) : 0; //会员信息表
             dataBaseDelete = new DataBaseDelete();
             // The settings are written before any delete runs and before the log entry is made.
             dataBaseDelete.Update(id, v1, v2, v3, v4, v5, v6);

@@ -65,7 +65,7 @@ namespace Casino.admin
             }
             else
             {
-                returnUrl = Request.Form["returnUrl"].ToString();
+                returnUrl = Request.Form["returnUrl"];
             }
             if (uid != null && uid != "")
             {

@@ -84,8 +84,8 @@ namespace Casino.admin
                         {
                             if (item.Split(',').Length == 2)
                             {
-                                int.TryParse(item.Split(',')[0].ToString(), out Key);
-                                int.TryParse(item.Split(',')[1].ToString(), out Value);
+                                int.TryParse(item.Split(',')[0], out Key);
+                                int.TryParse(item.Split(',')[1], out Value);
                                 // Dictionary.Add throws on a repeated id, and the catch below does
                                 // not cover this code.
                                 dic.Add(Key, Value);

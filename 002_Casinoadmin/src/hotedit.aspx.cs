@@ -58,7 +58,7 @@ namespace Casino.admin
             {
                 model.Id = int.Parse(hotId);
             }
-            string hotbtnvalues = Request.Form["hotbtnvalues"] == null ? "" : Request.Form["hotbtnvalues"].ToString();
+            string hotbtnvalues = Request.Form["hotbtnvalues"] == null ? "" : Request.Form["hotbtnvalues"];
             if (hotbtnvalues != "1")
             {
                 hotappStr = "";

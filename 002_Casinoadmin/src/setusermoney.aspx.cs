@@ -28,7 +28,7 @@ namespace Casino.admin
             }
             else
             {
-                this.returnUrl = LocalReturnUrl(Request.Form["returnUrl"].ToString());
+                this.returnUrl = LocalReturnUrl(Request.Form["returnUrl"]);
             }
             if (username == "" || username == null)
             {

@@ -52,46 +52,46 @@ namespace Casino.admin
                 down_android = Request.Form["down_android"] == null ? "" : Request.Form["down_android"],
                 down_ios = Request.Form["down_ios"] == null ? "" : Request.Form["down_ios"],
                 //分享图
-                at = Request.Form["at"] == null ? "" : Request.Form["at"].ToString(),
-                fs_lv1 = Request.Form["fs_lv1"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv1"].ToString()),
-                fs_lv2 = Request.Form["fs_lv2"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv2"].ToString()),
-                fs_lv3 = Request.Form["fs_lv3"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv3"].ToString()),
-                fs_lv4 = Request.Form["fs_lv4"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv4"].ToString()),
-                fs_lv5 = Request.Form["fs_lv5"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv5"].ToString()),
-                fs_lv6 = Request.Form["fs_lv6"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv6"].ToString()),
-                fs_lv7 = Request.Form["fs_lv7"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv7"].ToString()),
-                hk_lv = Request.Form["hk_lv"] == null ? 0.000M : decimal.Parse(Request.Form["hk_lv"].ToString()),
-                hongbaodatanum = Request.Form["hongbaodatanum"] == null ? 0 : int.Parse(Request.Form["hongbaodatanum"].ToString()),
-                hongbao1 = Request.Form["hongbao1"] == null ? 0.000M : decimal.Parse(Request.Form["hongbao1"].ToString()),
-                hongbao2 = Request.Form["hongbao2"] == null ? 0.000M : decimal.Parse(Request.Form["hongbao2"].ToString()),
-                hongbao3 = Request.Form["hongbao3"] == null ? 0.000M : decimal.Parse(Request.Form["hongbao3"].ToString()),
-                hongbao4 = Request.Form["hongbao4"] == null ? 0.000M : decimal.Parse(Request.Form["hongbao4"].ToString()),
-                yk_percentage = Request.Form["yk_percentage"] == null ? 0.000M : decimal.Parse(Request.Form["yk_percentage"].ToString()),
-                ls_percentage = Request.Form["ls_percentage"] == null ? 0.000M : decimal.Parse(Request.Form["ls_percentage"].ToString()),
-                bbin = Request.Form["tbtn_bbin"] == null ? 0 : int.Parse(Request.Form["tbtn_bbin"].ToString()),
-                ag = Request.Form["tbtn_ag"] == null ? 0 : int.Parse(Request.Form["tbtn_ag"].ToString()),
-                og = Request.Form["tbtn_og"] == null ? 0 : int.Parse(Request.Form["tbtn_og"].ToString()),
-                ab = Request.Form["tbtn_ab"] == null ? 0 : int.Parse(Request.Form["tbtn_ab"].ToString()),
-                bg = Request.Form["tbtn_bg"] == null ? 0 : int.Parse(Request.Form["tbtn_bg"].ToString()),
-                ebet = Request.Form["tbtn_ebet"] == null ? 0 : int.Parse(Request.Form["tbtn_ebet"].ToString()),
-                mg = Request.Form["tbtn_mg"] == null ? 0 : int.Parse(Request.Form["tbtn_mg"].ToString()),
-                pt = Request.Form["tbtn_pt"] == null ? 0 : int.Parse(Request.Form["tbtn_pt"].ToString()),
-                im = Request.Form["tbtn_im"] == null ? 0 : int.Parse(Request.Form["tbtn_im"].ToString()),
-                qp = Request.Form["tbtn_qp"] == null ? 0 : int.Parse(Request.Form["tbtn_qp"].ToString()),
+                at = Request.Form["at"] == null ? "" : Request.Form["at"],
+                fs_lv1 = Request.Form["fs_lv1"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv1"]),
+                fs_lv2 = Request.Form["fs_lv2"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv2"]),
+                fs_lv3 = Request.Form["fs_lv3"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv3"]),
+                fs_lv4 = Request.Form["fs_lv4"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv4"]),
+                fs_lv5 = Request.Form["fs_lv5"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv5"]),
+                fs_lv6 = Request.Form["fs_lv6"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv6"]),
+                fs_lv7 = Request.Form["fs_lv7"] == null ? 0.000M : decimal.Parse(Request.Form["fs_lv7"]),
+                hk_lv = Request.Form["hk_lv"] == null ? 0.000M : decimal.Parse(Request.Form["hk_lv"]),
+                hongbaodatanum = Request.Form["hongbaodatanum"] == null ? 0 : int.Parse(Request.Form["hongbaodatanum"]),
+                hongbao1 = Request.Form["hongbao1"] == null ? 0.000M : decimal.Parse(Request.Form["hongbao1"]),
+                hongbao2 = Request.Form["hongbao2"] == null ? 0.000M : decimal.Parse(Request.Form["hongbao2"]),
+                hongbao3 = Request.Form["hongbao3"] == null ? 0.000M : decimal.Parse(Request.Form["hongbao3"]),
+                hongbao4 = Request.Form["hongbao4"] == null ? 0.000M : decimal.Parse(Request.Form["hongbao4"]),
+                yk_percentage = Request.Form["yk_percentage"] == null ? 0.000M : decimal.Parse(Request.Form["yk_percentage"]),
+                ls_percentage = Request.Form["ls_percentage"] == null ? 0.000M : decimal.Parse(Request.Form["ls_percentage"]),
+                bbin = Request.Form["tbtn_bbin"] == null ? 0 : int.Parse(Request.Form["tbtn_bbin"]),
+                ag = Request.Form["tbtn_ag"] == null ? 0 : int.Parse(Request.Form["tbtn_ag"]),
+                og = Request.Form["tbtn_og"] == null ? 0 : int.Parse(Request.Form["tbtn_og"]),
+                ab = Request.Form["tbtn_ab"] == null ? 0 : int.Parse(Request.Form["tbtn_ab"]),
+                bg = Request.Form["tbtn_bg"] == null ? 0 : int.Parse(Request.Form["tbtn_bg"]),
+                ebet = Request.Form["tbtn_ebet"] == null ? 0 : int.Parse(Request.Form["tbtn_ebet"]),
+                mg = Request.Form["tbtn_mg"] == null ? 0 : int.Parse(Request.Form["tbtn_mg"]),
+                pt = Request.Form["tbtn_pt"] == null ? 0 : int.Parse(Request.Form["tbtn_pt"]),
+                im = Request.Form["tbtn_im"] == null ? 0 : int.Parse(Request.Form["tbtn_im"]),
+                qp = Request.Form["tbtn_qp"] == null ? 0 : int.Parse(Request.Form["tbtn_qp"]),
 
-                isOpenRed = Request.Form["isOpenRed"] == null ? false : (Request.Form["isOpenRed"].ToString() == "0" ? false : true),
+                isOpenRed = Request.Form["isOpenRed"] == null ? false : (Request.Form["isOpenRed"] == "0" ? false : true),
 
-                minmoney = Request.Form["minmoney"] == null ? 0 : int.Parse(Request.Form["minmoney"].ToString()),
-                maxmoney = Request.Form["maxmoney"] == null ? 0 : int.Parse(Request.Form["maxmoney"].ToString()),
-                hkcount = Request.Form["hkcount"] == null ? 0 : int.Parse(Request.Form["hkcount"].ToString()),
-                system_repair = Request.Form["repair"] == null ? false : (Request.Form["repair"].ToString() == "0" ? false : true),
-                system_zdfs = Request.Form["system_zdfs"] == null ? false : (Request.Form["system_zdfs"].ToString() == "0" ? false : true),
-                enable_https = Request.Form["enable_http"] == null ? false : (Request.Form["enable_http"].ToString() == "0" ? false : true),
-                system_repairtent = Request.Form["repairtent"] == null ? "" : Request.Form["repairtent"].ToString(),
+                minmoney = Request.Form["minmoney"] == null ? 0 : int.Parse(Request.Form["minmoney"]),
+                maxmoney = Request.Form["maxmoney"] == null ? 0 : int.Parse(Request.Form["maxmoney"]),
+                hkcount = Request.Form["hkcount"] == null ? 0 : int.Parse(Request.Form["hkcount"]),
+                system_repair = Request.Form["repair"] == null ? false : (Request.Form["repair"] == "0" ? false : true),
+                system_zdfs = Request.Form["system_zdfs"] == null ? false : (Request.Form["system_zdfs"] == "0" ? false : true),
+                enable_https = Request.Form["enable_http"] == null ? false : (Request.Form["enable_http"] == "0" ? false : true),
+                system_repairtent = Request.Form["repairtent"] == null ? "" : Request.Form["repairtent"],
                 hongbao5 = Request.Form["hongbao5"] == null ? 0 : Convert.ToInt32(Request.Form["hongbao5"]),
-                web_url = Request.Form["web_url"] == null ? "" : Request.Form["web_url"].ToString(),
-                usdt_exchange_rate = Request.Form["usdt_exchange_rate"] == null ? 0 : decimal.Parse(Request.Form["usdt_exchange_rate"].ToString()),
-                w_usdt_exchange_rate = Request.Form["w_usdt_exchange_rate"] == null ? 0 : decimal.Parse(Request.Form["w_usdt_exchange_rate"].ToString())
+                web_url = Request.Form["web_url"] == null ? "" : Request.Form["web_url"],
+                usdt_exchange_rate = Request.Form["usdt_exchange_rate"] == null ? 0 : decimal.Parse(Request.Form["usdt_exchange_rate"]),
+                w_usdt_exchange_rate = Request.Form["w_usdt_exchange_rate"] == null ? 0 : decimal.Parse(Request.Form["w_usdt_exchange_rate"])
             };
             if (setmodel.fs_lv1 >= 0 && setmodel.fs_lv2 >= 0
                 && setmodel.fs_lv3 >= 0
@@ -120,7 +120,7 @@ namespace Casino.admin
                 setmodel.yk_percentage = setmodel.yk_percentage / 100;
                 setmodel.ls_percentage = setmodel.ls_percentage / 100;
 
-                setmodel.id = Request.Form["id"] == null ? 0 : int.Parse(Request.Form["id"].ToString());
+                setmodel.id = Request.Form["id"] == null ? 0 : int.Parse(Request.Form["id"]);
                 if (setmodel.id > 0)
                 {
                     //更新
