@@ -125,7 +125,7 @@ namespace Casino.admin
 
                 if (start == null || start == "" || end == null || end == "")
                 {
-                    end = start = DateTime.Now.ToString("yyyy-MM-dd 00:00:00");
+                    start = DateTime.Now.ToString("yyyy-MM-dd 00:00:00");
                     end = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 }
 

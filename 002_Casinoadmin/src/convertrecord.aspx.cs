@@ -24,7 +24,7 @@ namespace Casino.admin
             username = Request["susername"];
             start = Request["starttime"];
             end = Request["endtime"];
-            if (start != "" && start != null && start != "" && end != null && end != "")
+            if (start != "" && start != null && end != null && end != "")
             {
                 if (username == "" || username == null)
                 {
@@ -36,7 +36,7 @@ namespace Casino.admin
                 int page = Convert.ToInt32(Request["page"]);
                 count = convert.GetDataCount(username, starttiem, endtime);
                 pagecount = count % pagesize > 0 ? count / pagesize + 1 : count / pagesize;
-                page = pageindex=page < 1 ? 1 : page > pagecount ? pagecount : page;
+                pageindex = page < 1 ? 1 : page > pagecount ? pagecount : page;
                 li = convert.GetAllData(username, starttiem, endtime, pageindex, pagesize);
             }
             if ((start == null || start == "") || (end == null || end == ""))
