@@ -31,12 +31,7 @@ namespace Casino.admin
             {
                 return null;
             }
-            var n = adminUserTable.Read_AgentToUsername(id);
-            if (n != null)
-            {
-                return n;
-            }
-            return null;
+            return adminUserTable.Read_AgentToUsername(id);
         }
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -38,8 +38,7 @@ namespace Casino.admin
         {
             try
             {
-                double m = Math.Round(Convert.ToDouble(str), 2);
-                return m.ToString();
+                return Math.Round(Convert.ToDouble(str), 2).ToString();
             }
             catch (Exception)
             {

@@ -142,9 +142,7 @@ namespace Casino.admin
                 int hkTotal = hk != null ? int.Parse(string.IsNullOrEmpty(hk.ToString()) ? "0" : hk.ToString()) : 0;
                 int tkTotal = tk != null ? int.Parse(string.IsNullOrEmpty(tk.ToString()) ? "0" : tk.ToString()) : 0;
 
-                ckTotal = (ckTotal + hkTotal) - tkTotal;
-
-                return ckTotal.ToString();
+                return ((ckTotal + hkTotal) - tkTotal).ToString();
             }
             catch (Exception)
             {

@@ -62,8 +62,7 @@ namespace Casino.admin
         {
             try
             {
-                double num = Math.Round(Convert.ToSingle(str), 2);
-                return num.ToString();
+                return Math.Round(Convert.ToSingle(str), 2).ToString();
             }
             catch (Exception ex)
             {

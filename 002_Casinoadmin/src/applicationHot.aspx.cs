@@ -145,15 +145,14 @@ namespace Casino.admin
         public void SetTypeName()
         {
             DataTable dt = new HotBLL().GetHotType();
-            StringBuilder arr = new StringBuilder();
+            StringBuilder sb = new StringBuilder();
             if (dt != null)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    string str = "<option value=\"" + dt.Rows[i]["type"] + "\">" + dt.Rows[i]["typeName"] + "</option>";
-                    arr.Append(str);
+                    sb.Append("<option value=\"" + dt.Rows[i]["type"] + "\">" + dt.Rows[i]["typeName"] + "</option>");
                 }
-                typeStr = arr.ToString();
+                typeStr = sb.ToString();
             }
             else
             {

@@ -47,8 +47,7 @@ namespace Casino.admin
             BLL.Usertable bll = new BLL.Usertable();
 
             username = new BLL.Pub().Repstr(username);
-            bool b = bll.reg_existx(username);
-            if (!b)
+            if (!bll.reg_existx(username))
             {
                 BLL.Boing.withdrawalWalletBalance(username,"edzh");
                 money = BLL.Usertable.read_money(username);

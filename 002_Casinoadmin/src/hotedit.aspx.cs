@@ -53,8 +53,7 @@ namespace Casino.admin
             int number = 0;
             MODEL.Hot model = new MODEL.Hot();
             model.Id = -1;
-            bool isInt = int.TryParse(hotId, out number);
-            if (isInt)
+            if (int.TryParse(hotId, out number))
             {
                 model.Id = int.Parse(hotId);
             }

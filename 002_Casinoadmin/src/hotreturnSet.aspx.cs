@@ -129,7 +129,6 @@ namespace Casino.admin
             fatherid = Request.QueryString["fatherid"];//活动ID
             string checkbox = Request.Form["checkbox"]; //1 点击删除触发
             string make = Request.Form["make"];
-            string type_id = Request.Form["sportID"];
             //检查是否选中了 checkbox 
             if (checkbox != "" && checkbox != null && make != "" && make != null)
             {

@@ -68,7 +68,6 @@ namespace Casino.admin
             ResultUpload result = new ResultUpload();
             result.result = false;
             string mingzi = string.Empty;
-            string mingzi_tupian = string.Empty;
             try
             {
 

@@ -62,14 +62,14 @@ namespace Casino.admin
                             bc.add_data(qw, (MODEL.Moneydata.MoneyType)System.Convert.ToInt16(jktype));
                             bc.update_bill_status(qw.Billno);
                             BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], qw.Username, qw.Moneynum, beizhu), MODEL.Log.LogType.后台财务相关);
-                            this.msg = string.Format("加款成功!");
+                            this.msg = "加款成功!";
                             this.money = BLL.Usertable.read_money(username);
                             break;
                         case 2: //加款，不记录账单
                             int money_2 = System.Convert.ToInt32(jkmoney);
                             ek.update_user_money(username, money_2, MODEL.Usertable.Money_Jia_Jian.加);
                             BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], username, money_2, beizhu), MODEL.Log.LogType.后台财务相关);
-                            this.msg = string.Format("加款成功!");
+                            this.msg = "加款成功!";
                             this.money = BLL.Usertable.read_money(username);
                             break;
                         default:  //扣款

@@ -21,7 +21,6 @@ namespace Casino.admin
                 return;
             }
             string code = Request.Form["vccode"];
-            string userCode = Request.Form["gcode"];        //获取谷歌验证码
             if (!string.IsNullOrEmpty(code))
             {
                 if (code.Equals(Session["ValidateCode"].ToString()))

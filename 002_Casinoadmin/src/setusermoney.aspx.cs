@@ -86,7 +86,7 @@ namespace Casino.admin
                                 bll_moneydata.add_data(md, (MODEL.Moneydata.MoneyType)Convert.ToInt16(jktype));
                                 bll_moneydata.update_bill_status(md.Billno);
                                 BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], md.Username, md.Moneynum, beizhu), MODEL.Log.LogType.后台财务相关);
-                                this.msg = string.Format("加款成功!", money);
+                                this.msg = "加款成功!";
                                 this.money = BLL.Usertable.read_money(username);
                                 break;
                             }
@@ -113,7 +113,7 @@ namespace Casino.admin
                                 //加上负数。。。
                                 usertable.update_user_money(username, n, MODEL.Usertable.Money_Jia_Jian.加);
                                 BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], username, n, beizhu), MODEL.Log.LogType.后台财务相关);
-                                this.msg = string.Format("加款成功!", money);
+                                this.msg = "加款成功!";
                                 this.money = BLL.Usertable.read_money(username);
                                 
                                 break;
