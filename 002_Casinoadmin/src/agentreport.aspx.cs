@@ -113,26 +113,26 @@ namespace Casino.admin
 
                     htmlstr += "<tr><td><strong>会员</strong></td><td><strong>姓名</strong></td><td><strong>代理/上级</strong></td><td><strong>存款次数</strong></td><td><strong>汇款次数</strong></td><td><strong>提款次数</strong></td><td><strong>抢红包次数</strong></td><td><strong>总存款</strong></td><td><strong>总汇款</strong></td><td><strong>总提款</strong></td><td><strong>盈利情况(只计：存、汇、取)</strong></td><td><strong>总返水</strong></td><td><strong>总优惠</strong></td><td><strong>总红包</strong></td><td><strong>时间范围</strong></td></tr>";
 
-                    DataTable ew = myMoney.UserAgentReadMoneyReport(Convert.ToInt32(dt.Rows[i]["id"]), start, end);
-                    if (ew != null)
+                    DataTable members = myMoney.UserAgentReadMoneyReport(Convert.ToInt32(dt.Rows[i]["id"]), start, end);
+                    if (members != null)
                     {
-                        for (int i1 = 0; i1 < ew.Rows.Count; i1++)
+                        for (int i1 = 0; i1 < members.Rows.Count; i1++)
                         {
-                            dicckcs[i] += Convert.ToInt32(ew.Rows[i1]["ckcs"]);
-                            dichkcs[i] += Convert.ToInt32(ew.Rows[i1]["hkcs"]);
-                            dictkcs[i] += Convert.ToInt32(ew.Rows[i1]["tkcs"]);
-                            dichbcs[i] += Convert.ToInt32(ew.Rows[i1]["hbcs"]);
-                            dicckhz[i] += Convert.ToInt32(ew.Rows[i1]["zck"]);
-                            dichkhz[i] += Convert.ToInt32(ew.Rows[i1]["zhk"]);
-                            dictkhz[i] += Convert.ToInt32(ew.Rows[i1]["ztk"]);
-                            dicfshz[i] += Convert.ToInt32(ew.Rows[i1]["zfs"]);
-                            dicyhhz[i] += Convert.ToInt32(ew.Rows[i1]["zyh"]);
-                            dichbhz[i] += Convert.ToInt32(ew.Rows[i1]["zhb"]);
-                            int ckhtk = Convert.ToInt32(ew.Rows[i1]["zck"]) + Convert.ToInt32(ew.Rows[i1]["zhk"]) - Convert.ToInt32(ew.Rows[i1]["ztk"]);
+                            dicckcs[i] += Convert.ToInt32(members.Rows[i1]["ckcs"]);
+                            dichkcs[i] += Convert.ToInt32(members.Rows[i1]["hkcs"]);
+                            dictkcs[i] += Convert.ToInt32(members.Rows[i1]["tkcs"]);
+                            dichbcs[i] += Convert.ToInt32(members.Rows[i1]["hbcs"]);
+                            dicckhz[i] += Convert.ToInt32(members.Rows[i1]["zck"]);
+                            dichkhz[i] += Convert.ToInt32(members.Rows[i1]["zhk"]);
+                            dictkhz[i] += Convert.ToInt32(members.Rows[i1]["ztk"]);
+                            dicfshz[i] += Convert.ToInt32(members.Rows[i1]["zfs"]);
+                            dicyhhz[i] += Convert.ToInt32(members.Rows[i1]["zyh"]);
+                            dichbhz[i] += Convert.ToInt32(members.Rows[i1]["zhb"]);
+                            int ckhtk = Convert.ToInt32(members.Rows[i1]["zck"]) + Convert.ToInt32(members.Rows[i1]["zhk"]) - Convert.ToInt32(members.Rows[i1]["ztk"]);
                             dicykhz[i] += ckhtk;
                             htmlstr += string.Format("<tr><td>{0}</td><td>{1}</td><td>{2}</td><td>{3}</td><td>{4}</td><td>{5}</td><td>{6}</td><td>{7}</td><td>{8}</td><td>{9}</td><td>{10}</td><td>{11}</td><td>{12}</td><td>{13}</td><td>{14}-{15}</td></tr>",
-                                HttpUtility.HtmlEncode(Convert.ToString(ew.Rows[i1]["username"])), HttpUtility.HtmlEncode(Convert.ToString(ew.Rows[i1]["myname"])), GetAgentName(ew.Rows[i1]["username"].ToString()), ew.Rows[i1]["ckcs"], ew.Rows[i1]["hkcs"], ew.Rows[i1]["tkcs"], ew.Rows[i1]["hbcs"], ew.Rows[i1]["zck"],
-                                ew.Rows[i1]["zhk"], ew.Rows[i1]["ztk"], p.zmaths2(ckhtk.ToString()), ew.Rows[i1]["zfs"], ew.Rows[i1]["zyh"], ew.Rows[i1]["zhb"], HttpUtility.HtmlEncode(start), HttpUtility.HtmlEncode(end));
+                                HttpUtility.HtmlEncode(Convert.ToString(members.Rows[i1]["username"])), HttpUtility.HtmlEncode(Convert.ToString(members.Rows[i1]["myname"])), GetAgentName(members.Rows[i1]["username"].ToString()), members.Rows[i1]["ckcs"], members.Rows[i1]["hkcs"], members.Rows[i1]["tkcs"], members.Rows[i1]["hbcs"], members.Rows[i1]["zck"],
+                                members.Rows[i1]["zhk"], members.Rows[i1]["ztk"], p.zmaths2(ckhtk.ToString()), members.Rows[i1]["zfs"], members.Rows[i1]["zyh"], members.Rows[i1]["zhb"], HttpUtility.HtmlEncode(start), HttpUtility.HtmlEncode(end));
                         }
                     }
 

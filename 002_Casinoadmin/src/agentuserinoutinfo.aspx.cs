@@ -101,15 +101,15 @@ namespace Casino.admin
                 end = Request["te"];
             }
 
-            int no = 0;
+            int agentId = 0;
 
-            int.TryParse(id, out no);
+            int.TryParse(id, out agentId);
 
-            agentidname = GetAgentName(no);
+            agentidname = GetAgentName(agentId);
 
             try
             {
-                Dictionary<string, object> dic = adminUserTable.UserListAgentHY(pagesize, Convert.ToInt32(nowpage), no, searchtype, searchstr, start, end);
+                Dictionary<string, object> dic = adminUserTable.UserListAgentHY(pagesize, Convert.ToInt32(nowpage), agentId, searchtype, searchstr, start, end);
 
                 if (dic != null)
                 {

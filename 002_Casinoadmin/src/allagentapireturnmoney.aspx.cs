@@ -50,13 +50,13 @@ namespace Casino.admin
                         {
                             //根据反水记录找到该用户，包括该用户会员等级信息
 
-                            fsList c = li.FirstOrDefault(u => u.username == uname);
-                            if (c != null)
+                            fsList fs = li.FirstOrDefault(u => u.username == uname);
+                            if (fs != null)
                             {
-                                MODEL.cutproportion cf = c.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == c.ptgradeid) : li1.FirstOrDefault(u => u.Is_default);
+                                MODEL.cutproportion cf = fs.ptgradeid != 0 ? li1.FirstOrDefault(u => u.id == fs.ptgradeid) : li1.FirstOrDefault(u => u.Is_default);
                                 if (cf != null)
                                 {
-                                    int fsval = Convert.ToInt32(c.zrvalisum * cf.fs_live + c.dzvalisum * cf.fs_game + c.tyvalisum * cf.fs_sport + c.byvalisum * cf.fs_fish + c.qpvalisum * cf.fs_chess + c.cpvalisum * cf.fs_lottery + c.lhcvalisum * cf.fs_sixlottery);
+                                    int fsval = Convert.ToInt32(fs.zrvalisum * cf.fs_live + fs.dzvalisum * cf.fs_game + fs.tyvalisum * cf.fs_sport + fs.byvalisum * cf.fs_fish + fs.qpvalisum * cf.fs_chess + fs.cpvalisum * cf.fs_lottery + fs.lhcvalisum * cf.fs_sixlottery);
 
                                     if (fsval > 0)
                                     {

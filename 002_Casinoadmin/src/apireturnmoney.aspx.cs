@@ -63,22 +63,22 @@ namespace Casino.admin
                 string[] fields = item.Split('|');
                 string name = fields[0].ToLower();
                 //金额按本次查询的有效投注计算，不取表单提交的值
-                int num = 0;
+                int fsval = 0;
                 foreach (System.Data.DataRow row in this.dic["A"].Rows)
                 {
                     if (row["username"].ToString().ToLower() == name)
                     {
-                        num = this.pub.fslv(row["C"].ToString(), this.gametypeid);
+                        fsval = this.pub.fslv(row["C"].ToString(), this.gametypeid);
                     }
                 }
 
-                if (num > 0)
+                if (fsval > 0)
                 {
-                    user.update_user_money(name, num, MODEL.Usertable.Money_Jia_Jian.加);
+                    user.update_user_money(name, fsval, MODEL.Usertable.Money_Jia_Jian.加);
                     this.bll.UpdateFsDataStatus(this.start, this.end, name, this.gametypeid);
 
 
-                    model.Moneynum = num;
+                    model.Moneynum = fsval;
                     model.Billno = name + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                     model.Username = name;
                     model.Beizhu = string.Format("{0}-{1}-{2}", Convert.ToDateTime(start).ToString("yyyy.M.d"), Convert.ToDateTime(end).ToString("yyyy.M.d"), this.gametypeid);
@@ -86,7 +86,7 @@ namespace Casino.admin
 
                     md.update_bill_status(model.Billno);
 
-                    BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】{2}返水{3}", Session["admin"], name, gametypeidname, num), MODEL.Log.LogType.后台财务相关);
+                    BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】{2}返水{3}", Session["admin"], name, gametypeidname, fsval), MODEL.Log.LogType.后台财务相关);
                     this.msg = "返水成功！";
                     this.ReturnFlagID(name);
                 }

@@ -21,10 +21,10 @@ namespace Casino.admin
             }
             else
             {
-                BLL.Usertable ek = new BLL.Usertable();
-                BLL.Pub bll = new BLL.Pub();
-                username_ = bll.Repstr(username_);
-                if (ek.reg_existx(username_)) //账号不存在
+                BLL.Usertable usertable = new BLL.Usertable();
+                BLL.Pub pub = new BLL.Pub();
+                username_ = pub.Repstr(username_);
+                if (usertable.reg_existx(username_)) //账号不存在
                 {
                     this.msg = "帐号不存在！";
                 }
@@ -52,22 +52,22 @@ namespace Casino.admin
                     switch (System.Convert.ToInt16(jk))
                     {
                         case 1:  //加款
-                            BLL.Moneydata bc = new BLL.Moneydata();
-                            MODEL.Moneydata qw = new MODEL.Moneydata();
-                            qw.Beizhu = beizhu;
-                            qw.Billno = string.Format("{0}_{1}", username, DateTime.Now.ToString("yyyyMMddHHmmss"));
-                            qw.Moneynum = System.Convert.ToInt32(jkmoney);
-                            qw.Username = username;
-                            ek.update_user_money(qw.Username, qw.Moneynum, MODEL.Usertable.Money_Jia_Jian.加);  //加款操作
-                            bc.add_data(qw, (MODEL.Moneydata.MoneyType)System.Convert.ToInt16(jktype));
-                            bc.update_bill_status(qw.Billno);
-                            BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], qw.Username, qw.Moneynum, beizhu), MODEL.Log.LogType.后台财务相关);
+                            BLL.Moneydata addMoneyBll = new BLL.Moneydata();
+                            MODEL.Moneydata addRecord = new MODEL.Moneydata();
+                            addRecord.Beizhu = beizhu;
+                            addRecord.Billno = string.Format("{0}_{1}", username, DateTime.Now.ToString("yyyyMMddHHmmss"));
+                            addRecord.Moneynum = System.Convert.ToInt32(jkmoney);
+                            addRecord.Username = username;
+                            usertable.update_user_money(addRecord.Username, addRecord.Moneynum, MODEL.Usertable.Money_Jia_Jian.加);  //加款操作
+                            addMoneyBll.add_data(addRecord, (MODEL.Moneydata.MoneyType)System.Convert.ToInt16(jktype));
+                            addMoneyBll.update_bill_status(addRecord.Billno);
+                            BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], addRecord.Username, addRecord.Moneynum, beizhu), MODEL.Log.LogType.后台财务相关);
                             this.msg = "加款成功!";
                             this.money = BLL.Usertable.read_money(username);
                             break;
                         case 2: //加款，不记录账单
                             int money_2 = System.Convert.ToInt32(jkmoney);
-                            ek.update_user_money(username, money_2, MODEL.Usertable.Money_Jia_Jian.加);
+                            usertable.update_user_money(username, money_2, MODEL.Usertable.Money_Jia_Jian.加);
                             BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], username, money_2, beizhu), MODEL.Log.LogType.后台财务相关);
                             this.msg = "加款成功!";
                             this.money = BLL.Usertable.read_money(username);
@@ -77,15 +77,15 @@ namespace Casino.admin
 
                             if (money_t <= money) //账户余额够扣
                             {
-                                BLL.Moneydata kc = new BLL.Moneydata();
-                                MODEL.Moneydata kq = new MODEL.Moneydata();
-                                kq.Beizhu = beizhu;
-                                kq.Billno = string.Format("{0}_{1}", username, DateTime.Now.ToString("yyyyMMddHHmmss"));
-                                kq.Moneynum = -System.Convert.ToInt32(jkmoney);
-                                kq.Username = username;
-                                ek.update_user_money(username, money_t, MODEL.Usertable.Money_Jia_Jian.减);  //扣款操作
-                                kc.add_data(kq, (MODEL.Moneydata.MoneyType)System.Convert.ToInt16(jktype));
-                                kc.update_bill_status(kq.Billno);
+                                BLL.Moneydata deductMoneyBll = new BLL.Moneydata();
+                                MODEL.Moneydata deductRecord = new MODEL.Moneydata();
+                                deductRecord.Beizhu = beizhu;
+                                deductRecord.Billno = string.Format("{0}_{1}", username, DateTime.Now.ToString("yyyyMMddHHmmss"));
+                                deductRecord.Moneynum = -System.Convert.ToInt32(jkmoney);
+                                deductRecord.Username = username;
+                                usertable.update_user_money(username, money_t, MODEL.Usertable.Money_Jia_Jian.减);  //扣款操作
+                                deductMoneyBll.add_data(deductRecord, (MODEL.Moneydata.MoneyType)System.Convert.ToInt16(jktype));
+                                deductMoneyBll.update_bill_status(deductRecord.Billno);
                                 BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】扣款{2}，原因：{3}", Session["admin"], username, money_t, beizhu), MODEL.Log.LogType.后台财务相关);
                                 this.msg = "扣款成功！";
                                 this.money = BLL.Usertable.read_money(username);

@@ -92,12 +92,12 @@ namespace Casino.admin
                             }
                         case 0:
                             {
-                                int m = Convert.ToInt32(jkmoney);
-                                if (m <= money)
+                                int amount = Convert.ToInt32(jkmoney);
+                                if (amount <= money)
                                 {
                                     //扣款
-                                    usertable.update_user_money(username, m, MODEL.Usertable.Money_Jia_Jian.减);
-                                    BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】扣款{2}，原因：{3}", Session["admin"], username, m, beizhu), MODEL.Log.LogType.后台财务相关);
+                                    usertable.update_user_money(username, amount, MODEL.Usertable.Money_Jia_Jian.减);
+                                    BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】扣款{2}，原因：{3}", Session["admin"], username, amount, beizhu), MODEL.Log.LogType.后台财务相关);
                                     this.msg = "扣款成功！";
                                     this.money = BLL.Usertable.read_money(username);
                                 }
@@ -109,10 +109,10 @@ namespace Casino.admin
                             }
                         case 2:
                             {
-                                int n = Convert.ToInt32(jkmoney);
+                                int amount = Convert.ToInt32(jkmoney);
                                 //加上负数。。。
-                                usertable.update_user_money(username, n, MODEL.Usertable.Money_Jia_Jian.加);
-                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], username, n, beizhu), MODEL.Log.LogType.后台财务相关);
+                                usertable.update_user_money(username, amount, MODEL.Usertable.Money_Jia_Jian.加);
+                                BLL.Log.add_log(string.Format("管理员【{0}】操作会员【{1}】加款{2}，原因：{3}", Session["admin"], username, amount, beizhu), MODEL.Log.LogType.后台财务相关);
                                 this.msg = "加款成功!";
                                 this.money = BLL.Usertable.read_money(username);
                                 
