@@ -75,10 +75,10 @@ namespace Casino.admin
             BLL.AdminPub.cookie_session();
             this.li1 = BLL.Api_CodeBll.GetApiStr("is_open=1");
             this.id = Request.QueryString["id"];
-            string str = this.Request.Form["pageId"];
-            if (!string.IsNullOrEmpty(str))
+            string pageId = this.Request.Form["pageId"];
+            if (!string.IsNullOrEmpty(pageId))
             {
-                this.id = str;
+                this.id = pageId;
             }
             if (string.IsNullOrEmpty(this.id))
             {
@@ -97,13 +97,13 @@ namespace Casino.admin
             {
                 this.end = this.start = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            DateTime s = Convert.ToDateTime(this.start);
-            DateTime en = Convert.ToDateTime(this.end);
+            DateTime dtStart = Convert.ToDateTime(this.start);
+            DateTime dtEnd = Convert.ToDateTime(this.end);
 
-            this.count = BLL.GetApiData.GetAdminDataCount(this.username, this.id, s, en);
+            this.count = BLL.GetApiData.GetAdminDataCount(this.username, this.id, dtStart, dtEnd);
             this.pagecount = this.count % this.pagesize > 0 ? this.count / this.pagesize + 1 : this.count / this.pagesize;
             this.pageindex = this.pageindex < 1 ? 1 : this.pageindex > this.pagecount ? this.pagecount : this.pageindex;
-            this.li = BLL.GetApiData.GetAllAdminAPIData(this.username, this.id, s, en, this.pageindex, this.pagesize);
+            this.li = BLL.GetApiData.GetAllAdminAPIData(this.username, this.id, dtStart, dtEnd, this.pageindex, this.pagesize);
         }
     }
 }

@@ -22,18 +22,18 @@ namespace Casino.admin
 
             string checkbox = Request.Form["checkedValue"];
             if (string.IsNullOrEmpty(checkbox)) return;
-            string[] arr = checkbox.Split(',');
-            int iD = 0;
-            if (arr.Length == 0) return;
-            bool b = false;
-            for (int i = 0; i < arr.Length; i++)
+            string[] ids = checkbox.Split(',');
+            int id = 0;
+            if (ids.Length == 0) return;
+            bool deleted = false;
+            for (int i = 0; i < ids.Length; i++)
             {
-                if (int.TryParse(arr[i], out iD) && iD > 0)
+                if (int.TryParse(ids[i], out id) && id > 0)
                 {
-                    b = ban_ip.delone(iD);
+                    deleted = ban_ip.delone(id);
                 }
             }
-            if (!b)
+            if (!deleted)
             {
                 msg = "删除失败";
             }
@@ -46,10 +46,10 @@ namespace Casino.admin
 
         protected void btn_edit_Click(object sender, EventArgs e)
         {
-            string ID = Request.Form["id_text"], ip = Request.Form["ip_text"];
-            int n;
-            if (string.IsNullOrEmpty(ip) || !int.TryParse(ID, out n)) return;
-            if (!ban_ip.editip(n, ip))
+            string idText = Request.Form["id_text"], ip = Request.Form["ip_text"];
+            int id;
+            if (string.IsNullOrEmpty(ip) || !int.TryParse(idText, out id)) return;
+            if (!ban_ip.editip(id, ip))
             {
                 msg = "更新失败";
             }

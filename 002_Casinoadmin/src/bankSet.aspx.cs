@@ -121,11 +121,11 @@ namespace Casino.admin
 
         }
 
-        private void GetList(string str)
+        private void GetList(string searchstr)
         {
             try
             {
-                Dictionary<string, object> dic = bankinfo.GetbankList(pagesize, Convert.ToInt32(nowpage), str);
+                Dictionary<string, object> dic = bankinfo.GetbankList(pagesize, Convert.ToInt32(nowpage), searchstr);
                 if (dic != null)
                 {
                     pageobj = dic["page"] as PageObj;
@@ -155,7 +155,7 @@ namespace Casino.admin
             bankinfo = new Bankinfo();
             string checkbox = Request.Form["checkbox"],
                 make = Request.Form["make"],
-                str = Request.Form["searchstr"];
+                searchstr = Request.Form["searchstr"];
             if (checkbox != "" && checkbox != null && make != "" && make != null)
             {
                 string log_caption = "删除银行帐号";
@@ -206,7 +206,7 @@ namespace Casino.admin
                 listid = "";
             }
 
-            GetList(str);
+            GetList(searchstr);
         }
     }
 }

@@ -30,14 +30,14 @@ namespace Casino.admin
                 {
                     username = "";
                 }
-                DateTime starttiem = Convert.ToDateTime(start);
+                DateTime starttime = Convert.ToDateTime(start);
                 DateTime endtime = Convert.ToDateTime(end);
                 ConvertRecordBll convert = new ConvertRecordBll();
                 int page = Convert.ToInt32(Request["page"]);
-                count = convert.GetDataCount(username, starttiem, endtime);
+                count = convert.GetDataCount(username, starttime, endtime);
                 pagecount = count % pagesize > 0 ? count / pagesize + 1 : count / pagesize;
                 pageindex = page < 1 ? 1 : page > pagecount ? pagecount : page;
-                li = convert.GetAllData(username, starttiem, endtime, pageindex, pagesize);
+                li = convert.GetAllData(username, starttime, endtime, pageindex, pagesize);
             }
             if ((start == null || start == "") || (end == null || end == ""))
             {

@@ -46,7 +46,7 @@ namespace Casino.admin
         {
             AdminPub.cookie_session();
             li = Api_CodeBll.GetApiStr("is_open=1");
-            string uid = Request.QueryString["username"];
+            string username = Request.QueryString["username"];
 
             // Editing requires permission code 3 in the session's btns array. Response.End stops
             // the page here when it is missing.
@@ -67,9 +67,9 @@ namespace Casino.admin
             {
                 returnUrl = Request.Form["returnUrl"];
             }
-            if (uid != null && uid != "")
+            if (username != null && username != "")
             {
-                u = new BLL.Usertable().read_userinfo(uid);
+                u = new BLL.Usertable().read_userinfo(username);
 
                 if (u != null)
                 {
@@ -83,12 +83,12 @@ namespace Casino.admin
                         // failure keep their values, and the rest stay empty.
                         try
                         {
-                            Newtonsoft.Json.Linq.JObject s = Newtonsoft.Json.Linq.JObject.Parse(u.ig_tray);
-                            trays.igHandicap = s["igHandicap"].ToString();//IG盘口
-                            trays.imlotto10059 = s["imlotto10059"].ToString();//IM盘口
-                            trays.GFC = s["GFC"].ToString();//GFC盘口
-                            trays.agHandicap = s["agHandicap"].ToString();//AG钱包
-                            trays.sgwinHandicap = s["sgwinHandicap"].ToString();//SGWIN钱包
+                            Newtonsoft.Json.Linq.JObject savedTray = Newtonsoft.Json.Linq.JObject.Parse(u.ig_tray);
+                            trays.igHandicap = savedTray["igHandicap"].ToString();//IG盘口
+                            trays.imlotto10059 = savedTray["imlotto10059"].ToString();//IM盘口
+                            trays.GFC = savedTray["GFC"].ToString();//GFC盘口
+                            trays.agHandicap = savedTray["agHandicap"].ToString();//AG钱包
+                            trays.sgwinHandicap = savedTray["sgwinHandicap"].ToString();//SGWIN钱包
                         }
                         catch (Exception ex)
                         {
@@ -166,7 +166,7 @@ namespace Casino.admin
                     }
                     //获取会员收款账号
                     BLL.GetMoneyAccount bll = new BLL.GetMoneyAccount();
-                    dtaccount = bll.GetAccount(uid);//查找会员存在收款账号
+                    dtaccount = bll.GetAccount(username);//查找会员存在收款账号
                     // Without stored accounts, three blank rows are built with types 1, 2 and 3,
                     // so the page always lists all three payout kinds.
                     if (dtaccount == null)//不存在收款账号 重新new DataTable
@@ -210,23 +210,23 @@ namespace Casino.admin
                     string usdtAddress = Request.Form["usdtAddress"];//USDT地址
                     string gbWalletAddress = Request.Form["gbWalletAddress"];//GUAVA地址
 
-                    Tray t = new Tray();
-                    t.igHandicap = ""; t.imlotto10059 = ""; t.GFC = ""; t.agHandicap = ""; t.sgwinHandicap = "";
+                    Tray postedTray = new Tray();
+                    postedTray.igHandicap = ""; postedTray.imlotto10059 = ""; postedTray.GFC = ""; postedTray.agHandicap = ""; postedTray.sgwinHandicap = "";
                     // "W" and blank both store an empty handicap for that platform.
                     if (!string.IsNullOrWhiteSpace(dql_ig) && dql_ig != "W")
-                        t.igHandicap = dql_ig;
+                        postedTray.igHandicap = dql_ig;
                     if (!string.IsNullOrWhiteSpace(hf_im) && hf_im != "W")
-                        t.imlotto10059 = hf_im;
+                        postedTray.imlotto10059 = hf_im;
                     if (!string.IsNullOrWhiteSpace(gfc) && gfc != "W")
-                        t.GFC = gfc;
+                        postedTray.GFC = gfc;
                     if (!string.IsNullOrWhiteSpace(agHandicap) && agHandicap != "W")
-                        t.agHandicap = agHandicap;
+                        postedTray.agHandicap = agHandicap;
                     if (!string.IsNullOrWhiteSpace(sgwinHandicap) && sgwinHandicap != "W")
-                        t.sgwinHandicap = sgwinHandicap;
+                        postedTray.sgwinHandicap = sgwinHandicap;
                     // The trays are kept as JSON in ig_tray, the same keys that are read with
                     // JObject above.
                     System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
-                    string trayJson = serializer.Serialize(t);
+                    string trayJson = serializer.Serialize(postedTray);
 
                     // Convert.ToInt32 of a missing field gives 0.
                     int grate_sport = Convert.ToInt32(Request.Form["grate1"]);//更新用户的盘口
@@ -253,7 +253,7 @@ namespace Casino.admin
                         u.gbWalletAddress = gbWalletAddress;
                         // Shows the values just submitted rather than the ones loaded before the
                         // save.
-                        trays = t;//将写好的盘口赋值给全局变量，html那边生成盘口时可以填充
+                        trays = postedTray;//将写好的盘口赋值给全局变量，html那边生成盘口时可以填充
 
                         if (!new AdminUserTable().UpdateUserInfo(u))
                         {

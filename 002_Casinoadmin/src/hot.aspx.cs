@@ -74,21 +74,21 @@ namespace Casino.admin
                     // becomes 0.
                     List<string> lstr_item = (sportID.Split('^')).ToList();
                     Dictionary<int, int> dic = new Dictionary<int, int>();
-                    int Key = 0;
-                    int Value = 0;
+                    int id = 0;
+                    int sort = 0;
                     foreach (var item in lstr_item)
                     {
-                        Key = 0;
-                        Value = 0;
+                        id = 0;
+                        sort = 0;
                         if (!string.IsNullOrEmpty(item))
                         {
                             if (item.Split(',').Length == 2)
                             {
-                                int.TryParse(item.Split(',')[0], out Key);
-                                int.TryParse(item.Split(',')[1], out Value);
+                                int.TryParse(item.Split(',')[0], out id);
+                                int.TryParse(item.Split(',')[1], out sort);
                                 // Dictionary.Add throws on a repeated id, and the catch below does
                                 // not cover this code.
-                                dic.Add(Key, Value);
+                                dic.Add(id, sort);
                             }
                         }
                     }
@@ -102,21 +102,21 @@ namespace Casino.admin
             {
                 if (ischk != "" && ischk != null && make != "" && make != null)//判断是否选中记录并且有操作方法
                 {
-                    string str = "";
+                    string actionName = "";
                     // qy sets status 1, ty sets 2 and sc sets 3. Any other action keeps status "2"
                     // and logs an empty action name.
                     switch (make)
                     {
                         case "qy":
-                            str = "启用活动";
+                            actionName = "启用活动";
                             status = "1";
                             break;
                         case "ty":
-                            str = "停用活动";
+                            actionName = "停用活动";
                             status = "2";
                             break;
                         case "sc":
-                            str = "删除活动";
+                            actionName = "删除活动";
                             status = "3";
                             break;
                     }
@@ -125,13 +125,13 @@ namespace Casino.admin
                     // checked boxes arrive as one list.
                     if (!hotBLL.UpdateHotStatus(ischk, status))
                     {
-                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + str + "，ID：" + ischk + "！操作失败，原因：未知", MODEL.Log.LogType.后台手动操作);
+                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + actionName + "，ID：" + ischk + "！操作失败，原因：未知", MODEL.Log.LogType.后台手动操作);
                         msg = "操作失败！";
                     }
                     else
                     {
                         msg = "操作成功！";
-                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + str + "，ID：" + ischk + "！操作成功", MODEL.Log.LogType.后台手动操作);
+                        BLL.Log.add_log("管理员【" + Session["admin"] + "】" + actionName + "，ID：" + ischk + "！操作成功", MODEL.Log.LogType.后台手动操作);
                     }
                 }
             }
@@ -150,33 +150,33 @@ namespace Casino.admin
             }
             try
             {
-                Dictionary<string, object> dictionary = hotBLL.GetHotList(pagesize, Convert.ToInt32(nowpage), searchtype, searchstr);
-                if (dictionary != null)
+                Dictionary<string, object> dic = hotBLL.GetHotList(pagesize, Convert.ToInt32(nowpage), searchtype, searchstr);
+                if (dic != null)
                 {
-                    if (dictionary["dt"] is DataTable)
+                    if (dic["dt"] is DataTable)
                     {
-                        for (int m = 0; m < (dictionary["dt"] as DataTable).Rows.Count; m++)
+                        for (int m = 0; m < (dic["dt"] as DataTable).Rows.Count; m++)
                         {
-                            if (!string.IsNullOrEmpty((dictionary["dt"] as DataTable).Rows[m]["pc"].ToString()))
+                            if (!string.IsNullOrEmpty((dic["dt"] as DataTable).Rows[m]["pc"].ToString()))
                             {
-                                string pc = (dictionary["dt"] as DataTable).Rows[m]["pc"].ToString().Trim();
+                                string pc = (dic["dt"] as DataTable).Rows[m]["pc"].ToString().Trim();
                                 // Reads the second character, so a trimmed value must be at least
                                 // two characters long. Every non-empty value is reduced to "a" or
                                 // "b" for the template.
                                 if (pc[1].Equals('a') || pc.IndexOf("hotApplication") > 0)
                                 {
-                                    (dictionary["dt"] as DataTable).Rows[m]["pc"] = "a";
+                                    (dic["dt"] as DataTable).Rows[m]["pc"] = "a";
 
                                 }
                                 else
                                 {
-                                    (dictionary["dt"] as DataTable).Rows[m]["pc"] = "b";
+                                    (dic["dt"] as DataTable).Rows[m]["pc"] = "b";
                                 }
                             }
                         }
                     }
-                    pageobj = dictionary["page"] as MODEL.PageObj;
-                    rep.DataSource = dictionary["dt"];
+                    pageobj = dic["page"] as MODEL.PageObj;
+                    rep.DataSource = dic["dt"];
                     rep.DataBind();//数据源绑定到控件上面
                     // The pager is shown only when there is more than one page.
                     if (pageobj.PageLastNum > 1)//判断当前是否只有一页

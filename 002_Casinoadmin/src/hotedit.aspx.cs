@@ -121,23 +121,23 @@ namespace Casino.admin
                 int.TryParse(ZCmoney, out zc);
                 model.ZCmoney = zc;
                 bool isSubmitState = false;
-                string isHotId = "";
+                string savedHotId = "";
                 if (model.Id != -1)
                 {
-                    isHotId = model.Id.ToString();
+                    savedHotId = model.Id.ToString();
                     isSubmitState = _hotBLL.UpdateHot(model);
                 }
                 else
                 {
-                    isHotId = _hotBLL.InsertHot(model);
-                    if (!String.IsNullOrEmpty(isHotId))
+                    savedHotId = _hotBLL.InsertHot(model);
+                    if (!String.IsNullOrEmpty(savedHotId))
                     {
                         isSubmitState = true;
                         if (hotappStr != "")
                         {
                             //新增时申请链接的id要插入后才有
-                            model.Id = int.Parse(isHotId);
-                            model.Pc = model.Pc.Replace("data-id=\"-1\"", "data-id=\"" + isHotId + "\"");
+                            model.Id = int.Parse(savedHotId);
+                            model.Pc = model.Pc.Replace("data-id=\"-1\"", "data-id=\"" + savedHotId + "\"");
                             isSubmitState = _hotBLL.UpdateHot(model);
                         }
                     }
@@ -151,7 +151,7 @@ namespace Casino.admin
                     msg += "提交成功！";
                 }
                 //新增返回主键判断，原本无法对相同的进行修改和获取
-                GetHotById(isHotId); //最好重新绑定
+                GetHotById(savedHotId); //最好重新绑定
                 this.msg = msg;
             }
             else

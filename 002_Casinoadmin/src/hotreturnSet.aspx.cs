@@ -25,29 +25,29 @@ namespace Casino.admin
             string max = this.txtmax.Text.Trim();
             string money = this.txtmoney.Text.Trim();
 
-            int a1 = 0;
+            int idNum = 0;
 
-            int a2 = 0;
-            int a3 = 0;
-            int a4 = 0;
-            int a5 = 0;
-            int a9 = 0;
+            int stortNum = 0;
+            int minNum = 0;
+            int maxNum = 0;
+            int moneyNum = 0;
+            int fatheridNum = 0;
 
-            int.TryParse(hotsetId, out a1);
-            int.TryParse(stort, out a2);
-            int.TryParse(min, out a3);
-            int.TryParse(max, out a4);
-            int.TryParse(money, out a5);
-            int.TryParse(fatherid, out a9);
+            int.TryParse(hotsetId, out idNum);
+            int.TryParse(stort, out stortNum);
+            int.TryParse(min, out minNum);
+            int.TryParse(max, out maxNum);
+            int.TryParse(money, out moneyNum);
+            int.TryParse(fatherid, out fatheridNum);
 
             MODEL.HotReturnMoney model = new MODEL.HotReturnMoney()
             {
-                id = a1,
-                stort = a2,
-                min = a3,
-                max = a4,
-                money = a5,
-                fatherid = a9,
+                id = idNum,
+                stort = stortNum,
+                min = minNum,
+                max = maxNum,
+                money = moneyNum,
+                fatherid = fatheridNum,
                 exp1 = 0,
                 exp2 = "",
                 exp3 = ""

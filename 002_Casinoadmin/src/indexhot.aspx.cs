@@ -155,19 +155,19 @@ namespace Casino.admin
             model.Show = int.Parse(show);
             model.Rem = rem;
             bool isSubmitState = false;
-            string isHotId = "";
+            string savedHotId = "";
             int hotKey = -1;
             int.TryParse(hotId, out hotKey);
             model.Id = hotKey;
             if (model.Id != 0)
             {
-                isHotId = model.Id.ToString();
+                savedHotId = model.Id.ToString();
                 isSubmitState = _hotBLL.UpdateIndexHot(model);
             }
             else
             {
-                isHotId = _hotBLL.InsertIndexHot(model);
-                if (!String.IsNullOrEmpty(isHotId))
+                savedHotId = _hotBLL.InsertIndexHot(model);
+                if (!String.IsNullOrEmpty(savedHotId))
                 {
                     isSubmitState = true;
                 }
@@ -181,7 +181,7 @@ namespace Casino.admin
             {
                 msg += "提交成功！";
             }
-            GetHotById(isHotId);
+            GetHotById(savedHotId);
             {
                 if (!String.IsNullOrEmpty(msg))
                 {

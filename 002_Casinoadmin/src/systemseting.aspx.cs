@@ -137,8 +137,8 @@ namespace Casino.admin
                 else
                 {
                     //新增
-                    var temp = systemSeting.Insert(setmodel);
-                    if (string.IsNullOrEmpty(temp) || temp == "0")
+                    var newId = systemSeting.Insert(setmodel);
+                    if (string.IsNullOrEmpty(newId) || newId == "0")
                     {
                         msg = "更新失败";
                     }
