@@ -25,8 +25,7 @@ namespace Casino.admin.ajax
             int id = Convert.ToInt32(context.Request["id"]);
             if (id != 0)
             {
-                bool flag = BLL.Api_CodeBll.ShamDelete(id);
-                if (flag)
+                if (BLL.Api_CodeBll.ShamDelete(id))
                 {
                     context.Response.Write("ok");
                 }

@@ -26,8 +26,7 @@ namespace Casino.admin.ajax
             int id = Convert.ToInt32(context.Request["id"]);
             if (id != 0 && sort != "" && sort != null)
             {
-                bool flag = BLL.Api_CodeBll.apisort(id, sort);
-                if (flag)
+                if (BLL.Api_CodeBll.apisort(id, sort))
                 {
                     context.Response.Write("ok");
                 }

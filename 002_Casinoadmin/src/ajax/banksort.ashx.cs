@@ -27,8 +27,7 @@ namespace Casino.admin.ajax
             if (id != 0 && sort != "" && sort != null)
             {
                 BLL.PayBankInfoBll bll = new BLL.PayBankInfoBll();
-                bool flag = bll.BankSort(id, sort);
-                if (flag)
+                if (bll.BankSort(id, sort))
                 {
                     context.Response.Write("ok");
                 }

@@ -30,8 +30,7 @@ namespace Casino.admin.ajax
             else
             {
                 BLL.VideoGameBll bll = new BLL.VideoGameBll();
-                bool flag = bll.DeleteGame(id);
-                if (flag)
+                if (bll.DeleteGame(id))
                 {
                     context.Response.Write("1");
                 }

@@ -30,8 +30,7 @@ namespace Casino.admin.ajax
             else
             {
                 BLL.PayInfoBll bll = new BLL.PayInfoBll();
-                bool flag = bll.Delete(id);
-                if (flag)
+                if (bll.Delete(id))
                 {
                     context.Response.Write("1");
                 }

@@ -38,8 +38,7 @@ namespace Casino.admin.ajax
             }
 
             BLL.PayInfoBll bll = new BLL.PayInfoBll();
-            bool b = bll.UpdateBanks(id,banks);
-            if (b)
+            if (bll.UpdateBanks(id,banks))
             {
                 context.Response.Write("1");
             }

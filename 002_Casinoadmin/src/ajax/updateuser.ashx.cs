@@ -40,8 +40,7 @@ namespace Casino.admin.ajax
                 }
 
                 BLL.Usertable bll = new BLL.Usertable();
-                bool b = bll.update_user_ags(id, changeFieldName, changeValue);
-                if (b)
+                if (bll.update_user_ags(id, changeFieldName, changeValue))
                 {
                     context.Response.Write("ok");  
                 }
