@@ -50,7 +50,6 @@ namespace Casino.admin.ajax
             }
             strhtml += string.Format("<div class='input-group margin'><div class='input-group-btn'><button type='button' class='btn btn-default'><i class='fa fa-pie-chart'></i>&nbsp;今日战绩</button></div><input class='form-control' type='text' value='{0}' disabled=''></div>", jieshuntext);
             strhtml += string.Format("<div class='input-group margin'><div class='input-group-btn'><button type='button' class='btn btn-default'><i class='fa fa-gamepad'></i>&nbsp;当前在线人数</button></div><input class='form-control' type='text' value='{0}' disabled=''></div>", dtuser.Rows[0][2]);
-            strhtml = strhtml ?? "";
             context.Response.Write(strhtml);
         }
     }

@@ -26,8 +26,7 @@ namespace Casino.admin.ajax
             context.Response.ContentType = "text/plain";
             BLL.AdminPub.cookie_session();
             StringBuilder sb = new StringBuilder();
-            Dictionary<string, string> datadic = new Dictionary<string, string>();
-            datadic = new BLL.Chart().GetMoneyInOur();
+            Dictionary<string, string> datadic = new BLL.Chart().GetMoneyInOur();
             int m = int.Parse(datadic["M1"]) + int.Parse(datadic["M2"]);
             int w = int.Parse(datadic["W1"]) + int.Parse(datadic["W2"]);
             int n = int.Parse(datadic["N1"]) + int.Parse(datadic["N2"]);

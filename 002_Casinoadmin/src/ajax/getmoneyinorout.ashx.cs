@@ -26,8 +26,7 @@ namespace Casino.admin.ajax
             context.Response.ContentType = "text/plain";
             BLL.AdminPub.cookie_session();
             StringBuilder sb = new StringBuilder();
-            Dictionary<string,string> datadic = new Dictionary<string, string>();
-            datadic=new BLL.Chart().GetMoneyInOur();
+            Dictionary<string,string> datadic=new BLL.Chart().GetMoneyInOur();
 
             int allmmonth = int.Parse(datadic["M3"]) + int.Parse(datadic["M99"]);
             int allwmonth = int.Parse(datadic["W3"]) + int.Parse(datadic["W99"]);

@@ -22,12 +22,7 @@ namespace Casino.admin.ajax
         #region 获取热门数据模型
         public System.Data.DataTable GetHotModel(string id)
         {
-            System.Data.DataTable hotModel = new HotBLL().GetHotById(id);
-            if (null == hotModel)
-            {
-                return null;
-            }
-            return hotModel;
+            return new HotBLL().GetHotById(id);
         }
         #endregion
 

@@ -80,8 +80,7 @@ namespace Casino.admin.ajax
             /*刷新平台*/
             else if (type == 3)
             {
-                List<MODEL.api_code> li = new List<MODEL.api_code>();
-                li = BLL.Api_CodeBll.GetAllApi();
+                List<MODEL.api_code> li = BLL.Api_CodeBll.GetAllApi();
                 if (li != null && li.Count>0)
                 {
                     JObject jsonBalance = new BLL.Boing().total_balances();
