@@ -23,11 +23,11 @@ namespace Casino.admin.ajax
         {
             context.Response.ContentType = "text/plain";
             AdminPub.cookie_session();
-            List<MODEL.api_code> sitedomain = Api_CodeBll.GetAllApi();
-            if (sitedomain != null && sitedomain.Count > 0)
+            List<MODEL.api_code> apilist = Api_CodeBll.GetAllApi();
+            if (apilist != null && apilist.Count > 0)
             {
                 JavaScriptSerializer jss = new JavaScriptSerializer();
-                string strjson = jss.Serialize(sitedomain);
+                string strjson = jss.Serialize(apilist);
                 context.Response.Write(strjson);
             }
             else

@@ -42,10 +42,10 @@ namespace Casino.admin.ajax
                     currency = currency,
                     coinNetwork=coinNetwork
                 };
-                JObject jobpayType = Boing.merchantRecharge(model);
-                if (jobpayType != null && jobpayType["statusCode"].ToString() == "01")
+                JObject result = Boing.merchantRecharge(model);
+                if (result != null && result["statusCode"].ToString() == "01")
                 {
-                    context.Response.Write(jobpayType);
+                    context.Response.Write(result);
                 }
                 else
                 {

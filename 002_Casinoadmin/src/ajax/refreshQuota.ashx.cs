@@ -22,10 +22,10 @@ namespace Casino.admin.ajax
         public void ProcessRequest(HttpContext context)
         {
             BLL.AdminPub.cookie_session();
-            JObject jobpayType = new BI_API().refreshQuota();
-            if (jobpayType != null && jobpayType["statusCode"].ToString() == "01")
+            JObject result = new BI_API().refreshQuota();
+            if (result != null && result["statusCode"].ToString() == "01")
             {
-                context.Response.Write(jobpayType);
+                context.Response.Write(result);
             }
             else
             {

@@ -84,11 +84,11 @@ namespace Casino.admin.ajax
                     Hottime = hotA.Rows[0]["hottime"].ToString()
                 };
 
-                int zcScore = 0, csScore = 0;
-                int.TryParse(hotA.Rows[0]["ZCmoney"] == null ? "0" : hotA.Rows[0]["ZCmoney"].ToString(), out zcScore);
-                int.TryParse(hotA.Rows[0]["CSId"] == null ? "0" : hotA.Rows[0]["CSId"].ToString(), out csScore);
-                model.ZCmoney = zcScore;
-                model.CSId = csScore;
+                int zcMoney = 0, csId = 0;
+                int.TryParse(hotA.Rows[0]["ZCmoney"] == null ? "0" : hotA.Rows[0]["ZCmoney"].ToString(), out zcMoney);
+                int.TryParse(hotA.Rows[0]["CSId"] == null ? "0" : hotA.Rows[0]["CSId"].ToString(), out csId);
+                model.ZCmoney = zcMoney;
+                model.CSId = csId;
                 string refHtml = hotA.Rows[0]["pc"].ToString();
                 if (string.IsNullOrEmpty(refHtml) || !(refHtml.IndexOf("</a>") > 0))
                 {
@@ -117,11 +117,11 @@ namespace Casino.admin.ajax
             model.Pcimg = hotB.Rows[0]["pcImg"].ToString();
             model.Status = hotB.Rows[0]["status"].ToString();
             model.Hottime = hotB.Rows[0]["hottime"].ToString();
-            int zcScore = 0, csScore = 0;
-            int.TryParse(hotB.Rows[0]["ZCmoney"] == null ? "0" : hotB.Rows[0]["ZCmoney"].ToString(), out zcScore);
-            int.TryParse(hotB.Rows[0]["CSId"] == null ? "0" : hotB.Rows[0]["CSId"].ToString(), out csScore);
-            model.ZCmoney = zcScore;
-            model.CSId = csScore;
+            int zcMoney = 0, csId = 0;
+            int.TryParse(hotB.Rows[0]["ZCmoney"] == null ? "0" : hotB.Rows[0]["ZCmoney"].ToString(), out zcMoney);
+            int.TryParse(hotB.Rows[0]["CSId"] == null ? "0" : hotB.Rows[0]["CSId"].ToString(), out csId);
+            model.ZCmoney = zcMoney;
+            model.CSId = csId;
             string refHtml = hotB.Rows[0]["pc"].ToString();
             model.Pc = " <a class='hotApplication' data-id='" + model.Id + "'>申请活动</a>" + refHtml;
             return SetModelUpdate(model);

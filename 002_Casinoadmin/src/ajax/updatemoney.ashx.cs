@@ -47,7 +47,7 @@ namespace Casino.admin.ajax
 
                         MODEL.Moneydata model = new MODEL.Moneydata();
                         model.Beizhu = yuany;
-                        int m = BLL.Usertable.read_money(id);
+                        int balance = BLL.Usertable.read_money(id);
                         MODEL.Usertable.Money_Jia_Jian jj = MODEL.Usertable.Money_Jia_Jian.减;
                         if (type)
                         {
@@ -62,7 +62,7 @@ namespace Casino.admin.ajax
                         }
                         else
                         {
-                            if (m < money)
+                            if (balance < money)
                             {
                                 context.Response.Write("扣款失败，扣款金额大于会员余额！");
                                 return;

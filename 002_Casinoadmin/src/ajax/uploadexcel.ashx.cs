@@ -52,7 +52,6 @@ namespace Casino.admin.ajax
                     context.Response.Write("网络错误。"); 
                     return;
                 }
-                string filename = fulImport.FileName;
                 li1 = BLL.Api_CodeBll.GetApiStr("");
                 string filePath = GetExcel(context);
                 if (filePath != null)
@@ -60,9 +59,9 @@ namespace Casino.admin.ajax
                     GetExcelDatatable(filePath, context);
                 }
             }
-            catch (Exception v)
+            catch (Exception ex)
             {
-                context.Response.Write(v.Message); 
+                context.Response.Write(ex.Message); 
             }
             
             
@@ -138,7 +137,7 @@ namespace Casino.admin.ajax
         public void InsetData(DataTable dt,HttpContext context)
         {
             int succesCount = 0;//插入成功的条数
-            int errCount = 0;
+            int rowNumber = 0;
             int platformId = 0; int gamePlayId = 0;
             string chineseName = ""; string gameName = ""; string gameType = ""; string gameId = ""; string gamePort="";
             bool ifnew=false; bool ifhot=false; bool ifrecom=false; string onlyImg="";
@@ -149,7 +148,7 @@ namespace Casino.admin.ajax
             {
                 try
                 {
-                    errCount++;
+                    rowNumber++;
                     platformId = Convert.ToInt32(dr[0].ToString().Trim());
                     chineseName = dr[1].ToString().Trim();
                     gameName = dr[2].ToString().Trim();
@@ -160,7 +159,7 @@ namespace Casino.admin.ajax
                     if (platformId == 0 || li1.Count(u => u.Id == platformId) < 1 || gamePlayId == 0 || playli.Count(u => u.id == gamePlayId) < 1)
                     {
                         DeleteFile();
-                        context.Response.Write(string.Format("上传失败，游戏对应平台或玩法不正确，位于第 {0} 行",errCount));
+                        context.Response.Write(string.Format("上传失败，游戏对应平台或玩法不正确，位于第 {0} 行",rowNumber));
                         return;
                     }
                     ifnew = Convert.ToBoolean(dr[7].ToString().Trim());
@@ -172,7 +171,7 @@ namespace Casino.admin.ajax
                 catch (Exception ex)
                 {
                     DeleteFile();
-                    context.Response.Write(string.Format(" {0} 上传失败，上传内容格式不正确，位于第 {1} 行", ex.Message,errCount));
+                    context.Response.Write(string.Format(" {0} 上传失败，上传内容格式不正确，位于第 {1} 行", ex.Message,rowNumber));
                     return;
                 }
                

@@ -97,7 +97,7 @@ namespace Casino.admin.ajax
                 pageindex = pageindex < 1 ? 1 : pageindex;
                 pageindex = pageindex > pagecount ? pagecount : pageindex;
                 // A fresh array is built because the first one was already passed to GetCount.
-                SqlParameter[] psq1 = new[]
+                SqlParameter[] pagepsq = new[]
                     {
                         new SqlParameter("@plat", ppid),
                         new SqlParameter("@name", "%" + gamename + "%"),
@@ -109,7 +109,7 @@ namespace Casino.admin.ajax
                         new SqlParameter("@start", ((pageindex - 1) * pagesize)),
                         new SqlParameter("@end", (pageindex * pagesize))
                     };
-                List<VideoGameInfo> li = vdbll.GetAll(wh, psq1);
+                List<VideoGameInfo> li = vdbll.GetAll(wh, pagepsq);
                 json.count = count;
                     json.pagecount = pagecount;
                     json.li = li;
@@ -121,8 +121,7 @@ namespace Casino.admin.ajax
                         json.success = 0;
                     }
                 }
-           string jso= serializer.Serialize(json);
-            context.Response.Write(jso);
+            context.Response.Write(serializer.Serialize(json));
 
         }
 
