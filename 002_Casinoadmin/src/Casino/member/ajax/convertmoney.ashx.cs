@@ -187,14 +187,7 @@ namespace Casino.member.ajax
                                         if (converResult["Code"].ToString() != "0")
                                         {
                                             convertrecordbll.AddRecord(record);
-                                            BLL.Log.add_log(string.Format("会员【{0}】转入{1}至{2}失败，返回Code:{3}，Message:{4}", new object[]
-                                            {
-                                                username,
-                                                cash,
-                                                gameCode,
-                                                converResult["Code"],
-                                                converResult["Message"]
-                                            }), MODEL.Log.LogType.会员真人相关);
+                                            BLL.Log.add_log(string.Format("会员【{0}】转入{1}至{2}失败，返回Code:{3}，Message:{4}", username, cash, gameCode, converResult["Code"], converResult["Message"]), MODEL.Log.LogType.会员真人相关);
                                             context.Response.Write("转入失败");
                                         }
                                         else
@@ -266,14 +259,7 @@ namespace Casino.member.ajax
                                 if (result2["Code"].ToString() != "0")
                                 {
                                     convertrecordbll.AddRecord(record);
-                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}至{2}失败，返回Code:{3}，Message:{4}", new object[]
-                                    {
-                                        username,
-                                        cash,
-                                        gameCode,
-                                        result2["Code"],
-                                        result2["Message"]
-                                    }), MODEL.Log.LogType.会员真人相关);
+                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}至{2}失败，返回Code:{3}，Message:{4}", username, cash, gameCode, result2["Code"], result2["Message"]), MODEL.Log.LogType.会员真人相关);
                                     context.Response.Write("转出失败");
                                 }
                                 else
