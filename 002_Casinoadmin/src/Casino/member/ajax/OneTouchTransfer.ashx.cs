@@ -57,8 +57,8 @@ namespace Casino.member.ajax {
                 record.OrderNumber = System.Convert.ToInt64((System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
                 record.IsComplete = false;
                 record.ConvertText = string.Format("会员【{0}】一键转出【0】，账户增加【0】", user.Username);
-                BI_API api2 = new BI_API();
-                JObject resultob = api2.OneTouchTransfer(username);
+                BI_API api = new BI_API();
+                JObject resultob = api.OneTouchTransfer(username);
                 if (resultob == null)
                 {
                     convertbll.AddRecord(record);
@@ -90,8 +90,8 @@ namespace Casino.member.ajax {
                         else
                         {
                             string resultmoney = resultob["Data"].ToString();
-                            decimal resultint = System.Convert.ToDecimal(resultmoney);
-                            float money = (float)resultint;
+                            decimal resultdecimal = System.Convert.ToDecimal(resultmoney);
+                            float money = (float)resultdecimal;
                             if (bll.update_user_money(username, money, MODEL.Usertable.Money_Jia_Jian.加))
                             {
                                 record.IsComplete = true;

@@ -225,13 +225,13 @@ namespace Casino.member.ajax
                     {
                         record.ConvertType = "额度转出";
                         record.ConvertText = string.Format("会员【{0}】转出【{1}】，账户添加【{2}】", user.Username, gameCode, cash);
-                        JObject result2 = null;
+                        JObject result = null;
                         if (gameCode != null)
                         {
-                            BI_API api4 = new BI_API();
-                            result2 = api4.ConvertOut(user.walletType, gameCode, username, cash, System.DateTime.Now.ToString("yyyyMMddHHmmss"));
+                            BI_API api = new BI_API();
+                            result = api.ConvertOut(user.walletType, gameCode, username, cash, System.DateTime.Now.ToString("yyyyMMddHHmmss"));
                         }
-                        if (result2 == null)
+                        if (result == null)
                         {
                             convertrecordbll.AddRecord(record);
                             BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：超时或平台维护", username, cash), MODEL.Log.LogType.会员真人相关);
@@ -239,13 +239,13 @@ namespace Casino.member.ajax
                         }
                         else
                         {
-                            if (!Convert.ToBoolean(result2["Success"]))
+                            if (!Convert.ToBoolean(result["Success"]))
                             {
-                                if (result2["Code"].ToString() != "9997")
+                                if (result["Code"].ToString() != "9997")
                                 {
                                     convertrecordbll.AddRecord(record);
                                     BLL.Log.add_log(string.Format("会员【{0}】转出{1}失败，原因：有可能转出额度大于平台现有额度", username, cash), MODEL.Log.LogType.会员真人相关);
-                                    context.Response.Write("转出失败," + result2["Data"].ToString());
+                                    context.Response.Write("转出失败," + result["Data"].ToString());
                                 }
                                 else
                                 {
@@ -256,10 +256,10 @@ namespace Casino.member.ajax
                             }
                             else
                             {
-                                if (result2["Code"].ToString() != "0")
+                                if (result["Code"].ToString() != "0")
                                 {
                                     convertrecordbll.AddRecord(record);
-                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}至{2}失败，返回Code:{3}，Message:{4}", username, cash, gameCode, result2["Code"], result2["Message"]), MODEL.Log.LogType.会员真人相关);
+                                    BLL.Log.add_log(string.Format("会员【{0}】转出{1}至{2}失败，返回Code:{3}，Message:{4}", username, cash, gameCode, result["Code"], result["Message"]), MODEL.Log.LogType.会员真人相关);
                                     context.Response.Write("转出失败");
                                 }
                                 else
