@@ -112,8 +112,6 @@ namespace Casino
                 MODEL.Moneydata udmd = new MODEL.Moneydata();
                 string[] strArr = usernames.Split(',');
 
-                int r = 0;
-
                 foreach (var li in strArr)
                 {
                     var ui = list.FirstOrDefault(u => u.username == li);
@@ -144,7 +142,6 @@ namespace Casino
                                         udmd.Beizhu = string.Format("{0}-{1}", beginTime, endTime);
                                         md.add_data(udmd, MODEL.Moneydata.MoneyType.游戏返水);
                                         md.update_bill_status(udmd.Billno);
-                                        r++;
                                     }
                                     else
                                     {
@@ -240,7 +237,6 @@ namespace Casino
                 {
                     try
                     {
-                        string BigBillNo = ((item["gameOrderId"]).ToString());
                         string Billno = ((item["gameOrderId"]).ToString());
                         string playerName = ((item["playerId"]).ToString());
                         string platType = ((item["platType"]).ToString());
@@ -341,8 +337,6 @@ namespace Casino
                 MODEL.Moneydata udmd = new MODEL.Moneydata();
                 string[] strArr = usernames.Split(',');
 
-                int r = 0;
-
                 foreach (var lower in strArr)
                 {
                     var ui = list.FirstOrDefault(u => u.username == lower);
@@ -373,7 +367,6 @@ namespace Casino
                                         udmd.Beizhu = string.Format("{0}至{1}", beginTime, endTime);
                                         md.add_data(udmd, MODEL.Moneydata.MoneyType.游戏返水);
                                         md.update_bill_status(udmd.Billno);
-                                        r++;
                                     }
                                     else
                                     {
