@@ -188,12 +188,12 @@ namespace Casino
 
         private void dataCollection()
         {
-            JObject obj = BLL.Boing.getRecordAll(1, "", "", "1", "2000");
-            if (obj != null)
+            JObject result = BLL.Boing.getRecordAll(1, "", "", "1", "2000");
+            if (result != null)
             {
-                if (obj["Code"].ToString() != "-1")
+                if (result["Code"].ToString() != "-1")
                 {
-                    JArray jlist = JArray.Parse(obj["Data"].ToString());
+                    JArray jlist = JArray.Parse(result["Data"].ToString());
                     if (jlist.Count > 0)
                     {
                         BLL.Log.add_log(string.Format("成功获取全部平台游戏记录，共计{0}条", jlist.Count), MODEL.Log.LogType.系统定时任务);
@@ -212,12 +212,12 @@ namespace Casino
             string endTimeStr = currentTime.ToString("yyyy-MM-ddTHH:mm:ss");
             string begainTimeStr = pastTime.ToString("yyyy-MM-ddTHH:mm:ss");
 
-            JObject obj = BLL.Boing.getRecordAll(2, begainTimeStr, endTimeStr, "1", "2000");
-            if (obj != null)
+            JObject result = BLL.Boing.getRecordAll(2, begainTimeStr, endTimeStr, "1", "2000");
+            if (result != null)
             {
-                if (obj["Code"].ToString() != "-1")
+                if (result["Code"].ToString() != "-1")
                 {
-                    JArray jlist = JArray.Parse(obj["Data"].ToString());
+                    JArray jlist = JArray.Parse(result["Data"].ToString());
                     if (jlist.Count > 0)
                     {
                         BLL.Log.add_log(string.Format("成功获取全部平台历史游戏记录，共计{0}条", jlist.Count), MODEL.Log.LogType.系统定时任务);
