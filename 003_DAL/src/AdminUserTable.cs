@@ -11,8 +11,8 @@ namespace DAL
 		{
 			// Marks sessions as timed out: any row with online of 2 or more whose last activity is
 			// over one minute old drops back to online=1.
-			string text = "update usertable set online=1 where online>=2 and lastonlinedatetime<@time";
-			Helper.Execute_Data(text, new SqlParameter[1]
+			string cmdText = "update usertable set online=1 where online>=2 and lastonlinedatetime<@time";
+			Helper.Execute_Data(cmdText, new SqlParameter[1]
 			{
 				new SqlParameter("@time", DateTime.Now.AddMinutes(-1.0))
 			});
@@ -114,7 +114,7 @@ namespace DAL
 		/// </summary>
 		public Dictionary<string, object> ReadAllAgentUser(int pagesize, int nowpagenum, string username)
 		{
-			Dictionary<string, object> dictionary = null;
+			Dictionary<string, object> result = null;
 			if (username != null && username != "")
 			{
 				SqlParameter[] parameter = new SqlParameter[1]
@@ -124,7 +124,7 @@ namespace DAL
 				DataTable dataTable = Helper.Read_All_Data("select id,username as un,myname from usertable where is_agent=1 and username=@username", parameter);
 				if (dataTable != null)
 				{
-					dictionary = new Dictionary<string, object>
+					result = new Dictionary<string, object>
 					{
 						{
 							"dt",
@@ -139,14 +139,14 @@ namespace DAL
 			}
 			else
 			{
-				DataTable dataTable2 = Helper.Read_All_Data("select count(id) from usertable where is_agent=1", new SqlParameter[0]);
-				int num = Convert.ToInt32(dataTable2.Rows[0][0]);
-				if (num <= 0)
+				DataTable countTable = Helper.Read_All_Data("select count(id) from usertable where is_agent=1", new SqlParameter[0]);
+				int count = Convert.ToInt32(countTable.Rows[0][0]);
+				if (count <= 0)
 				{
 					return null;
 				}
-				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
-				dictionary = new Dictionary<string, object>
+				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, count);
+				result = new Dictionary<string, object>
 				{
 					{
 						"page",
@@ -156,14 +156,14 @@ namespace DAL
 				// row_number is 1-based, so the window (start, end] holds rows start+1 to end. For
 				// example, pagesize 20 and page 3 give rows 41 to 60.
 				string cmdText = "select * from (select id,username as un,myname,row_number() over(order by regdatetime DESC) row from usertable where is_agent=1) tab where tab.row>@pagestart and tab.row<=@pageend";
-				SqlParameter[] parameter2 = new SqlParameter[2]
+				SqlParameter[] parameter = new SqlParameter[2]
 				{
 					new SqlParameter("@pagestart", (nowpagenum - 1) * pagesize),
 					new SqlParameter("@pageend", nowpagenum * pagesize)
 				};
-				dictionary.Add("dt", Helper.Read_All_Data(cmdText, parameter2));
+				result.Add("dt", Helper.Read_All_Data(cmdText, parameter));
 			}
-			return dictionary;
+			return result;
 		}
 
 		/// <summary>
@@ -173,15 +173,15 @@ namespace DAL
 		/// </summary>
 		public DataTable SearchUserPar(string par, string type)
 		{
-			string str;
+			string where;
 			string cmdText;
 			if (type == null)
 			{
-				str = "username like @par";
+				where = "username like @par";
 				// ZCZ is the sum of moneytype 1 and 2 records with moneystatus 1, and 0 when there
 				// are none. ZHCZ is the amount of the latest such record, or NULL when there is
 				// none, because isnull only applies inside an existing row.
-				cmdText = "select *,(select isnull(sum(moneynum),0) from moneydata where username = tab.username  and moneytype in(1,2) and moneystatus=1)'ZCZ',(select top 1 isnull(moneynum, 0) from moneydata where username = tab.username and moneytype in (1, 2) and moneystatus = 1 order by inputtime desc)'ZHCZ'  from usertable tab where " + str + " order by regdatetime DESC";
+				cmdText = "select *,(select isnull(sum(moneynum),0) from moneydata where username = tab.username  and moneytype in(1,2) and moneystatus=1)'ZCZ',(select top 1 isnull(moneynum, 0) from moneydata where username = tab.username and moneytype in (1, 2) and moneystatus = 1 order by inputtime desc)'ZHCZ'  from usertable tab where " + where + " order by regdatetime DESC";
 				SqlParameter[] parameter = new SqlParameter[1]
 				{
 					new SqlParameter("@par", "%" + par + "%")
@@ -190,41 +190,40 @@ namespace DAL
 			}
 			if (type == "zh")
 			{
-				str = "username like @par";
+				where = "username like @par";
 			}
 			else if (type == "xm")
 			{
-				str = "myname like @par";
+				where = "myname like @par";
 			}
 			else if (type == "sj")
 			{
-				str = "myphone like @par";
+				where = "myphone like @par";
 			}
 			else if (type == "ip")
 			{
 				// Both sides of the OR use the same @par, so one parameter covers both columns.
-				str = "regip like @par or loginip like @par";
+				where = "regip like @par or loginip like @par";
 			}
 			else if (type == "dq")
 			{
-				str = "regaddress like @par or loginaddress like @par";
+				where = "regaddress like @par or loginaddress like @par";
 			}
 			else
 			{
-				str = "username like @par";
-				cmdText = "select * from usertable where " + str + " order by regdatetime DESC";
-				SqlParameter[] parameter2 = new SqlParameter[1]
+				where = "username like @par";
+				cmdText = "select * from usertable where " + where + " order by regdatetime DESC";
+				SqlParameter[] parameter = new SqlParameter[1]
 				{
 					new SqlParameter("@par", "%" + par + "%")
 				};
-				return Helper.Read_All_Data(cmdText, parameter2);
+				return Helper.Read_All_Data(cmdText, parameter);
 			}
-			cmdText = "select *,(select isnull(sum(moneynum),0) from moneydata where username =tab.username  and moneytype in(1,2) and moneystatus=1)'ZCZ',(select top 1 isnull(moneynum,0) from moneydata where username = tab.username and moneytype in(1,2) and moneystatus=1 order by inputtime desc)'ZHCZ' from usertable tab where " + str + " order by regdatetime DESC";
-			SqlParameter[] parameter3 = new SqlParameter[1]
+			cmdText = "select *,(select isnull(sum(moneynum),0) from moneydata where username =tab.username  and moneytype in(1,2) and moneystatus=1)'ZCZ',(select top 1 isnull(moneynum,0) from moneydata where username = tab.username and moneytype in(1,2) and moneystatus=1 order by inputtime desc)'ZHCZ' from usertable tab where " + where + " order by regdatetime DESC";
+			return Helper.Read_All_Data(cmdText, new SqlParameter[1]
 			{
 				new SqlParameter("@par", "%" + par + "%")
-			};
-			return Helper.Read_All_Data(cmdText, parameter3);
+			});
 		}
 
 		/// <summary>
@@ -234,89 +233,89 @@ namespace DAL
 		/// </summary>
 		public Dictionary<string, object> UserList(int pagesize, int nowpagenum, string par, int parentid)
 		{
-			string str;
+			string where;
 			if (parentid > 0)
 			{
 				if (par == "zxhy")
 				{
 					// parentid is an int, so concatenating it can only add digits to the SQL.
-					str = " where online>=2 and agentid=" + parentid;
+					where = " where online>=2 and agentid=" + parentid;
 				}
 				else if (par == "dlhy")
 				{
-					str = " where is_agent=1 and agentid=" + parentid;
+					where = " where is_agent=1 and agentid=" + parentid;
 				}
 				else if (par == "fdlhy")
 				{
-					str = " where is_agent=0 and agentid=" + parentid;
+					where = " where is_agent=0 and agentid=" + parentid;
 				}
 				else if (par == "hyhy")
 				{
 					// "hyhy" means the account has a completed moneytype 1 or 2 record in the last
 					// 10 days.
-					str = " where  username in (select username from moneydata where moneytype  in(1,2) and moneystatus=1  and inputtime>=dateadd(dd,-10,GETDATE())) and agentid=" + parentid;
+					where = " where  username in (select username from moneydata where moneytype  in(1,2) and moneystatus=1  and inputtime>=dateadd(dd,-10,GETDATE())) and agentid=" + parentid;
 				}
 				else if (par == "tyhy")
 				{
-					str = " where is_stop=1 and agentid=" + parentid;
+					where = " where is_stop=1 and agentid=" + parentid;
 				}
 				else
 				{
-					str = " where agentid=" + parentid;
+					where = " where agentid=" + parentid;
 				}
 			}
 			else
 			{
 				if (par == "zxhy")
 				{
-					str = " where online>=2";
+					where = " where online>=2";
 				}
 				else if (par == "dlhy")
 				{
-					str = " where is_agent=1";
+					where = " where is_agent=1";
 				}
 				else if (par == "fdlhy")
 				{
-					str = " where is_agent=0";
+					where = " where is_agent=0";
 				}
 				else if (par == "hyhy")
 				{
-					str = " where username in (select username from moneydata where  moneytype in(1,2) and moneystatus=1  and inputtime>=dateadd(dd,-10,GETDATE()))";
+					where = " where username in (select username from moneydata where  moneytype in(1,2) and moneystatus=1  and inputtime>=dateadd(dd,-10,GETDATE()))";
 				}
 				else if (par == "tyhy")
 				{
-					str = " where is_stop=1";
+					where = " where is_stop=1";
 				}
 				else
 				{
-					str = "";
+					where = "";
 				}
 			}
-			string cmdText = "select count(id) from usertable" + str;
+			string cmdText = "select count(id) from usertable" + where;
 			DataTable dataTable = Helper.Read_All_Data(cmdText, new SqlParameter[0]);
-			int num = (int)dataTable.Rows[0][0];
-			if (dataTable != null && num > 0)
+			int count = (int)dataTable.Rows[0][0];
+			if (dataTable != null && count > 0)
 			{
-				Dictionary<string, object> dictionary = new Dictionary<string, object>();
-				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
-				dictionary.Add("page", pageObj);
+				Dictionary<string, object> result = new Dictionary<string, object>();
+				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, count);
+				result.Add("page", pageObj);
 				// Online accounts sort first and then newest registrations. The row bounds come
 				// from int arithmetic, so only numbers are appended.
-				string str2 = "select *,(select isnull(sum(moneynum),0) from moneydata where username = tab.username and moneytype in(1,2) and moneystatus=1)'ZCZ',(select top 1 isnull(moneynum,0) from moneydata where username = tab.username and moneytype in(1,2) and moneystatus=1 order by inputtime desc)'ZHCZ' from (select *,row_number() over(order by online DESC,regdatetime DESC) row from usertable" + str + ") tab where tab.row>" + (nowpagenum - 1) * pagesize + " and tab.row<=" + nowpagenum * pagesize;
-				dictionary.Add("dt", Helper.Read_All_Data(str2, new SqlParameter[0]));
-				return dictionary;
+				string pageCmdText = "select *,(select isnull(sum(moneynum),0) from moneydata where username = tab.username and moneytype in(1,2) and moneystatus=1)'ZCZ',(select top 1 isnull(moneynum,0) from moneydata where username = tab.username and moneytype in(1,2) and moneystatus=1 order by inputtime desc)'ZHCZ' from (select *,row_number() over(order by online DESC,regdatetime DESC) row from usertable" + where + ") tab where tab.row>" + (nowpagenum - 1) * pagesize + " and tab.row<=" + nowpagenum * pagesize;
+				result.Add("dt", Helper.Read_All_Data(pageCmdText, new SqlParameter[0]));
+				return result;
 			}
 			return null;
 		}
 
 		public DataTable SearchUserParAgent(string par, string type)
 		{
-			string str;
+			string where;
 			string cmdText;
 			if (type == null)
 			{
-				str = "username like @par";
-				cmdText = "select * from usertable where is_agent= 1 and " + str + " order by regdatetime DESC";
+				where = "username like @par";
+				cmdText = "select * from usertable where is_agent= 1 and " + where + " order by regdatetime DESC";
 				SqlParameter[] parameter = new SqlParameter[1]
 				{
 					new SqlParameter("@par", "%" + par + "%")
@@ -325,40 +324,39 @@ namespace DAL
 			}
 			if (type == "zh")
 			{
-				str = "username like @par";
+				where = "username like @par";
 			}
 			else if (type == "xm")
 			{
-				str = "myname like @par";
+				where = "myname like @par";
 			}
 			else if (type == "sj")
 			{
-				str = "myphone like @par";
+				where = "myphone like @par";
 			}
 			else if (type == "ip")
 			{
-				str = "(regip like @par or loginip like @par)";
+				where = "(regip like @par or loginip like @par)";
 			}
 			else if (type == "dq")
 			{
-				str = "(regaddress like @par or loginaddress like @par)";
+				where = "(regaddress like @par or loginaddress like @par)";
 			}
 			else
 			{
-				str = "username like @par";
-				cmdText = "select * from usertable where is_agent= 1 and " + str + " order by regdatetime DESC";
-				SqlParameter[] parameter2 = new SqlParameter[1]
+				where = "username like @par";
+				cmdText = "select * from usertable where is_agent= 1 and " + where + " order by regdatetime DESC";
+				SqlParameter[] parameter = new SqlParameter[1]
 				{
 					new SqlParameter("@par", "%" + par + "%")
 				};
-				return Helper.Read_All_Data(cmdText, parameter2);
+				return Helper.Read_All_Data(cmdText, parameter);
 			}
-			cmdText = "select * from usertable where is_agent= 1 and " + str + " order by regdatetime DESC";
-			SqlParameter[] parameter3 = new SqlParameter[1]
+			cmdText = "select * from usertable where is_agent= 1 and " + where + " order by regdatetime DESC";
+			return Helper.Read_All_Data(cmdText, new SqlParameter[1]
 			{
 				new SqlParameter("@par", "%" + par + "%")
-			};
-			return Helper.Read_All_Data(cmdText, parameter3);
+			});
 		}
 
 		/// <summary>
@@ -401,13 +399,13 @@ namespace DAL
 		{
 			List<SqlParameter> idParameters = new List<SqlParameter>();
 			string idList = BuildIdParameters(id, idParameters);
-			string text = "update usertable set is_stop=0 where id in(" + idList + ")";
+			string cmdText = "update usertable set is_stop=0 where id in(" + idList + ")";
 			if (type != null)
 			{
 				switch (type)
 				{
 				case "ty":
-					text = "update usertable set is_stop=1 where id in(" + idList + ")";
+					cmdText = "update usertable set is_stop=1 where id in(" + idList + ")";
 					break;
 				// Runs the update_add_agent_id procedure once per id, because the procedure takes
 				// a single @id. The loop keeps going after a failure and returns false if any call
@@ -416,17 +414,17 @@ namespace DAL
 				case "sdl":
 				{
 					bool result = true;
-					text = "exec update_add_agent_id @id";
+					cmdText = "exec update_add_agent_id @id";
 					if (!string.IsNullOrWhiteSpace(id))
 					{
 						if (id.IndexOf(",") > -1)
 						{
-							string[] array = id.Split(',');
-							for (int i = 0; i < array.Length; i++)
+							string[] ids = id.Split(',');
+							for (int i = 0; i < ids.Length; i++)
 							{
-								if (!Helper.Execute_Data(text, new SqlParameter[1]
+								if (!Helper.Execute_Data(cmdText, new SqlParameter[1]
 								{
-									new SqlParameter("@id", array[i])
+									new SqlParameter("@id", ids[i])
 								}))
 								{
 									result = false;
@@ -435,7 +433,7 @@ namespace DAL
 						}
 						else
 						{
-							result = Helper.Execute_Data(text, new SqlParameter[1]
+							result = Helper.Execute_Data(cmdText, new SqlParameter[1]
 							{
 								new SqlParameter("@id", id)
 							});
@@ -444,22 +442,22 @@ namespace DAL
 					return result;
 				}
 				case "qxdl":
-					text = "update usertable set is_agent=0 where id in(" + idList + ")";
+					cmdText = "update usertable set is_agent=0 where id in(" + idList + ")";
 					break;
 				case "sczh":
-					text = "delete from usertable where id in(" + idList + ")";
+					cmdText = "delete from usertable where id in(" + idList + ")";
 					break;
 				case "lh":
 					// idList is used three times, and the same parameter set fills every
 					// placeholder in the batch. online=0 is set here in addition to the two flags.
-					text = "update usertable set is_stop=1,is_blacklist=1,online=0 where id in(" + idList + ");insert into ban_ip(ip) select regip from usertable where id in(" + idList + ");insert into ban_ip(ip) select loginip from usertable where id in(" + idList + ")";
+					cmdText = "update usertable set is_stop=1,is_blacklist=1,online=0 where id in(" + idList + ");insert into ban_ip(ip) select regip from usertable where id in(" + idList + ");insert into ban_ip(ip) select loginip from usertable where id in(" + idList + ")";
 					break;
 				case "lhqx":
-					text = "update usertable set is_stop=0,is_blacklist=0 where id in(" + idList + ");delete ban_ip where ip in (select regip from usertable where id in(" + idList + "));delete ban_ip where ip in (select loginip from usertable where id in(" + idList + "))";
+					cmdText = "update usertable set is_stop=0,is_blacklist=0 where id in(" + idList + ");delete ban_ip where ip in (select regip from usertable where id in(" + idList + "));delete ban_ip where ip in (select loginip from usertable where id in(" + idList + "))";
 					break;
 				}
 			}
-			return Helper.Execute_Data(text, idParameters.ToArray());
+			return Helper.Execute_Data(cmdText, idParameters.ToArray());
 		}
 
 		/// <summary>
@@ -511,30 +509,30 @@ namespace DAL
 		/// </summary>
 		public Dictionary<string, object> UserListAgent(int agentid, int pagesize, int nowpagenum, string type, string par, string timestart, string timeend)
 		{
-			string str;
+			string where;
 			if (type == "zh")
 			{
-				str = "username like @par";
+				where = "username like @par";
 			}
 			else if (type == "xm")
 			{
-				str = "myname like @par";
+				where = "myname like @par";
 			}
 			else if (type == "sj")
 			{
-				str = "myphone like @par";
+				where = "myphone like @par";
 			}
 			else if (type == "ip")
 			{
-				str = "(regip like @par or loginip like @par)";
+				where = "(regip like @par or loginip like @par)";
 			}
 			else if (type == "dq")
 			{
-				str = "(regaddress like @par or loginaddress like @par)";
+				where = "(regaddress like @par or loginaddress like @par)";
 			}
 			else
 			{
-				str = "1=@par";
+				where = "1=@par";
 			}
 			// When type or par is empty, the filter becomes "1=@par" with par "1", which is always
 			// true. @par is therefore always bound even when there is no search.
@@ -544,29 +542,29 @@ namespace DAL
 			}
 			if (string.IsNullOrEmpty(par))
 			{
-				str = "1=@par";
+				where = "1=@par";
 				par = "1";
 			}
-			string cmdText = "select count(id) from usertable where is_agent = 1 and agentid=@agentid  and " + str;
+			string cmdText = "select count(id) from usertable where is_agent = 1 and agentid=@agentid  and " + where;
 			SqlParameter[] parameter = new SqlParameter[2]
 			{
 				new SqlParameter("@par", par),
 				new SqlParameter("@agentid", agentid)
 			};
 			DataTable dataTable = Helper.Read_All_Data(cmdText, parameter);
-			int num = (int)dataTable.Rows[0][0];
-			if (dataTable != null && num > 0)
+			int count = (int)dataTable.Rows[0][0];
+			if (dataTable != null && count > 0)
 			{
 				// Each subquery covers the agent's direct accounts (agentid = tab.id) and deeper
 				// accounts whose agentset contains ",id,". For example, agentset ",3,17," counts
 				// under agents 3 and 17 but not 1 or 7. ZLS is deposit types 1 to 3 without
 				// isnull, so it is NULL when there are no records, while the other totals fall
 				// back to 0.
-				string text = ",isnull((select Count(*) from usertable where is_agent = 1 and(agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZDL',isnull((select Count(*) from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%'),0) as 'ZHY',isnull((select Sum(BetAmount) from getapidata where BetTime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120) and UserName in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZTZ', isnull((select Sum(ValidBetAmount) from getapidata where BetTime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120) and UserName in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZYXTZ',  isnull((select Sum(NetAmount) from getapidata where BetTime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120) and UserName in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZSY',isnull((select sum(moneynum) from moneydata where moneytype = 5 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120)and username in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0)  as 'ZYH',isnull((select sum(moneynum) from moneydata where moneytype = 7 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120)and username in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0)  as 'ZHB', isnull((select sum(moneynum) from moneydata where moneytype = 4 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120)and username in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0)  as 'ZFS', isnull((select sum(moneynum) from moneydata where moneytype =1  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%')),0)  as 'ZCK',   isnull((select sum(moneynum) from moneydata where moneytype =2 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120)and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%')),0)  as 'ZHK',   isnull((select sum(moneynum) from moneydata where moneytype =3 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%')),0)  as 'ZTK',   (select sum(moneynum) from moneydata where moneytype in (1,2,3)  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%'))  as 'ZLS'";
-				Dictionary<string, object> dictionary = new Dictionary<string, object>();
-				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
-				dictionary.Add("page", pageObj);
-				string cmdText2 = "select *" + text + " from (select *,row_number() over(order by online DESC,logindatetime DESC) row from usertable where is_agent = 1  and agentid=@agentid and " + str + ") tab where tab.row>" + (nowpagenum - 1) * pagesize + " and tab.row<=" + nowpagenum * pagesize;
+				string totalColumns = ",isnull((select Count(*) from usertable where is_agent = 1 and(agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZDL',isnull((select Count(*) from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%'),0) as 'ZHY',isnull((select Sum(BetAmount) from getapidata where BetTime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120) and UserName in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZTZ', isnull((select Sum(ValidBetAmount) from getapidata where BetTime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120) and UserName in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZYXTZ',  isnull((select Sum(NetAmount) from getapidata where BetTime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120) and UserName in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0) as 'ZSY',isnull((select sum(moneynum) from moneydata where moneytype = 5 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120)and username in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0)  as 'ZYH',isnull((select sum(moneynum) from moneydata where moneytype = 7 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120)and username in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0)  as 'ZHB', isnull((select sum(moneynum) from moneydata where moneytype = 4 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20), @timestart, 120) AND convert(varchar(20), @timeend, 120)and username in (select username from usertable where agentid = tab.id or agentset like'%,' + convert(nvarchar(50), tab.id) + ',%')),0)  as 'ZFS', isnull((select sum(moneynum) from moneydata where moneytype =1  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%')),0)  as 'ZCK',   isnull((select sum(moneynum) from moneydata where moneytype =2 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120)and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%')),0)  as 'ZHK',   isnull((select sum(moneynum) from moneydata where moneytype =3 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%')),0)  as 'ZTK',   (select sum(moneynum) from moneydata where moneytype in (1,2,3)  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username in (select username from usertable where agentid =tab.id or agentset like'%,'+ convert(nvarchar(50),tab.id) +',%'))  as 'ZLS'";
+				Dictionary<string, object> result = new Dictionary<string, object>();
+				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, count);
+				result.Add("page", pageObj);
+				string pageCmdText = "select *" + totalColumns + " from (select *,row_number() over(order by online DESC,logindatetime DESC) row from usertable where is_agent = 1  and agentid=@agentid and " + where + ") tab where tab.row>" + (nowpagenum - 1) * pagesize + " and tab.row<=" + nowpagenum * pagesize;
 				parameter = new SqlParameter[4]
 				{
 					new SqlParameter("@par", par),
@@ -574,8 +572,8 @@ namespace DAL
 					new SqlParameter("@timeend", timeend),
 					new SqlParameter("@agentid", agentid)
 				};
-				dictionary.Add("dt", Helper.Read_All_Data(cmdText2, parameter));
-				return dictionary;
+				result.Add("dt", Helper.Read_All_Data(pageCmdText, parameter));
+				return result;
 			}
 			return null;
 		}
@@ -587,30 +585,30 @@ namespace DAL
 		/// </summary>
 		public Dictionary<string, object> UserListAgentHY(int pagesize, int nowpagenum, int id, string type, string par, string timestart, string timeend)
 		{
-			string str;
+			string where;
 			if (type == "zh")
 			{
-				str = "username like @par";
+				where = "username like @par";
 			}
 			else if (type == "xm")
 			{
-				str = "myname like @par";
+				where = "myname like @par";
 			}
 			else if (type == "sj")
 			{
-				str = "myphone like @par";
+				where = "myphone like @par";
 			}
 			else if (type == "ip")
 			{
-				str = "(regip like @par or loginip like @par)";
+				where = "(regip like @par or loginip like @par)";
 			}
 			else if (type == "dq")
 			{
-				str = "(regaddress like @par or loginaddress like @par)";
+				where = "(regaddress like @par or loginaddress like @par)";
 			}
 			else
 			{
-				str = "1=@par";
+				where = "1=@par";
 			}
 			if (string.IsNullOrEmpty(type))
 			{
@@ -618,24 +616,24 @@ namespace DAL
 			}
 			if (string.IsNullOrEmpty(par))
 			{
-				str = "1=@par";
+				where = "1=@par";
 				par = "1";
 			}
-			string cmdText = "select count(id) from usertable where (agentid = @id or agentset like'%,'+ convert(nvarchar(50),@id) +',%')  and " + str;
+			string cmdText = "select count(id) from usertable where (agentid = @id or agentset like'%,'+ convert(nvarchar(50),@id) +',%')  and " + where;
 			SqlParameter[] parameter = new SqlParameter[2]
 			{
 				new SqlParameter("@id", id),
 				new SqlParameter("@par", par)
 			};
 			DataTable dataTable = Helper.Read_All_Data(cmdText, parameter);
-			int num = (int)dataTable.Rows[0][0];
-			if (dataTable != null && num > 0)
+			int count = (int)dataTable.Rows[0][0];
+			if (dataTable != null && count > 0)
 			{
-				string text = " ,isnull((select sum(moneynum) from moneydata where moneytype =1  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username  =tab.username),0)  as 'ZCK',   isnull((select sum(moneynum) from moneydata where moneytype =2 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120)and username  =tab.username),0)  as 'ZHK',   isnull((select sum(moneynum) from moneydata where moneytype =3  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username =tab.username),0)  as 'ZTK',   isnull((select sum(moneynum) from moneydata where moneytype in (1,2,3)  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username =tab.username),0)  as 'ZLS'";
-				Dictionary<string, object> dictionary = new Dictionary<string, object>();
-				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, num);
-				dictionary.Add("page", pageObj);
-				string cmdText2 = "select *" + text + " from (select *,row_number() over(order by logindatetime DESC,online DESC) row from usertable where (agentid = @id or agentset like'%,'+ convert(nvarchar(50),@id) +',%') and " + str + ") tab where tab.row>" + (nowpagenum - 1) * pagesize + " and tab.row<=" + nowpagenum * pagesize;
+				string totalColumns = " ,isnull((select sum(moneynum) from moneydata where moneytype =1  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username  =tab.username),0)  as 'ZCK',   isnull((select sum(moneynum) from moneydata where moneytype =2 and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120)and username  =tab.username),0)  as 'ZHK',   isnull((select sum(moneynum) from moneydata where moneytype =3  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username =tab.username),0)  as 'ZTK',   isnull((select sum(moneynum) from moneydata where moneytype in (1,2,3)  and moneystatus = 1 and inputtime BETWEEN convert(varchar(20),@timestart,120) AND convert(varchar(20),@timeend,120) and username =tab.username),0)  as 'ZLS'";
+				Dictionary<string, object> result = new Dictionary<string, object>();
+				MODEL.PageObj pageObj = new PageObj().Get_Page_Num(pagesize, nowpagenum, count);
+				result.Add("page", pageObj);
+				string pageCmdText = "select *" + totalColumns + " from (select *,row_number() over(order by logindatetime DESC,online DESC) row from usertable where (agentid = @id or agentset like'%,'+ convert(nvarchar(50),@id) +',%') and " + where + ") tab where tab.row>" + (nowpagenum - 1) * pagesize + " and tab.row<=" + nowpagenum * pagesize;
 				parameter = new SqlParameter[4]
 				{
 					new SqlParameter("@id", id),
@@ -643,8 +641,8 @@ namespace DAL
 					new SqlParameter("@timestart", timestart),
 					new SqlParameter("@timeend", timeend)
 				};
-				dictionary.Add("dt", Helper.Read_All_Data(cmdText2, parameter));
-				return dictionary;
+				result.Add("dt", Helper.Read_All_Data(pageCmdText, parameter));
+				return result;
 			}
 			return null;
 		}
@@ -680,12 +678,12 @@ namespace DAL
 			}
 			foreach (DataRow row in dataTable.Rows)
 			{
-				Dictionary<string, object> dictionary = new Dictionary<string, object>();
+				Dictionary<string, object> rowValues = new Dictionary<string, object>();
 				foreach (DataColumn column in dataTable.Columns)
 				{
-					dictionary.Add(column.ColumnName, row[column].ToString());
+					rowValues.Add(column.ColumnName, row[column].ToString());
 				}
-				list.Add(dictionary);
+				list.Add(rowValues);
 			}
 			return list;
 		}
@@ -696,19 +694,19 @@ namespace DAL
 		/// </summary>
 		public static Dictionary<string, object> DataModel(DataTable dataTable)
 		{
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
+			Dictionary<string, object> result = new Dictionary<string, object>();
 			if (dataTable == null)
 			{
-				return dictionary;
+				return result;
 			}
 			foreach (DataRow row in dataTable.Rows)
 			{
 				foreach (DataColumn column in dataTable.Columns)
 				{
-					dictionary.Add(column.ColumnName, row[column].ToString());
+					result.Add(column.ColumnName, row[column].ToString());
 				}
 			}
-			return dictionary;
+			return result;
 		}
 	}
 }
