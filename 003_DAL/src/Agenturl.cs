@@ -40,10 +40,10 @@ namespace DAL
 			DataTable dataTable = Helper.Read_All_Data(cmdText, parameter);
 			if (dataTable != null)
 			{
-				string text = dataTable.Rows[0]["url"].ToString();
-				if (text != null && text != "")
+				string url = dataTable.Rows[0]["url"].ToString();
+				if (url != null && url != "")
 				{
-					return text;
+					return url;
 				}
 				return null;
 			}

@@ -14,11 +14,11 @@ namespace DAL
         /// <returns></returns>
         public paybankinfo PayInfo(string payName)
         {
-            string str = "SELECT * from V_GetPayBankeList WHERE payName=@payName AND isEnable=1";
+            string sql = "SELECT * from V_GetPayBankeList WHERE payName=@payName AND isEnable=1";
             SqlParameter[] spm = new SqlParameter[] { 
             new SqlParameter("@payName",payName)
             };
-            DataTable dt = Helper.Read_All_Data(str, spm);
+            DataTable dt = Helper.Read_All_Data(sql, spm);
             if (dt == null)
                 return null;
             else
@@ -127,18 +127,18 @@ namespace DAL
             {
                 // @a holds the neighbour's old sort value before the first update changes it. If
                 // there is no neighbour, @a is NULL and this bank keeps its sort value.
-                string str1 = "DECLARE @a int SET @a=(select top 1 bankSort from paybankinfo where bankSort<(select bankSort from paybankinfo where id=@id)  order by bankSort desc)  ";
-                string str2 = "  update paybankinfo set bankSort = (select bankSort from paybankinfo where id=@id) where bankSort =( select top 1 bankSort from paybankinfo where bankSort<(select bankSort from paybankinfo where id=@id) order by bankSort desc ) ";
-                string str3 = "  update paybankinfo set bankSort = isnull(@a, bankSort) where id = @id ";
-                sql = str1 + str2 + str3;
+                string saveNeighbourSort = "DECLARE @a int SET @a=(select top 1 bankSort from paybankinfo where bankSort<(select bankSort from paybankinfo where id=@id)  order by bankSort desc)  ";
+                string moveNeighbour = "  update paybankinfo set bankSort = (select bankSort from paybankinfo where id=@id) where bankSort =( select top 1 bankSort from paybankinfo where bankSort<(select bankSort from paybankinfo where id=@id) order by bankSort desc ) ";
+                string moveBank = "  update paybankinfo set bankSort = isnull(@a, bankSort) where id = @id ";
+                sql = saveNeighbourSort + moveNeighbour + moveBank;
             }
             else
                 if (sort == "down")
                 {
-                    string str1 = "DECLARE @a int SET @a=(select top 1 bankSort from paybankinfo where bankSort>(select bankSort from paybankinfo where id=@id)  order by bankSort asc)  ";
-                    string str2 = "  update paybankinfo set bankSort = (select bankSort from paybankinfo where id=@id) where bankSort =( select top 1 bankSort from paybankinfo where bankSort>(select bankSort from paybankinfo where id=@id) order by bankSort asc ) ";
-                    string str3 = "  update paybankinfo set bankSort = isnull(@a, bankSort) where id = @id ";
-                    sql = str1 + str2 + str3;
+                    string saveNeighbourSort = "DECLARE @a int SET @a=(select top 1 bankSort from paybankinfo where bankSort>(select bankSort from paybankinfo where id=@id)  order by bankSort asc)  ";
+                    string moveNeighbour = "  update paybankinfo set bankSort = (select bankSort from paybankinfo where id=@id) where bankSort =( select top 1 bankSort from paybankinfo where bankSort>(select bankSort from paybankinfo where id=@id) order by bankSort asc ) ";
+                    string moveBank = "  update paybankinfo set bankSort = isnull(@a, bankSort) where id = @id ";
+                    sql = saveNeighbourSort + moveNeighbour + moveBank;
                 }
                 else
                     return false;

@@ -116,17 +116,17 @@ namespace DAL
             string sql = "";
             if (sort == "up")
             {
-                string sql1 = "DECLARE @a int SET @a=(select top 1 api_reserve from api_code where api_reserve<(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve desc)  ";
-                string sql2 = "  update api_code set api_reserve = (select api_reserve from api_code where id=@id) where api_reserve =( select top 1 api_reserve from api_code where api_reserve<(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve desc ) ";
-                string sql3 = "  update api_code set api_reserve = isnull(@a, api_reserve) where id = @id ";
-                sql = sql1 + sql2 + sql3;
+                string saveNeighbourSort = "DECLARE @a int SET @a=(select top 1 api_reserve from api_code where api_reserve<(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve desc)  ";
+                string moveNeighbour = "  update api_code set api_reserve = (select api_reserve from api_code where id=@id) where api_reserve =( select top 1 api_reserve from api_code where api_reserve<(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve desc ) ";
+                string moveApi = "  update api_code set api_reserve = isnull(@a, api_reserve) where id = @id ";
+                sql = saveNeighbourSort + moveNeighbour + moveApi;
             }
             else if(sort == "down")
             {
-                string sql1 = "DECLARE @a int SET @a=(select top 1 api_reserve from api_code where api_reserve>(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve asc)  ";
-                string sql2 = "  update api_code set api_reserve = (select api_reserve from api_code where id=@id) where api_reserve =( select top 1 api_reserve from api_code where api_reserve>(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve asc ) ";
-                string sql3 = "  update api_code set api_reserve = isnull(@a, api_reserve) where id = @id ";
-                sql = sql1 + sql2 + sql3;
+                string saveNeighbourSort = "DECLARE @a int SET @a=(select top 1 api_reserve from api_code where api_reserve>(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve asc)  ";
+                string moveNeighbour = "  update api_code set api_reserve = (select api_reserve from api_code where id=@id) where api_reserve =( select top 1 api_reserve from api_code where api_reserve>(select api_reserve from api_code where id=@id) and ifexist=1 order by api_reserve asc ) ";
+                string moveApi = "  update api_code set api_reserve = isnull(@a, api_reserve) where id = @id ";
+                sql = saveNeighbourSort + moveNeighbour + moveApi;
             }
             else
             {
