@@ -145,26 +145,26 @@ namespace DAL
         {
             // The date strings must be in a form that style 120 (yyyy-mm-dd hh:mi:ss) accepts, or
             // CONVERT fails and the whole query throws.
-            string a = EscapeSqlLiteral(starttime + " 00:00:00");
-            string b = EscapeSqlLiteral(endtime + " 23:59:59");
+            string safeStart = EscapeSqlLiteral(starttime + " 00:00:00");
+            string safeEnd = EscapeSqlLiteral(endtime + " 23:59:59");
             string safeUser = EscapeSqlLiteral(user);
             string safeUsername = EscapeSqlLiteral(username);
 
             if (string.IsNullOrEmpty(username))
             {
-                string sql = " select count(*) as tcount,isnull(sum(betamount),0)as sum_betamount,isnull(sum(netamount),0)as sum_netamount,isnull(sum(ValidBetAmount),0)as sum_ValidBetAmount, t.username, u.myname as usert from getapidata t left join  usertable u on u.username = t.UserName where u.agentid = (select id from usertable where username=" + safeUser + ") and u.agentid <> 0   and BetTime BETWEEN CONVERT(datetime," + a + ",120) AND CONVERT(datetime," + b + ",120) GROUP BY t.username,u.myname";
+                string sql = " select count(*) as tcount,isnull(sum(betamount),0)as sum_betamount,isnull(sum(netamount),0)as sum_netamount,isnull(sum(ValidBetAmount),0)as sum_ValidBetAmount, t.username, u.myname as usert from getapidata t left join  usertable u on u.username = t.UserName where u.agentid = (select id from usertable where username=" + safeUser + ") and u.agentid <> 0   and BetTime BETWEEN CONVERT(datetime," + safeStart + ",120) AND CONVERT(datetime," + safeEnd + ",120) GROUP BY t.username,u.myname";
                 // The 120 here is passed to Helper.GetDataTable as a separate argument and has
                 // nothing to do with the style 120 inside CONVERT.
                 return Helper.GetDataTable(sql, 120);
             }
             else if (usernametype != "0")
             {
-                string sql = "select count(*) as tcount,isnull(sum(betamount),0)as sum_betamount,isnull(sum(netamount),0)as sum_netamount,isnull(sum(ValidBetAmount),0)as sum_ValidBetAmount, t.username, u.myname as usert  from getapidata t  left join  usertable u on  u.username = t.UserName  where u.agentid = (select id from usertable where username=" + safeUser + ") and u.agentid <> 0   and u.myname=" + safeUsername + " and BetTime BETWEEN CONVERT(datetime," + a + ",120) AND CONVERT(datetime," + b + ",120)  GROUP BY t.username,u.myname,u.username";
+                string sql = "select count(*) as tcount,isnull(sum(betamount),0)as sum_betamount,isnull(sum(netamount),0)as sum_netamount,isnull(sum(ValidBetAmount),0)as sum_ValidBetAmount, t.username, u.myname as usert  from getapidata t  left join  usertable u on  u.username = t.UserName  where u.agentid = (select id from usertable where username=" + safeUser + ") and u.agentid <> 0   and u.myname=" + safeUsername + " and BetTime BETWEEN CONVERT(datetime," + safeStart + ",120) AND CONVERT(datetime," + safeEnd + ",120)  GROUP BY t.username,u.myname,u.username";
                 return Helper.GetDataTable(sql, 120);
             }
             else
             {
-                string sql = " select count(*) as tcount,isnull(sum(betamount),0)as sum_betamount,isnull(sum(netamount),0)as sum_netamount,isnull(sum(ValidBetAmount),0)as sum_ValidBetAmount, t.username , u.myname as usert from getapidata t left join  usertable u on  u.username = t.UserName where u.agentid = (select id from usertable where username=" + safeUser + ") and u.agentid <> 0   and u.username=" + safeUsername + " and BetTime BETWEEN CONVERT(datetime," + a + ",120) AND CONVERT(datetime," + b + ",120)  GROUP BY t.username,u.myname,u.username";
+                string sql = " select count(*) as tcount,isnull(sum(betamount),0)as sum_betamount,isnull(sum(netamount),0)as sum_netamount,isnull(sum(ValidBetAmount),0)as sum_ValidBetAmount, t.username , u.myname as usert from getapidata t left join  usertable u on  u.username = t.UserName where u.agentid = (select id from usertable where username=" + safeUser + ") and u.agentid <> 0   and u.username=" + safeUsername + " and BetTime BETWEEN CONVERT(datetime," + safeStart + ",120) AND CONVERT(datetime," + safeEnd + ",120)  GROUP BY t.username,u.myname,u.username";
                 return Helper.GetDataTable(sql, 120);
             }
         }
@@ -246,7 +246,7 @@ namespace DAL
         /// </summary>
         public void ReturnMoneyTran(string username, int money, string billno, string beizhu)
         {
-            string b = "重复提交：" + beizhu;
+            string remark = "重复提交：" + beizhu;
             StringBuilder strSql = new StringBuilder();
             strSql.Append(" BEGIN TRAN Tran_Money  "); //开启事务
             strSql.Append(" DECLARE @tran_error int;"); //错误变量
@@ -289,7 +289,7 @@ namespace DAL
             new SqlParameter("@money",money),
             new SqlParameter("@billno",billno ?? ""),
             new SqlParameter("@beizhu",beizhu ?? ""),
-            new SqlParameter("@remark",b)
+            new SqlParameter("@remark",remark)
             };
             Helper.Execute_Data(strSql.ToString(), spm);
         }
