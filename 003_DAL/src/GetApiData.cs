@@ -293,7 +293,7 @@ namespace DAL
             if (username == null || username == "")
             {
 
-                SqlParameter[] parm1 =
+                SqlParameter[] parm =
                 {
                    new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
@@ -302,21 +302,21 @@ namespace DAL
 
                 // The inner join with usertable drops bets whose UserName has no user row, both in
                 // this count and in the page query.
-                dt = Helper.Read_All_Data("select count(a.id) from getapidata as a,usertable as b where a.username=b.username and bettime between @start and @end and game=@game", parm1);
+                dt = Helper.Read_All_Data("select count(a.id) from getapidata as a,usertable as b where a.username=b.username and bettime between @start and @end and game=@game", parm);
             }
 
             else
             {
 
 
-                SqlParameter[] parm2 =
+                SqlParameter[] parm =
                 {
                    new SqlParameter("@start",time1),
                    new SqlParameter("@end",time2),
                    new SqlParameter("@game",gametype),
                    new SqlParameter("@username",username)
                 };
-                dt = Helper.Read_All_Data("select count(a.id) from getapidata as a,usertable as b where a.username=b.username and bettime between @start and @end and game=@game and a.username=@username", parm2);
+                dt = Helper.Read_All_Data("select count(a.id) from getapidata as a,usertable as b where a.username=b.username and bettime between @start and @end and game=@game and a.username=@username", parm);
             }
 
             int rcount = Convert.ToInt32(dt.Rows[0][0]);
