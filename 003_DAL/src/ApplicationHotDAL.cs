@@ -102,7 +102,7 @@ namespace DAL
                 wherestr += " and hotRem like @name ";
                 values.Add("@name", "%" + name + "%");
             }
-            if (!string.IsNullOrEmpty(searchtypeEx) && searchtypeEx != null)
+            if (!string.IsNullOrEmpty(searchtypeEx))
             {
                 if (searchtypeEx == "1")
                 {
@@ -126,9 +126,9 @@ namespace DAL
                 wherestr += " and hottype =@hottype ";
                 values.Add("@hottype", selecthottyep);
             }
-            string str = "select count(id) from applicationhot" + wherestr;
+            string countSql = "select count(id) from applicationhot" + wherestr;
 
-            DataTable dt = Helper.Read_All_Data(str, ToParams(values));
+            DataTable dt = Helper.Read_All_Data(countSql, ToParams(values));
             int totalcount = dt == null ? 0 : (int)dt.Rows[0][0];
             if (dt != null && totalcount > 0)
             {
