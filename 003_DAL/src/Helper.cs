@@ -54,9 +54,9 @@ namespace DAL
                try
                {
                    connection.Open();
-                   SqlDataAdapter command = new SqlDataAdapter();
-                   command.SelectCommand = new SqlCommand(SQLString, connection) { CommandTimeout = commTime };
-                   command.Fill(dt);
+                   SqlDataAdapter adapter = new SqlDataAdapter();
+                   adapter.SelectCommand = new SqlCommand(SQLString, connection) { CommandTimeout = commTime };
+                   adapter.Fill(dt);
                }
                catch (SqlException ex)
                {
