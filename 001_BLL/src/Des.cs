@@ -36,7 +36,6 @@ namespace BLL
         }
         public static string Encode(string decryptString, string encryptKey)
         {
-            StringBuilder ret = new StringBuilder();
             using (var des = new DESCryptoServiceProvider())
             {
                 try
