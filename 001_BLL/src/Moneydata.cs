@@ -65,18 +65,20 @@ namespace BLL
         public int GetUserMoneyDataSuesss(string time1, string time2, short type, string username)
         {
             string rtn = new DAL.Moneydata().GetUserMoneyDataSuesss(new Pub().Repstr(time1),new Pub().Repstr(time2),type, username);
-            int returnTn = 0;
+            int sum = 0;
 
-            return (!int.TryParse(rtn, out returnTn)) ? returnTn : returnTn;
+            int.TryParse(rtn, out sum);
+            return sum;
         }
 
         //帐变的笔数
         public int GetUserMoneyDataNum(string time1, string time2, string username)
         {
             string rtn = new DAL.Moneydata().GetUserMoneyDataNum(new Pub().Repstr(time1), new Pub().Repstr(time2), username);
-            int returnTn = 0;
+            int sum = 0;
 
-            return (!int.TryParse(rtn, out returnTn)) ? returnTn : returnTn;
+            int.TryParse(rtn, out sum);
+            return sum;
         }
 
         public bool read_billno_exists(string billno)
