@@ -63,7 +63,6 @@ namespace BLL
             List<MODEL.cutproportion> list = new List<MODEL.cutproportion>();
             if (dt == null)
             {
-                list = null;
                 return null;
             }
             foreach (DataRow row in dt.Rows)

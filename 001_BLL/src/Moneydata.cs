@@ -88,11 +88,11 @@ namespace BLL
 
         public List<int>ReadToUserMoneyInData(string username)
         {
-            List<int> obj = new List<int>();
+            List<int> countAndMoney = new List<int>();
             DataTable dt = new DAL.Moneydata().ReadToUserMoneyInData(username);
-            obj.Add((int)dt.Rows[0]["q_count"]);
-            obj.Add((int)dt.Rows[0]["z_money"]);
-            return obj;
+            countAndMoney.Add((int)dt.Rows[0]["q_count"]);
+            countAndMoney.Add((int)dt.Rows[0]["z_money"]);
+            return countAndMoney;
 
         }
 
