@@ -45,12 +45,12 @@ namespace BLL
         {
             if (HttpContext.Current.Session["username"] == null)//如果没登陆
             {
-                string u = "/index.aspx";
+                string url = "/index.aspx";
                 if (isMobile)
                 {
-                    u = "/m" + u;
+                    url = "/m" + url;
                 }
-                HttpContext.Current.Response.Redirect(u);
+                HttpContext.Current.Response.Redirect(url);
                 return;
             }
         }
@@ -218,64 +218,64 @@ namespace BLL
             {
                 return true;
             }
-            bool b = false;
+            bool enabled = false;
             switch (par)
             {
                 case "bbin":
-                    b = Convert.ToBoolean(table.Rows[0]["is_bbin"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_bbin"]);
                     break;
                 case "ag":
-                    b = Convert.ToBoolean(table.Rows[0]["is_ag"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_ag"]);
                     break;
                 case "og":
-                    b = Convert.ToBoolean(table.Rows[0]["is_og"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_og"]);
                     break;
                 case "ab":
-                    b = Convert.ToBoolean(table.Rows[0]["is_ab"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_ab"]);
                     break;
                 case "eb":
-                    b = Convert.ToBoolean(table.Rows[0]["is_eb"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_eb"]);
                     break;
                 case "bg":
-                    b = Convert.ToBoolean(table.Rows[0]["is_bg"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_bg"]);
                     break;
                 case "gd":
-                    b = Convert.ToBoolean(table.Rows[0]["is_gd"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_gd"]);
                     break;
                 case "mg":
-                    b = Convert.ToBoolean(table.Rows[0]["is_mg"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_mg"]);
                     break;
                 case "pt":
-                    b = Convert.ToBoolean(table.Rows[0]["is_pt"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_pt"]);
                     break;
                 case "im":
-                    b = Convert.ToBoolean(table.Rows[0]["is_im"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_im"]);
                     break;
                 case "qp":
-                    b = Convert.ToBoolean(table.Rows[0]["is_ag"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_ag"]);
                     break;
                 case "ss":
-                    b = Convert.ToBoolean(table.Rows[0]["is_ag"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_ag"]);
                     break;
                 case "ibc":
-                    b = Convert.ToBoolean(table.Rows[0]["is_ag"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_ag"]);
                     break;
                 case "ky":
-                    b = Convert.ToBoolean(table.Rows[0]["is_ag"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_ag"]);
                     break;
                 case "sa":
-                    b = Convert.ToBoolean(table.Rows[0]["is_ag"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_ag"]);
                     break;
                 case "sb":
-                    b = Convert.ToBoolean(table.Rows[0]["is_ag"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_ag"]);
                     break;
                 case "yc":
-                    b = Convert.ToBoolean(table.Rows[0]["is_ag"]);
+                    enabled = Convert.ToBoolean(table.Rows[0]["is_ag"]);
                     break;
                 default:
                     break;
             }
-            return b;
+            return enabled;
         }
 
         /// <summary>
@@ -355,42 +355,39 @@ namespace BLL
             DataTable table = new DAL.Usertable().read_userinfo_where(where);
             if (table != null)
             {
-                if (table != null)
+                newlist = new List<MODEL.Usertable>();
+                foreach (DataRow item in table.Rows)
                 {
-                    newlist = new List<MODEL.Usertable>();
-                    foreach (DataRow item in table.Rows)
+                    m = new MODEL.Usertable()
                     {
-                        m = new MODEL.Usertable()
-                        {
-                            Id = Convert.ToInt32(item["id"]),
-                            Is_agent = Convert.ToBoolean(item["is_agent"]),
-                            Agentid = Convert.ToInt32(item["agentid"]),
-                            Is_stop = Convert.ToBoolean(item["is_stop"]),
-                            Lastonlinedatetime = Convert.ToDateTime(item["lastonlinedatetime"]),
-                            Loginaddress = item["loginaddress"].ToString(),
-                            Logincount = Convert.ToInt32(item["logincount"]),
-                            Logindatetime = Convert.ToDateTime(item["logindatetime"]),
-                            Loginip = item["loginip"].ToString(),
-                            Mybankaddress = item["mybankaddress"].ToString(),
-                            Mybankname = item["mybankname"].ToString(),
-                            Mybanknum = item["mybanknum"].ToString(),
-                            Mymoney = Convert.ToInt32(item["mymoney"]),
-                            Myname = item["myname"].ToString(),
-                            Myoutmoneypassword = item["myoutmoneypassword"].ToString(),
-                            Myphone = item["myphone"].ToString(),
-                            Online = Convert.ToInt16(item["online"]),
-                            Password = item["password"].ToString(),
-                            Regaddress = item["regaddress"].ToString(),
-                            Regdatetime = Convert.ToDateTime(item["regdatetime"]),
-                            Regip = item["regip"].ToString(),
-                            Username = item["username"].ToString(),
-                            ptgradeid = Convert.ToInt32(item["ptgradeid"]),
-                            agentgradeid = Convert.ToInt32(item["agentgradeid"]),
-                            gamepassword = item["gamepassword"].ToString(),
-                            agentset = item["agentset"].ToString(),
-                        };
-                        newlist.Add(m);
-                    }
+                        Id = Convert.ToInt32(item["id"]),
+                        Is_agent = Convert.ToBoolean(item["is_agent"]),
+                        Agentid = Convert.ToInt32(item["agentid"]),
+                        Is_stop = Convert.ToBoolean(item["is_stop"]),
+                        Lastonlinedatetime = Convert.ToDateTime(item["lastonlinedatetime"]),
+                        Loginaddress = item["loginaddress"].ToString(),
+                        Logincount = Convert.ToInt32(item["logincount"]),
+                        Logindatetime = Convert.ToDateTime(item["logindatetime"]),
+                        Loginip = item["loginip"].ToString(),
+                        Mybankaddress = item["mybankaddress"].ToString(),
+                        Mybankname = item["mybankname"].ToString(),
+                        Mybanknum = item["mybanknum"].ToString(),
+                        Mymoney = Convert.ToInt32(item["mymoney"]),
+                        Myname = item["myname"].ToString(),
+                        Myoutmoneypassword = item["myoutmoneypassword"].ToString(),
+                        Myphone = item["myphone"].ToString(),
+                        Online = Convert.ToInt16(item["online"]),
+                        Password = item["password"].ToString(),
+                        Regaddress = item["regaddress"].ToString(),
+                        Regdatetime = Convert.ToDateTime(item["regdatetime"]),
+                        Regip = item["regip"].ToString(),
+                        Username = item["username"].ToString(),
+                        ptgradeid = Convert.ToInt32(item["ptgradeid"]),
+                        agentgradeid = Convert.ToInt32(item["agentgradeid"]),
+                        gamepassword = item["gamepassword"].ToString(),
+                        agentset = item["agentset"].ToString(),
+                    };
+                    newlist.Add(m);
                 }
 
             }
@@ -481,7 +478,7 @@ namespace BLL
             }
             else if (table.Rows.Count > 0)
             {
-                return table.Rows[0][0].ToString() == "1" ? true : false;
+                return table.Rows[0][0].ToString() == "1";
             }
             return false;
         }
