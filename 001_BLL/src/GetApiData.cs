@@ -293,7 +293,7 @@ namespace BLL
         public string GetAgentfs(string name, string start, string end)
         {
             MODEL.Usertable user = new UserT().read_userinfo(name);
-            string s = "0";
+            string amount = "0";
             if (user != null && user.Is_agent && user.Agentid == 0 && string.IsNullOrWhiteSpace(user.agentset))
             {
                 DataTable dt = new GetApiData().SelectfsAll(start, end, "", user.Id);
@@ -344,12 +344,12 @@ namespace BLL
                 if (m.fstype == 1)
                 {
                     //总有效投注
-                    s = (m.fs_live * zrlive + m.fs_game * zrgame + m.fs_fish * zrfish + m.fs_chess * zrchess + m.fs_sport * zrsport + m.fs_lottery * zrlottery + m.fs_sixlottery * zrsixlottery).ToString();
+                    amount = (m.fs_live * zrlive + m.fs_game * zrgame + m.fs_fish * zrfish + m.fs_chess * zrchess + m.fs_sport * zrsport + m.fs_lottery * zrlottery + m.fs_sixlottery * zrsixlottery).ToString();
                 }
                 else
                 {
                     //总输赢
-                    s = (m.fs_live * zrwinlive + m.fs_game * zrwingame + m.fs_fish * zrwinfish + m.fs_chess * zrwinchess + m.fs_sport * zrwinsport + m.fs_lottery * zrlottery * -1 + m.fs_sixlottery * zrsixlottery * -1).ToString();
+                    amount = (m.fs_live * zrwinlive + m.fs_game * zrwingame + m.fs_fish * zrwinfish + m.fs_chess * zrwinchess + m.fs_sport * zrwinsport + m.fs_lottery * zrlottery * -1 + m.fs_sixlottery * zrsixlottery * -1).ToString();
 
                 }
 
@@ -357,14 +357,14 @@ namespace BLL
 
 
 
-            return s;
+            return amount;
         }
 
 
         public string GetAgentfs1(string name, string start, string end)
         {
             MODEL.Usertable user = new UserT().read_userinfo(name);
-            string s = "0";
+            string amount = "0";
             if (user != null && user.Is_agent)
             {
                 DataTable dt = new GetApiData().SelectfsAll(start, end, "", user.Id);
@@ -433,12 +433,12 @@ namespace BLL
                     if (m.fstype == 1)
                     {
                         //总有效投注
-                        s = (m.fs_live * zrlive + m.fs_game * zrgame + m.fs_fish * zrfish + m.fs_chess * zrchess + m.fs_sport * zrsport + m.fs_lottery * zrlottery + m.fs_sixlottery * zrsixlottery).ToString();
+                        amount = (m.fs_live * zrlive + m.fs_game * zrgame + m.fs_fish * zrfish + m.fs_chess * zrchess + m.fs_sport * zrsport + m.fs_lottery * zrlottery + m.fs_sixlottery * zrsixlottery).ToString();
                     }
                     else
                     {
                         //总输赢
-                        s = (m.fs_live * zrwinlive + m.fs_game * zrwingame + m.fs_fish * zrwinfish + m.fs_chess * zrwinchess + m.fs_sport * zrwinsport + m.fs_lottery * zrlottery * -1 + m.fs_sixlottery * zrsixlottery * -1).ToString();
+                        amount = (m.fs_live * zrwinlive + m.fs_game * zrwingame + m.fs_fish * zrwinfish + m.fs_chess * zrwinchess + m.fs_sport * zrwinsport + m.fs_lottery * zrlottery * -1 + m.fs_sixlottery * zrsixlottery * -1).ToString();
 
                     }
                 }
@@ -447,19 +447,19 @@ namespace BLL
                     if (m1.fs_type == 1)
                     {
                         //总有效投注
-                        s = (m1.fs_live * zrlive + m1.fs_game * zrgame + m1.fs_fish * zrfish + m1.fs_chess * zrchess + m1.fs_sport * zrsport + m1.fs_lottery * zrlottery + m1.fs_sixlottery * zrsixlottery).ToString();
+                        amount = (m1.fs_live * zrlive + m1.fs_game * zrgame + m1.fs_fish * zrfish + m1.fs_chess * zrchess + m1.fs_sport * zrsport + m1.fs_lottery * zrlottery + m1.fs_sixlottery * zrsixlottery).ToString();
                     }
                     else
                     {
                         //总输赢
-                        s = (m1.fs_live * zrwinlive + m1.fs_game * zrwingame + m1.fs_fish * zrwinfish + m1.fs_chess * zrwinchess + m1.fs_sport * zrwinsport + m1.fs_lottery * zrlottery * -1 + m1.fs_sixlottery * zrsixlottery * -1).ToString();
+                        amount = (m1.fs_live * zrwinlive + m1.fs_game * zrwingame + m1.fs_fish * zrwinfish + m1.fs_chess * zrwinchess + m1.fs_sport * zrwinsport + m1.fs_lottery * zrlottery * -1 + m1.fs_sixlottery * zrsixlottery * -1).ToString();
 
                     }
 
                 }
 
             }
-            return s;
+            return amount;
         }
 
 
@@ -502,9 +502,8 @@ namespace BLL
         {
             if (!string.IsNullOrEmpty(id))
             {
-                string strs = "";
-                strs = (id.IndexOf(",") > 0) ? id.Substring(0, id.Length - 1) : id;
-                new DAL.GetApiData().UpdateGetApiDataFlag(strs);
+                string ids = (id.IndexOf(",") > 0) ? id.Substring(0, id.Length - 1) : id;
+                new DAL.GetApiData().UpdateGetApiDataFlag(ids);
             }
         }
 
@@ -518,12 +517,12 @@ namespace BLL
         public string GetValiWin(string username, string starttime, string endtime)
         {
             DataTable dt = new DAL.GetApiData().GetValiWin(username, starttime, endtime);
-            string s = "0,0";
+            string valiWin = "0,0";
             if (dt != null)
             {
-                s = dt.Rows[0][0].ToString() + "," + dt.Rows[0][1].ToString();
+                valiWin = dt.Rows[0][0].ToString() + "," + dt.Rows[0][1].ToString();
             }
-            return s;
+            return valiWin;
         }
 
     }
