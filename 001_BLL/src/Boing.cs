@@ -67,12 +67,12 @@ namespace BLL
             string paramRecordStr = string.Format("{0}?parameter={1}&sn={2}", urlRecordPost,
                 HttpUtility.UrlEncode(Des.Encode(string.Format("platformCode={0}&StartTime={1}&EndTime={2}&TimeStamp ={3}&PageIndex={4}&PageSize ={5}",
                 platformCode, startTime, endTime, ConvertDateTimeInt(), pageIndex, pageSize), desKey)), sn);
-            DateTime aa = ConvertIntDateTime(double.Parse(startTime));
-            LogHelper.ServiceWriteLog(paramRecordStr + string.Format("  页面:{0}", pageIndex), platformCode, aa.ToString("yyyy-MM-dd HH-mm-ss"));
+            DateTime logTime = ConvertIntDateTime(double.Parse(startTime));
+            LogHelper.ServiceWriteLog(paramRecordStr + string.Format("  页面:{0}", pageIndex), platformCode, logTime.ToString("yyyy-MM-dd HH-mm-ss"));
             SetBetParameter();
             DateTime sDateTime = ConvertIntDateTime(double.Parse(startTime));
             DateTime eDateTime = ConvertIntDateTime(double.Parse(endTime));
-            string data = BoingService.GetMerchantReport(platformCode, sDateTime, eDateTime, pageIndex, Convert.ToInt32(pageSize));
+            BoingService.GetMerchantReport(platformCode, sDateTime, eDateTime, pageIndex, Convert.ToInt32(pageSize));
             return UtilsHelper.HttpGet(paramRecordStr);
         }
 
@@ -104,8 +104,7 @@ namespace BLL
                     JObject json = StringToJson(result);
                     if (int.Parse(json["code"].ToString()) == 10000)
                     {
-                        List<JToken> retList = new List<JToken>() ;
-                        retList = json["data"]["list"].ToList();
+                        List<JToken> retList = json["data"]["list"].ToList();
                         int totalCount = int.Parse(json["data"]["total"].ToString());
                         int syscPageSize = int.Parse(pageSize);
                         int totalPage = (totalCount % syscPageSize == 0) ? totalCount / syscPageSize : (totalCount / syscPageSize) + 1;
@@ -116,9 +115,9 @@ namespace BLL
                             retList.AddRange(json["data"]["list"].ToList());
                         }
 
-                        string ss=  ObjectToJson(retList);
-                        ss  = "{data:" + ss + "}";
-                         json = StringToJson(ss, json);
+                        string listJson=  ObjectToJson(retList);
+                        listJson  = "{data:" + listJson + "}";
+                         json = StringToJson(listJson, json);
 
 		                retJson["Success"] = true;
                         retJson["Code"] =0;
@@ -218,8 +217,7 @@ namespace BLL
 
                     JObject json = StringToJson(result);
 
-                    List<JToken> retList = new List<JToken>();
-                    retList = json["data"].ToList();
+                    List<JToken> retList = json["data"].ToList();
                     int totalCount = int.Parse(json["TotalCount"].ToString());
                     int totalPage = (totalCount % 50 == 0) ? totalCount / 50 : (totalCount / 50) + 1;
                     for (int i = 2; i <= totalPage; i++)
@@ -230,9 +228,9 @@ namespace BLL
                         retList.AddRange(json["data"].ToList());
                     }
 
-                    string ss=  ObjectToJson(retList);
-                    ss = "{data:" + ss + "}";
-                    json = StringToJson(ss, json);
+                    string listJson=  ObjectToJson(retList);
+                    listJson = "{data:" + listJson + "}";
+                    json = StringToJson(listJson, json);
                     retJson["Success"] = true;
                     retJson["Code"] = 0;
                     retJson["TotalCount"] = totalCount;
@@ -742,11 +740,8 @@ namespace BLL
         public static DateTime ConvertIntDateTime(Double d)
         {
 
-            DateTime time = DateTime.MinValue;
-
             DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            time = startTime.AddSeconds(d);
-            return time;
+            return startTime.AddSeconds(d);
         }
         /// <summary>
         /// 提现钱包余额
@@ -790,7 +785,6 @@ namespace BLL
                     crm.ConvertType = ct;
                     crm.ConvertText = string.Format("系统转出【{0}】用户【{1}】，账户添加【{2}】",
                         appuser.Username, balance, balance);
-                    BI_API bllbi = new BI_API();
                     //提现Boing余额
                     string ret = BoingService.walletTransfer(userName, "out", (int)balance, crm.OrderNumber);
                     JObject jsRet = Boing.StringToJson(ret);
