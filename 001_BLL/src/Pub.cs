@@ -34,13 +34,13 @@ namespace BLL
             {
                 SystemSeting rl = new SystemSeting();
                 DataTable dt = rl.GetModel();
-                string list = "";
+                string value = "";
 
                 if (dt != null)
                 {
-                    list = dt.Rows[0][keyname].ToString();
+                    value = dt.Rows[0][keyname].ToString();
                 }
-                return list;
+                return value;
             }
             catch (Exception err)
             {
@@ -127,8 +127,8 @@ namespace BLL
         {
             try
             {
-                double i = Math.Round(Convert.ToSingle(str), 2);
-                return i.ToString();
+                double amount = Math.Round(Convert.ToSingle(str), 2);
+                return amount.ToString();
             }
             catch (Exception ee)
             {
@@ -154,14 +154,14 @@ namespace BLL
         {
             try
             {
-                double i = Math.Round(Convert.ToSingle(str), 2);
-                if (i<0)
+                double amount = Math.Round(Convert.ToSingle(str), 2);
+                if (amount<0)
                 {
-                    return "输" + (0d - i).ToString();
+                    return "输" + (0d - amount).ToString();
                 }
                 else
                 {
-                    return i <= 0 ? "0" : "赢" + i.ToString();
+                    return amount <= 0 ? "0" : "赢" + amount.ToString();
                     
                 }
                 
@@ -180,14 +180,14 @@ namespace BLL
         {
             try
             {
-                double i = Math.Round(Convert.ToSingle(str), 2);
-                if (i >= 0)
+                double amount = Math.Round(Convert.ToSingle(str), 2);
+                if (amount >= 0)
                 {
-                    return i <= 0 ? "0" : "<strong style='color:blue'>" + i.ToString() + "</strong>";
+                    return amount <= 0 ? "0" : "<strong style='color:blue'>" + amount.ToString() + "</strong>";
                 }
                 else
                 {
-                    return "<strong style='color:red'>" + i.ToString() + "</strong>";
+                    return "<strong style='color:red'>" + amount.ToString() + "</strong>";
                 }
             }
             catch (Exception ee)
