@@ -79,30 +79,30 @@ namespace BLL
                     }
                 }
                 dal.DeleteBanksId(id);
-                int num = 0;
+                int updated = 0;
                 for (int i = 0; i < ids.Length; i++)
                 {
                     //checkbox="7|中国工商银行!ICBC-NET,5|招商银行!CMBCHINA-NET
-                    string[] arr = ids[i].Split('|');
-                    if (arr.Length != 2)
+                    string[] parts = ids[i].Split('|');
+                    if (parts.Length != 2)
                     {
                         return false;
                     }
-                    int typeId = Convert.ToInt32(arr[0]);
-                    string[] arr2 = arr[1].Split('!');
-                    if (arr2.Length != 2)
+                    int typeId = Convert.ToInt32(parts[0]);
+                    string[] nameAndCode = parts[1].Split('!');
+                    if (nameAndCode.Length != 2)
                     {
                         return false;
                     }
-                    string bankName = arr2[0];
-                    string bankCode = arr2[1];
+                    string bankName = nameAndCode[0];
+                    string bankCode = nameAndCode[1];
 
                     if (dal.UpdateBanks(id, typeId, bankName, bankCode))
                     {
-                        num++;
+                        updated++;
                     }
                 }
-                if (num == ids.Length)
+                if (updated == ids.Length)
                 {
                     return true;
                 }
