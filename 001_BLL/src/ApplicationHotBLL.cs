@@ -101,20 +101,20 @@ namespace BLL
 
            MODEL.Moneydata m = new MODEL.Moneydata();
            string beizhu = "";
-           int a = 0;
-           bool flag = false;
+           int amount = 0;
+           bool isPass = false;
            if (type != "pass")
            {
                dt = new ApplicationHotDAL().PassHotNoData(ids);
                beizhu = "活动申请被拒绝。" + rem;
-               flag = false;
+               isPass = false;
            }
 
            else
            {
                dt = new ApplicationHotDAL().PassHotpassData(ids, money);
                beizhu = "活动申请审核通过。" + rem;
-               flag = true;
+               isPass = true;
            }
 
 
@@ -129,20 +129,20 @@ namespace BLL
                m = new MODEL.Moneydata();
                m.Username = dt.Rows[i][0].ToString();
 
-               if (flag)
+               if (isPass)
                    m.Moneynum = money;
                else
                {
-                   if (int.TryParse(dt.Rows[i][1].ToString(), out a) == false)
+                   if (int.TryParse(dt.Rows[i][1].ToString(), out amount) == false)
                        m.Moneynum = 0;
                    else
-                       m.Moneynum = a;
+                       m.Moneynum = amount;
                }
              
                m.Billno = billNo;
                m.Beizhu = beizhu;
                new BLL.Moneydata().add_data(m, MODEL.Moneydata.MoneyType.优惠活动);            //新增活动账变记录
-               if (!flag)
+               if (!isPass)
                    new Moneydata().update_bill_statusFail(billNo);//更新账变表
                else
                    new Moneydata().update_bill_status(billNo);           //更新账变表
