@@ -69,7 +69,7 @@ namespace BLL
         /// <returns></returns>
         public static bool IsBanip()
         {
-            bool flag = false;
+            bool banned = false;
             DataTable toDt = DAL.Ban_ip.read_data();
             if (toDt != null)
             {
@@ -78,22 +78,18 @@ namespace BLL
                 {
                     if (ip == toDt.Rows[i]["ip"].ToString())
                     {
-                        flag = true;
+                        banned = true;
                         HttpContext.Current.Response.Cookies["ban"].Value = toDt.Rows[i]["ip"].ToString();
                         HttpContext.Current.Response.Cookies["ban"].Expires = DateTime.Now.AddYears(100);
-                        if (HttpContext.Current.Request.Cookies["ban"] != null)
-                        {
-                            flag = true;
-                        }
-                        return flag;
+                        return banned;
                     }
                 }
             }
             if (HttpContext.Current.Request.Cookies["ban"] != null)
             {
-                flag = true;
+                banned = true;
             }
-            return flag;
+            return banned;
         }
 
         public DataTable read_all()
