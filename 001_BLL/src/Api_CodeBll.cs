@@ -44,14 +44,14 @@ namespace BLL
         /// <summary>
         /// 根据条件筛选平台
         /// </summary>
-        /// <param name="str"></param>
+        /// <param name="where"></param>
         /// <returns></returns>
-        public static List<MODEL.api_code> GetApiStr(string str)
+        public static List<MODEL.api_code> GetApiStr(string where)
         {
-            if (str != "")
-                str = " and " + str;
+            if (where != "")
+                where = " and " + where;
             string sql = "select * from api_code where ifexist=1 ";
-            DataTable dt = DAL.Api_CodeDal.GetApiStr(sql + str);
+            DataTable dt = DAL.Api_CodeDal.GetApiStr(sql + where);
             if (dt == null)
                 return null;
             return TableToList(dt);
@@ -60,14 +60,14 @@ namespace BLL
         /// <summary>
         /// 获取api名称
         /// </summary>
-        /// <param name="str"></param>
+        /// <param name="where"></param>
         /// <returns></returns>
-        public static List<MODEL.api_code> GetApiName(string str)
+        public static List<MODEL.api_code> GetApiName(string where)
         {
-            if (str != "")
-                str = " and " + str;
+            if (where != "")
+                where = " and " + where;
             string sql = "select DISTINCT api_Name,api_mainname from api_code where ifexist=1 ";
-            DataTable dt = DAL.Api_CodeDal.GetApiNameStr(sql + str);
+            DataTable dt = DAL.Api_CodeDal.GetApiNameStr(sql + where);
             if (dt == null)
                 return null;
             return TableApiNameToList(dt);
