@@ -33,12 +33,12 @@ namespace BLL
         public DataTable GetAccountByType(string username, string type)
         {
 
-            int t = 1;
-            if (!int.TryParse(type, out t))
+            int typeId = 1;
+            if (!int.TryParse(type, out typeId))
             {
-                t = 1;
+                typeId = 1;
             }
-            return new DAL.GetMoneyAccount().GetAccountByType(username, t);
+            return new DAL.GetMoneyAccount().GetAccountByType(username, typeId);
         }
 
         public string[] GetTypeName(string type)

@@ -83,7 +83,7 @@ namespace BLL
         /// <returns></returns>
         public int GetMoney(string fatherid_str, string money_str)
         {
-            int t = 0;
+            int taskMoney = 0;
             int money = 0;
             int fatherid = 0;
             int.TryParse(fatherid_str, out fatherid);
@@ -93,10 +93,10 @@ namespace BLL
             DataTable dt = dal.GetMoney(fatherid, money);
             if (dt != null)
             {
-                t = dt.Rows[0][0] != null ? int.Parse(dt.Rows[0][0].ToString().Trim()) : 0;
+                taskMoney = dt.Rows[0][0] != null ? int.Parse(dt.Rows[0][0].ToString().Trim()) : 0;
             }
 
-            return t;
+            return taskMoney;
         }
     }
 }
