@@ -46,14 +46,12 @@ namespace BLL
         //MD5加密(三次)
         protected string MD5_3(string str)
         {
-            str = MD5(MD5(MD5(str)));
-            return str;
+            return MD5(MD5(MD5(str)));
         }
 
         private string MD5(string str)
         {
-            str = FormsAuthentication.HashPasswordForStoringInConfigFile(str, "md5");
-            return str;
+            return FormsAuthentication.HashPasswordForStoringInConfigFile(str, "md5");
         }
 
         //repstr
