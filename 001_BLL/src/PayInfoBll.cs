@@ -14,18 +14,18 @@ namespace BLL
         public string[] SelectpayName()
         {
             DataTable dt = dal.SelectpayName();
-            string[] ids = null;
+            string[] names = null;
             if (dt != null)
             {
-                ids = new string[dt.Rows.Count];
+                names = new string[dt.Rows.Count];
                 int i = 0;
                 foreach (DataRow dr in dt.Rows)
                 {
-                    ids[i] = dr["payName"].ToString();
+                    names[i] = dr["payName"].ToString();
                     i++;
                 }
             }
-            return ids;
+            return names;
         }
 
         public List<payinfo> SelectAll(string wherestr, SqlParameter[] spm)
