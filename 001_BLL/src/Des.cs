@@ -29,9 +29,9 @@ namespace BLL
                     cs.FlushFinalBlock();
                     cs.Close();
                 }
-                string str = Encoding.UTF8.GetString(ms.ToArray());
+                string decoded = Encoding.UTF8.GetString(ms.ToArray());
                 ms.Close();
-                return str;
+                return decoded;
             }
         }
         public static string Encode(string decryptString, string encryptKey)
