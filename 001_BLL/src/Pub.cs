@@ -11,18 +11,18 @@ namespace BLL
 {
     public class Pub
     {
-        public int fslv(string num,short gametype)
+        public int fslv(string amount,short gametype)
         {
             float fslv=System.Convert.ToSingle(Get_AppSetting("fs_lv"+gametype.ToString()));
-            return (int)(System.Convert.ToSingle(num) * fslv);
+            return (int)(System.Convert.ToSingle(amount) * fslv);
         }
 
-        public int fslv(string num, string gametype)
+        public int fslv(string amount, string gametype)
         {
             if (!string.IsNullOrEmpty(gametype))
             {
                 float fslv = System.Convert.ToSingle(Get_AppSetting("fs_lv" + gametype));
-                return (int)(System.Convert.ToSingle(num) * fslv);
+                return (int)(System.Convert.ToSingle(amount) * fslv);
             }
             return 0;
          
