@@ -54,14 +54,19 @@ namespace Casino.Tests
         }
 
         [Fact]
-        public void Menu_links_pages_that_exist()
+        public void Menu_links_pages_that_exist_and_open()
         {
             string admin = Path.Combine(InProcessSite.WebRoot, "admin");
-            var links = Regex.Matches(File.ReadAllText(Path.Combine(admin, "left.aspx")), "(?:href|formaction|action)=\"([^\"]+\\.aspx)\"")
-                .Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
+            var entries = Regex.Matches(File.ReadAllText(Path.Combine(admin, "left.aspx")), "(href|formaction|action)=\"([^\"]+\\.aspx)(\\?[^\"]*)?\"").Cast<Match>().ToList();
+            var links = entries.Select(m => m.Groups[2].Value).Distinct().ToList();
             Assert.True(links.Count > 50);
             Assert.DoesNotContain(links, l => l.StartsWith("agentflow") || l == "agentuserinoutinfo.aspx");   // reached from agentlist with an agent
             Assert.Equal(new string[0], links.Where(l => !File.Exists(Path.Combine(admin, l))).ToArray());
+            // in the session that login gives, each link opens a page with a body; the form's entries take the member name typed into it
+            var blank = entries.Where(m => m.Groups[1].Value == "href")
+                .Where(m => { var page = InProcessSite.Send("/admin/" + m.Groups[2].Value, m.Groups[3].Value.TrimStart('?')); return page.Status != 200 || page.Body.Length == 0; })
+                .Select(m => m.Value);
+            Assert.Equal(new string[0], blank.ToArray());
         }
 
         [Fact]

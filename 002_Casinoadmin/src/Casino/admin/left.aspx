@@ -52,14 +52,13 @@
 <a href="cutproportion.aspx">返水比例</a><br />
 <a href="allapireturnmoney.aspx">会员一键返水</a><br />
 <a href="allagentapireturnmoney.aspx">代理一键返水</a><br />
-<a href="apireturnmoney.aspx">按游戏类型返水</a><br />
+<a href="apireturnmoney.aspx?id=1">按游戏类型返水</a><br />
 <a href="apireturnmoneyOne.aspx">会员返水</a><br />
 <a href="returnmongy.aspx">返水盈亏设置</a><br />
 
 <h4>优惠</h4>
 <a href="hot.aspx">优惠活动</a><br />
 <a href="hotedit.aspx">添加优惠活动</a><br />
-<a href="hotreturnSet.aspx">优惠赠送设置</a><br />
 <a href="hottypelist.aspx">优惠类型</a><br />
 <a href="applicationHot.aspx">优惠申请</a><br />
 <a href="indexhot.aspx">首页弹窗</a><br />
